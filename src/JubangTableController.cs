@@ -60,7 +60,7 @@ public class JubangTableController : Singleton<JubangTableController>
 
     private void OnJubangLoaded()
     {
-        if (Singleton<SceneLoader>.Instance.currentScene == SceneLoader.SceneList.Sikdang)
+        if (Singleton<SceneLoader>.Instance.currentScene == SceneLoader.SceneList.Jubang)
         {
             Singleton<EumsikJojulja>.Instance.RestoreTableFoodToTray();
             SyncTraySpot();
@@ -184,7 +184,8 @@ public class JubangTableController : Singleton<JubangTableController>
         // The render queue counter is passed by reference so each plate continues numbering where
         // the previous plate stopped.
         int num = EumsikJojulja.MaxRenderQueue;
-
+        // Plates destroyed by a resync or after eating drop out.
+        this.plates.RemoveAll(p => p == null);
         foreach (JubangPlate current in this.plates)
         {
             current.Render(ref num);

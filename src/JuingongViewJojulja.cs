@@ -118,6 +118,7 @@ public class JuingongViewJojulja : Singleton<JuingongViewJojulja>
 			if (!this.isAdOn)
 			{
 				this.isAdOn = true;
+				base.StartCoroutine(this.ShowGiftBoxCo());
 			}
 		}
 		else

@@ -52,11 +52,11 @@ public class NangjangEumsik : MonoBehaviour {
     // A dragged item draws with the top queue so it stays in front of the shelves.
     if (!drag.IsDraging())
     {
-        EumsikGakChae.RootRender(ref rootModelMatrix, gameObject.layer, ref queue);
+        EumsikGakChae.RootRender(ref rootModelMatrix, gameObject.layer, ref queue, false);
     }
     else
     {
-        EumsikGakChae.RootRender(ref rootModelMatrix, gameObject.layer, ref topQueue);
+        EumsikGakChae.RootRender(ref rootModelMatrix, gameObject.layer, ref topQueue, false);
     }
 
   }

@@ -45,7 +45,7 @@ public class ToolButton : MonoBehaviour
 
     private void OnJubangLoaded()
     {
-        if (Singleton<SceneLoader>.Instance.currentScene == SceneLoader.Scene.JUBANG_GAME)
+        if (Singleton<SceneLoader>.Instance.currentScene == SceneLoader.SceneList.Jubang)
             TouchSystem.Instance.AddTouchDelegate(OnTouch, TouchWoosun.GUI);
     }
 
@@ -106,7 +106,8 @@ public class ToolButton : MonoBehaviour
                     this.StartCoroutine(this.ReleaseJplate(userData));
                     this.touch = (MTouch)null;
                 }
-                if (touch.State == MTouchState.Hold)
+                // A held plate only lights the tool up (Update); it opens the tool on release.
+                if (touch.State == MTouchState.Hold && !(touch.UserData is JubangPlate))
                 {
                     this.StartCoroutine(this.LoadToolAnimation());
                     this.touch = (MTouch)null;

@@ -52,8 +52,8 @@ public class TrayToolButton : Singleton<TrayToolButton>
 		trayHintMtl = trayHint.GetComponent<Renderer>().material;
 
 		col = GetComponent<Collider>();
-		// Touch handling is registered only when a load lands on Sikdang, and is removed again
-		// whenever a tool loads.
+		// Touch handling is registered when a load lands in the kitchen (Jubang), and is removed
+		// again whenever a tool loads.
 		Singleton<SceneLoader>.Instance.OnSceneLoaded += OnJubangLoaded;
 		Singleton<GiguLoader>.Instance.OnToolDestroyed += OnJubangLoaded;
 		Singleton<GiguLoader>.Instance.OnToolLoaded += OnMoveToAnotherScene;
@@ -63,7 +63,7 @@ public class TrayToolButton : Singleton<TrayToolButton>
 
 	private void OnJubangLoaded()
 	{
-		if (Singleton<SceneLoader>.Instance.currentScene == SceneLoader.SceneList.Sikdang)
+		if (Singleton<SceneLoader>.Instance.currentScene == SceneLoader.SceneList.Jubang)
 		{
 			Singleton<TouchSystem>.Instance.AddTouchDelegate(OnTouch, TouchWoosun.TRAY);
 		}
@@ -90,7 +90,8 @@ public class TrayToolButton : Singleton<TrayToolButton>
 				if(touch.State == MTouchState.Release)
 				{	
 					JubangPlate grabbedFood = touch.UserData as JubangPlate;
-					if (grabbedFood == null) return;
+					// A plate already in the tray is not added again.
+					if (grabbedFood == null || grabbedFood.GetComponent<JubangPlateDrag>().isInTray) return;
 
 					// A drop ends the hold, so the highlight goes back to idle.
 					if (isAniPlaying == true)
@@ -134,7 +135,7 @@ public class TrayToolButton : Singleton<TrayToolButton>
 
 	private void Update()
 	{
-		if (Singleton<SceneLoader>.Instance.currentScene == SceneLoader.SceneList.Sikdang)
+		if (Singleton<SceneLoader>.Instance.currentScene == SceneLoader.SceneList.Jubang)
 		{
 			trayTime += Time.deltaTime;
 
@@ -254,7 +255,7 @@ public class TrayToolButton : Singleton<TrayToolButton>
 				jplate.transform.parent = slotB;
 			}
 					
-					jplate.GetComponent<JubangPlateDrag>().OrgPos = slotA.position;
+					jplate.GetComponent<JubangPlateDrag>().OrgPos = jplate.transform.parent.position;
 					jplate.GetComponent<JubangPlateDrag>().isInTray = true;
 				
 				

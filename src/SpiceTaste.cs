@@ -1,0 +1,7 @@
+/// <summary>
+/// The seasonings a food can take.
+/// </summary>
+public enum SpiceTaste
+{
+    SALT, PEPPER, HOT_SAUCE, LEMON, SOY, KETCHUP, DRESSING
+}

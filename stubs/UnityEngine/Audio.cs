@@ -1,0 +1,60 @@
+// Stand-in for UnityEngine's AudioSource and AudioClip (the real engine is not here): nothing is heard;
+// Play/PlayOneShot print "[sound] CLIPNAME" through Engine.Print, and isPlaying follows the clip length
+// on Time.time (looping sources keep playing until Stop).
+namespace UnityEngine
+{
+    public partial class AudioClip : Object
+    {
+        public float length;
+        public AudioClip() { }
+        /// <summary>Stand-in constructor (not a Unity API): a named clip of the given length in seconds.</summary>
+        public AudioClip(string name, float length) { this.name = name; this.length = length; }
+    }
+
+    public partial class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public float volume = 1f;
+        public float pitch = 1f;
+        public bool loop;
+        public bool mute;
+        bool m_Playing;
+        float m_Start;
+
+        public bool isPlaying
+        {
+            get
+            {
+                if (!m_Playing || (Object)clip == (Object)null) return false;
+                if (loop) return true;
+                float p = System.Math.Abs(pitch);
+                return p > 0f && (Time.time - m_Start) * p < clip.length;
+            }
+        }
+        public float time
+        {
+            get { if (!isPlaying) return 0f; float t = (Time.time - m_Start) * System.Math.Abs(pitch); return loop && clip.length > 0f ? t % clip.length : t; }
+        }
+
+        public void Play()
+        {
+            if ((Object)clip == (Object)null) return;
+            m_Playing = true; m_Start = Time.time;
+            Engine.Print("[sound] " + clip.name);
+        }
+        public void Play(ulong delay) => Play();
+        public void Stop() { m_Playing = false; }
+        public void Pause() { m_Playing = false; }
+        public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
+        public void PlayOneShot(AudioClip clip, float volumeScale)
+        {
+            if ((Object)clip == (Object)null) return;
+            Engine.Print("[sound] " + clip.name);
+        }
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+        {
+            if ((Object)clip == (Object)null) return;
+            Engine.Print("[sound] " + clip.name);
+        }
+    }
+}

@@ -1,0 +1,28 @@
+// Stand-in for UnityEngine's Resources (the real engine is not here): assets loaded by path from what
+// the host registered with Engine.RegisterResource (blank art, prefabs).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public partial class Resources
+    {
+        internal static readonly Dictionary<string, Object> s_Assets = new Dictionary<string, Object>();
+
+        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            if (path == null || !s_Assets.TryGetValue(path, out Object asset) || asset == null) return null;
+            if (systemTypeInstance.IsInstanceOfType(asset)) return asset;
+            if (asset is GameObject go && typeof(Component).IsAssignableFrom(systemTypeInstance))
+                return go.GetComponent(systemTypeInstance);
+            return null;
+        }
+
+        // the asset stays registered: a later Load finds it again, as Unity reloads it from disk
+        public static void UnloadAsset(Object assetToUnload) { }
+    }
+}
