@@ -51,7 +51,6 @@ public class EumsikJojulja : Singleton<EumsikJojulja>
     public float SliceGap = 0.01f;
 
     private int nextInstanceID = 1;
-    private EumsikGakChae selectedFood;
 
     private void Start()
     {
@@ -94,7 +93,8 @@ public class EumsikJojulja : Singleton<EumsikJojulja>
 
     /// <summary>
     /// Makes the food's object (drag, box collider, rigid body) held by the touch (none when null).
-    /// Unless the position is known, the tool may move it (OnComputeFoodSpawnPosition).
+    /// Unless the position is known, the tool may move it (OnComputeFoodSpawnPosition). The food
+    /// appears at once whatever quickInit says.
     /// </summary>
     public EumsikMulchae CreateFood(EumsikGakChae instance, MTouch touch, Vector3 position, Quaternion rotation, bool quickInit, bool fromKnownPosition, int layer)
     {
@@ -105,7 +105,7 @@ public class EumsikJojulja : Singleton<EumsikJojulja>
         go.AddComponent<Rigidbody>();
         EumsikKkulGi drag = go.AddComponent<EumsikKkulGi>();
         EumsikMulchae fgo = go.AddComponent<EumsikMulchae>();
-        fgo.Init(instance, quickInit, layer);
+        fgo.Init(instance, layer);
 
         activeFood.Add(instance);
         tableFood.Add(instance);
@@ -129,7 +129,6 @@ public class EumsikJojulja : Singleton<EumsikJojulja>
     /// </summary>
     public void SelectFood(EumsikGakChae instance)
     {
-        selectedFood = instance;
         if (activeFood.Remove(instance))
         {
             activeFood.Add(instance);
@@ -155,10 +154,6 @@ public class EumsikJojulja : Singleton<EumsikJojulja>
     {
         activeFood.Remove(instance);
         tableFood.Remove(instance);
-        if (selectedFood == instance)
-        {
-            selectedFood = null;
-        }
         if (instance != null && instance.Object != null && Singleton<SunbanJojulja>.Instance != null && Singleton<SunbanJojulja>.Instance.selFgoGrp != null)
         {
             Singleton<SunbanJojulja>.Instance.selFgoGrp.Remove(instance.Object);
@@ -196,8 +191,8 @@ public class EumsikJojulja : Singleton<EumsikJojulja>
 
     /// <summary>
     /// Puts what is left on a tool's table back on the tray, all on one plate (the first empty one,
-    /// else the nearest): the foods, then the liquids that have an object. Liquids without one (a
-    /// pot's water) are dropped.
+    /// else the nearest): the foods, then the liquids, with their object or without one (a pot's
+    /// water, once the poured liquid has gone into it).
     /// </summary>
     public void RestoreTableFoodToTray()
     {
@@ -225,15 +220,16 @@ public class EumsikJojulja : Singleton<EumsikJojulja>
         }
         foreach (LiquidFoodInstance liquid in tableLiquidFood.ToArray())
         {
-            if (liquid.Object == null)
-                continue;
             if (spot == null)
             {
                 spot = tray.FindEmptySpot();
                 if (spot == null)
-                    spot = tray.FindClosestAvailablePlateForLiquid(liquid.Object.trans.position);
+                    spot = tray.FindClosestAvailablePlateForLiquid(liquid.Object != null ? liquid.Object.trans.position : tray.transform.position);
             }
-            spot.AddLiquidFood(liquid, liquid.Object, 0f);
+            if (liquid.Object != null)
+                spot.AddLiquidFood(liquid, liquid.Object, 0f);
+            else
+                spot.AddLiquidFood(liquid, 0f);
         }
         tableLiquidFood.Clear();
     }

@@ -8,6 +8,7 @@ using UnityEngine;
 public class EumsikKkulGi : MonoBehaviour
 {
 	private MTouch touch;
+	private bool started;
 	private Transform trans;
 	private EumsikMulchae foodGo;
 	private Vector2 firstTouchScreenPos;
@@ -29,6 +30,12 @@ public class EumsikKkulGi : MonoBehaviour
 
 	private void Start()
 	{
+		// TakeTouch may run this before Unity does; the guard keeps it to once.
+		if (started)
+		{
+			return;
+		}
+		started = true;
 		trans = base.transform;
 		curDragPos = trans.position;
 		foodGo = base.GetComponent<EumsikMulchae>();
@@ -74,10 +81,7 @@ public class EumsikKkulGi : MonoBehaviour
 		{
 			return;
 		}
-		if (foodGo == null)
-		{
-			Start();
-		}
+		Start();
 		this.touch = touch;
 		touch.UserData = foodGo;
 		firstTouchScreenPos = touch.Position;
@@ -166,10 +170,5 @@ public class EumsikKkulGi : MonoBehaviour
 		// Dropped from rest.
 		foodGo.rigid.velocity = Vector3.zero;
 		curDragPos = trans.position;
-	}
-
-	public bool IsTouching()
-	{
-		return touch != null;
 	}
 }

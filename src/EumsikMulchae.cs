@@ -27,7 +27,6 @@ public class EumsikMulchae : MonoBehaviour
     public Rigidbody rigid;
     [HideInInspector]
     public bool grounded;
-    public bool quickInit;
 
     bool started;
     int orgLayer;
@@ -57,7 +56,7 @@ public class EumsikMulchae : MonoBehaviour
         rigid = GetComponent<Rigidbody>();
     }
 
-    internal void Init(EumsikGakChae instance, bool quickInit, int layer)
+    internal void Init(EumsikGakChae instance, int layer)
     {
         Start();
 
@@ -70,7 +69,6 @@ public class EumsikMulchae : MonoBehaviour
         Instance = instance;
         instance.Object = this;
         instance.attachmentCollider = colBox;
-        this.quickInit = quickInit;
 
         Scale = Vector3.one * FoodScale(instance.OriginBlueprint);
         trans.localScale = Scale;

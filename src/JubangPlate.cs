@@ -26,7 +26,7 @@ public class JubangPlate : MonoBehaviour
     {
         GameObject go = new GameObject("JubangPlateFood");
         go.layer = gameObject.layer;
-        go.transform.parent = transform;
+        go.transform.SetParent(transform, false);
         go.transform.localRotation = Quaternion.Euler(0f, 0f, extraRotation);
         // The blueprint's kitchen scale is the food's size in plate units.
         go.transform.localScale = Vector3.one * instance.OriginBlueprint.JubangScale;
@@ -50,8 +50,7 @@ public class JubangPlate : MonoBehaviour
     {
         GameObject go = new GameObject("JubangPlateLiquidFood");
         go.layer = gameObject.layer;
-        go.transform.parent = transform;
-        go.transform.localPosition = Vector3.zero;
+        go.transform.SetParent(transform, false);
         go.transform.localRotation = Quaternion.Euler(0f, 0f, extraRotation);
 
         JubangPlateLiquidFood liquid = go.AddComponent<JubangPlateLiquidFood>();

@@ -74,12 +74,13 @@ public class JuingongJojulja : Singleton<JuingongJojulja>
 
 	public void OnTouch(List<MTouch> touches)
 	{
-		if (Singleton<SceneLoader>.Instance.currentScene != SceneLoader.SceneList.Sikdang)
-		{
-			return;
-		}
 		if (touch == null)
 		{
+			// Served plates are only at hand in the dining room.
+			if (Singleton<SceneLoader>.Instance.currentScene != SceneLoader.SceneList.Sikdang)
+			{
+				return;
+			}
 			touch = TouchSystem.FilterTouch(touches, MTouchState.Press, PlateFilter, false);
 			if (touch != null)
 			{

@@ -104,8 +104,6 @@ public abstract class SunbanJijum : MonoBehaviour
     {
         foreach (SunbanEumsik food in TrayFoods)
         {
-            if (food.Instance.DisplayMesh == null)
-                continue;
             Matrix4x4 m = food.transform.localToWorldMatrix;
             food.Instance.RootRender(ref m, gameObject.layer, ref renderQueue, false);
         }

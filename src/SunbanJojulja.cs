@@ -527,7 +527,8 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
         }
         else if (this.foodTouch != null && this.foodTouch.State == MTouchState.Release)
         {
-            
+            // Taken before the plates destroy the carried foods, which leave selFgoGrp.
+            bool carrying = this.selFgoGrp.Count > 0 || this.foodTouch.UserData is JewsergiCup || (UnityEngine.Object)this.activeLiquid != (UnityEngine.Object)null;
             // On release each item goes to its closest plate. These lookups return null only when
             // no plates exist, so the plate list must never be empty here.
             if (this.selFgoGrp.Count > 1)
@@ -568,7 +569,7 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
             }
             // foodTouch is cleared only if something was being carried, so a release with nothing
             // picked up keeps it.
-            if (this.selFgoGrp.Count > 1 || this.selFgoGrp.Count == 1 || (this.foodTouch.UserData is JewsergiCup || (UnityEngine.Object)this.activeLiquid != (UnityEngine.Object)null))
+            if (carrying)
                 this.foodTouch = (MTouch)null;
         }
         if (this.scrollTouch == null)

@@ -45,7 +45,7 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// The food registry, the table's markers and the fridge (NangJangJojulja) with nine shelf slots:
+    /// The food registry, the table's markers and the fridge (NangJangJojulja) with ten shelf slots:
     /// seven kinds always there, an extra food unlocked by an ad (ExFoodNum 1), the gift's extra
     /// food (ExFoodNum 0) and a morning-set item.
     /// </summary>
@@ -59,18 +59,17 @@ public static partial class Scenes
         Go("GroundMarker", null, new Vector3(0f, 0.55f, 0.3f)).AddComponent<GroundMarker>();
         Go("LeftWallMarker", null, new Vector3(-2.4f, 0.55f, 0.3f)).AddComponent<LeftWallMarker>();
         Go("RightWallMarker", null, new Vector3(2.4f, 0.55f, 0.3f)).AddComponent<RightWallMarker>();
-        Go("DiningTable", null, new Vector3(0f, 0.5f, 0.3f));
+        Go("DiningTable", null, new Vector3(0f, 0.5f, 0.3f));   // blank: the table top is the marker
 
-        // The fridge: on the left of the view; its Start puts it 0.8 before the camera (z -7.2),
-        // and it slides 0.2 nearer when open.
-        GameObject root = Go("NangJangJojulja", null, new Vector3(-0.15f, 1.5f, -7.2f));
+        // The fridge: left of the view, below the GUI's home and share buttons; its Start puts it
+        // 0.8 before the camera (z -7.2), and it slides 0.2 nearer when open.
+        GameObject root = Go("NangJangJojulja", null, new Vector3(-0.13f, 1.48f, -7.2f));
         NangJangJojulja fridge = root.AddComponent<NangJangJojulja>();
         fridge.SlideOutDist = -0.2f;
         fridge.CameraScroll = 0f;
         fridge.MaxScrollY = 0.1f;
-        fridge.RubberCurve = new AnimationCurve();
         fridge.FridgeBody = Go("FridgeBody", root);
-        Vector3 front = new Vector3(0.2f, 0.26f, 0.02f);
+        Vector3 front = new Vector3(0.2f, 0.16f, 0.02f);
         fridge.col = Box(Go("FridgeCol", root), front, new Vector3(0f, 0f, 0.01f));
         fridge.FridgeArea = Box(Go("FridgeArea", root), front, new Vector3(0f, 0f, 0.01f));
         fridge.FridgeOpenArea = Box(Go("FridgeOpenArea", root), front, new Vector3(0f, 0f, 0.01f));
@@ -93,23 +92,23 @@ public static partial class Scenes
         Shelf(spawners, "POTATO", 0, 0, Blueprint(EumsikJongryu.POTATO, new Color(0.9f, 0.8f, 0.5f)));
         Shelf(spawners, "CARROT", 1, 0, Blueprint(EumsikJongryu.CARROT, new Color(1f, 0.5f, 0f)));
         Shelf(spawners, "TOMATO", 2, 0, Blueprint(EumsikJongryu.TOMATO, Color.red));
-        Shelf(spawners, "EGG", 0, 1, Blueprint(EumsikJongryu.EGG, Color.yellow));
-        Shelf(spawners, "STEAK", 1, 1, Blueprint(EumsikJongryu.STEAK, new Color(0.5f, 0.2f, 0.1f)));
-        Shelf(spawners, "ONION", 2, 1, Blueprint(EumsikJongryu.ONION, Color.white));
-        NangjangEumsikSpawner adFood = Shelf(spawners, "ORANGE", 0, 2, Blueprint(EumsikJongryu.ORANGE, new Color(1f, 0.6f, 0f)));
+        Shelf(spawners, "EGG", 3, 0, Blueprint(EumsikJongryu.EGG, Color.yellow));
+        Shelf(spawners, "STEAK", 0, 1, Blueprint(EumsikJongryu.STEAK, new Color(0.5f, 0.2f, 0.1f)));
+        Shelf(spawners, "ONION", 1, 1, Blueprint(EumsikJongryu.ONION, Color.white));
+        Shelf(spawners, "BANANA", 2, 1, Blueprint(EumsikJongryu.BANANA, Color.yellow));
+        NangjangEumsikSpawner adFood = Shelf(spawners, "ORANGE", 3, 1, Blueprint(EumsikJongryu.ORANGE, new Color(1f, 0.6f, 0f)));
         adFood.isExFood = true;
         adFood.ExFoodNum = 1;
-        Shelf(spawners, "STRAWBERRY", 1, 2, Blueprint(EumsikJongryu.STRAWBERRY, Color.magenta)).isExFood = true;
-        Shelf(spawners, "BREAD", 2, 2, Blueprint(EumsikJongryu.BREAD, new Color(0.8f, 0.6f, 0.3f))).isMorningSet = true;
-        Shelf(spawners, "BANANA", 0, 3, Blueprint(EumsikJongryu.BANANA, Color.yellow));
+        Shelf(spawners, "STRAWBERRY", 0, 2, Blueprint(EumsikJongryu.STRAWBERRY, Color.magenta)).isExFood = true;
+        Shelf(spawners, "BREAD", 1, 2, Blueprint(EumsikJongryu.BREAD, new Color(0.8f, 0.6f, 0.3f))).isMorningSet = true;
     }
 
     /// <summary>
-    /// A shelf slot "shelf_NAME" at column c (0..2) and row r (0 at the top).
+    /// A shelf slot "shelf_NAME" at column c (0..3) and row r (0..2, 0 at the top).
     /// </summary>
     static NangjangEumsikSpawner Shelf(GameObject parent, string name, int c, int r, EumsikBoksa blueprint)
     {
-        NangjangEumsikSpawner slot = Go("shelf_" + name, parent, new Vector3(-0.04f + 0.04f * c, 0.08f - 0.05f * r, 0f)).AddComponent<NangjangEumsikSpawner>();
+        NangjangEumsikSpawner slot = Go("shelf_" + name, parent, new Vector3(-0.06f + 0.04f * c, 0.06f - 0.04f * r, 0f)).AddComponent<NangjangEumsikSpawner>();
         slot.EumsikBoksa = blueprint;
         return slot;
     }

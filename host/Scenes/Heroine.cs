@@ -129,7 +129,8 @@ public static partial class Scenes
     /// <summary>
     /// The watch-ad and congrats popups (GameObjects "watchAdUI" and "congratsAdUI" of the shell's
     /// GUI, at (0,100,-9.75), 0.25 before the GUI camera): their components and their two areas
-    /// each ("get it" below the middle, "hide" at the upper right), unless the shell gave them.
+    /// each ("get it" below the middle, "hide" at the right, clear of the gift box and the
+    /// GUI buttons), unless the shell gave them.
     /// </summary>
     static void PopupParts()
     {
@@ -138,14 +139,14 @@ public static partial class Scenes
         {
             WatchAdUIJojulja w = watch.AddComponent<WatchAdUIJojulja>();
             w.getItCol = Box(Go("watchAdGetIt", watch, new Vector3(0f, -0.06f, 0f)), new Vector3(0.12f, 0.04f, 0.01f));
-            w.hideCol = Box(Go("watchAdHide", watch, new Vector3(0.16f, 0.09f, 0f)), new Vector3(0.04f, 0.04f, 0.01f));
+            w.hideCol = Box(Go("watchAdHide", watch, new Vector3(0.18f, -0.02f, 0f)), new Vector3(0.04f, 0.04f, 0.01f));
         }
         GameObject congrats = Find("congratsAdUI");
         if (congrats != null && congrats.GetComponent<CongratsUI>() == null)
         {
             CongratsUI c = congrats.AddComponent<CongratsUI>();
             c.getItCol = Box(Go("congratsGetIt", congrats, new Vector3(0f, -0.06f, 0f)), new Vector3(0.12f, 0.04f, 0.01f));
-            c.hideCol = Box(Go("congratsHide", congrats, new Vector3(0.16f, 0.09f, 0f)), new Vector3(0.04f, 0.04f, 0.01f));
+            c.hideCol = Box(Go("congratsHide", congrats, new Vector3(0.18f, -0.02f, 0f)), new Vector3(0.04f, 0.04f, 0.01f));
         }
     }
 

@@ -47,13 +47,13 @@ public static partial class Scenes
         selected.scale = 1f;
         jtc.CheckHint = hint;
 
-        // Tool buttons on the shelf row.
+        // Tool buttons on the shelf row, right of the GUI's share button.
         SoriHyogwa release = new SoriHyogwa { clip = Sound("ToolRelease") };
         for (int i = 0; i < KitchenTools.Length; i++)
         {
             var t = KitchenTools[i];
-            GameObject b = Go(t.scene + "ToolButton", root, new Vector3(-3.1f + 0.9f * i, 2.6f, 0f));
-            Box(b, new Vector3(0.7f, 0.7f, 0.2f));
+            GameObject b = Go(t.scene + "ToolButton", root, new Vector3(-2.1f + 0.8f * i, 2.6f, 0f));
+            Box(b, new Vector3(0.6f, 0.6f, 0.2f));
             ToolButton tb = b.AddComponent<ToolButton>();
             tb.ToolScene = t.scene;
             tb.isDoma = t.doma;
@@ -62,8 +62,8 @@ public static partial class Scenes
             tb.releaseSound = release;
         }
 
-        // Serving tray with its two slots.
-        GameObject tray = Go("ServingTray", root, new Vector3(-2.6f, 0.6f, 0f));
+        // Serving tray with its two slots, clear of the GUI's deco and share buttons on the left.
+        GameObject tray = Go("ServingTray", root, new Vector3(-1.4f, 0.3f, 0f));
         Box(tray, new Vector3(1.8f, 0.5f, 0.3f));
         TrayToolButton ttb = tray.AddComponent<TrayToolButton>();
         ttb.jbGiguAni = GiguAni(tray);

@@ -205,7 +205,7 @@ public static partial class Scenes
         gui.plateDoneButton = GuiButton("plateDoneButton", -0.234f, 99.99f, false);
         gui.plateBackButton = GuiButton("plateBackButton", -0.18f, 100.02f, false);
         gui.decoSceneButton = GuiButton("decoSceneButton", 0f, 100.13f, false);
-        gui.moveToJubangButton = GuiButton("moveToJubangButton", 0.18f, 100.13f, false);
+        gui.moveToJubangButton = GuiButton("moveToJubangButton", 0.18f, 100f, false);
         gui.trayRootButton = GuiButton("trayRootButton", 0.18f, 99.93f, false);
         gui.parentsLockPopup = Go("parentsLockPopup", null, new Vector3(0f, 100f, -9.75f));
         gui.parentsLockPopup.SetActive(false);
@@ -223,7 +223,7 @@ public static partial class Scenes
 
         // Placed in front of the tray camera by UiLinkShell.
         GameObject shopButton = Go("shopButton");
-        Box(shopButton, new Vector3(0.13f, 0.13f, 0.01f));
+        Box(shopButton, new Vector3(0.05f, 0.05f, 0.01f));
         shopButton.AddComponent<ShopButton>();
         shopButton.SetActive(false);
         gui.shopButton = shopButton;
@@ -232,7 +232,7 @@ public static partial class Scenes
         gui.shop.AddComponent<MeshRenderer>().sharedMaterial = Mat("Shop", Color.white);
         gui.shop.SetActive(false);
         GameObject exit = Go("shopExitButton");
-        Box(exit, new Vector3(0.13f, 0.13f, 0.01f));
+        Box(exit, new Vector3(0.05f, 0.05f, 0.01f));
         exit.AddComponent<ShopExitButton>();
         exit.SetActive(false);
         gui.shopExitButton = exit;
@@ -269,10 +269,10 @@ public static partial class Scenes
         SunbanCamera trayCam = Object.FindObjectOfType<SunbanCamera>();
         GameObject anchor = trayCam != null ? trayCam.gameObject : Go("ShopAnchor", null, new Vector3(0f, 200f, -10f));
         Find("shopButton").transform.SetParent(anchor.transform, false);
-        Find("shopButton").transform.localPosition = new Vector3(0.6f, 0.23f, 1f);
+        Find("shopButton").transform.localPosition = new Vector3(0.2f, 0.12f, 1f);
         Find("shop").transform.SetParent(anchor.transform, false);
         Find("shop").transform.localPosition = new Vector3(0f, 0f, 1.02f);
         Find("shopExitButton").transform.SetParent(anchor.transform, false);
-        Find("shopExitButton").transform.localPosition = new Vector3(0.7f, 0.4f, 0.98f);
+        Find("shopExitButton").transform.localPosition = new Vector3(0.25f, 0.15f, 0.98f);
     }
 }

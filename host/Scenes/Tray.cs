@@ -11,32 +11,31 @@ public static partial class Scenes
     const int TrayLayer = 12;
 
     /// <summary>
-    /// The tray camera rides on the game camera (LiquidDrag and SunbanJojulja project the game's
-    /// touches through it), and the shelf hangs 0.5 before it at the top of its view.
+    /// The tray camera is the game camera's own view (LiquidDrag and SunbanJojulja project the
+    /// game's touches through it), and the shelf hangs 0.5 before it, just above its top edge
+    /// (open, it comes 0.035 down into view).
     /// </summary>
     static partial void UiTray()
     {
         GameObject gameCam = Object.FindObjectOfType<GameCamera>().gameObject;
-        GameObject camGo = Go("SunbanCamera", gameCam, Vector3.zero);
-        Cam(camGo, 60f, 5f);
-        camGo.AddComponent<SunbanCamera>();
+        gameCam.AddComponent<SunbanCamera>();
 
-        SunbanJojulja tray = Go("SunbanJojulja", camGo).AddComponent<SunbanJojulja>();
+        SunbanJojulja tray = Go("SunbanJojulja", gameCam).AddComponent<SunbanJojulja>();
         tray.TrayLayer = TrayLayer;
-        GameObject shelf = Go("TrayShelf", tray.gameObject, new Vector3(0f, 0.25f, 0.5f));
+        GameObject shelf = Go("TrayShelf", tray.gameObject, new Vector3(0f, 0.1f, 0.5f));
         tray.TrayShelf = shelf.transform;
         tray.TrayShelfGeo = Go("TrayShelfGeo", shelf).transform;
         tray.TrayItem = Go("TrayItem", shelf).transform;
-        tray.TrayItem.gameObject.AddComponent<MeshFilter>().sharedMesh = Quad(0.4f, 0.025f);
+        tray.TrayItem.gameObject.AddComponent<MeshFilter>().sharedMesh = Quad(0.3f, 0.025f);
         tray.TrayItem.gameObject.AddComponent<MeshRenderer>().sharedMaterial = Mat("Tray", Color.white);
         tray.TrayItem43 = Go("TrayItem43", shelf).transform;
-        tray.TrayItem43.gameObject.AddComponent<MeshFilter>().sharedMesh = Quad(0.3f, 0.025f);
+        tray.TrayItem43.gameObject.AddComponent<MeshFilter>().sharedMesh = Quad(0.22f, 0.025f);
         tray.TrayItem43.gameObject.AddComponent<MeshRenderer>().sharedMaterial = Mat("Tray43", Color.white);
         tray.TrayItem43.gameObject.SetActive(false);
         tray.PlateHolder = Go("PlateHolder", shelf, new Vector3(-0.045f, 0f, -0.002f)).transform;
         tray.TrayStuffHolder = Go("TrayStuffHolder", shelf).transform;
         GameObject trayCol = Go("TrayCollider", shelf);
-        tray.TrayCollider = Box(trayCol, new Vector3(0.4f, 0.025f, 0.01f));
+        tray.TrayCollider = Box(trayCol, new Vector3(0.3f, 0.025f, 0.01f));
 
         GameObject plate = Prefab("SunbanJubsi");
         plate.layer = TrayLayer;
@@ -47,7 +46,10 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// The shell's "trayRootButton" becomes the TrayButton; its trayP plays "buttonAnim".
+    /// The shell's "trayRootButton" becomes the TrayButton; its trayP plays "buttonAnim". The
+    /// shop (a GUIButton, seen through the tray camera) was put for a 60-degree tray camera; it
+    /// comes nearer the middle and smaller, in view of the game camera's 23 to 30 degrees, and
+    /// beyond its near plane (0.3).
     /// </summary>
     static partial void UiLinkTray()
     {
@@ -58,6 +60,20 @@ public static partial class Scenes
         Clip(trayP.AddComponent<Animation>(), "buttonAnim", 0.3f);
         trayButton.trayP = trayP.transform;
         Find("SunbanJojulja").GetComponent<SunbanJojulja>().TrayButtonCollider = trayButton.col;
+
+        Transform t = Object.FindObjectOfType<SunbanCamera>().transform;
+        ShopPlace("shopButton", t, 0.5f, 0.05f, 0.1f);
+        ShopPlace("shop", t, 0.51f, 0f, 0f);
+        ShopPlace("shopExitButton", t, 0.49f, 0.075f, 0.13f);
+    }
+
+    static void ShopPlace(string name, Transform cam, float forward, float up, float right)
+    {
+        GameObject go = Find(name);
+        if (go == null)
+            return;
+        go.transform.position = cam.position + cam.forward * forward + cam.up * up + cam.right * right;
+        go.transform.localScale *= 0.5f;
     }
 
     // ---- tool scenes ----

@@ -1,0 +1,270 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The kitchen's tools (JOBS.md J13-J16, J18-J21) opened from the kitchen with a plate's food or
+/// empty, then the cooking rules they apply: a full frying clears baking and a full baking
+/// clears frying, deep frying drains what boiling gave, and the juicer's mix is the mean colour.
+/// </summary>
+public class ToolTests
+{
+    static EumsikJojulja Food { get { return ToolHost.Food; } }
+
+    static EumsikGakChae TrayFood(int plate)
+    {
+        return ToolHost.Tray.getPlates()[plate].GetTrayFoods().Single().Instance;
+    }
+
+    [Fact]
+    public void J13_ThePanFriesItsFoodReactsToADragLoopsAndBubblesItsLiquid()
+    {
+        HostRunner host = ToolHost.Kitchen(EumsikJongryu.POTATO);
+        ToolHost.AddLiquid(0, Color.red);
+        ToolHost.OpenWith(host, "hurai", 0);
+        FryingPanController pan = Singleton<FryingPanController>.Instance;
+        EumsikGakChae potato = Food.tableFood.Single();
+        Assert.True(potato.Fryed > 0.05f && potato.Heat == 1f);
+        Assert.Contains("[sound] FryingLoop", host.Output);
+        Assert.True(Food.tableLiquidFood.Single().Object.isFilled);
+        Assert.True(Singleton<ParticleHub>.Instance.HuraiLiquidBubble.particles.particleCount > 0);
+
+        Vector3 pivot = pan.CollisionRotationPivot.position;
+        Vector2 edge = ToolHost.Screen(pan.PanTransform.position + new Vector3(-0.4f, 0f, -0.3f));
+        host.Press(edge.x, edge.y);
+        host.Wait(0.1f);
+        Assert.Contains("[sound] MovementInPan", host.Output);
+        Assert.True((pan.CollisionRotationPivot.position - pivot).magnitude > 0.001f);
+        host.Release();
+    }
+
+    [Fact]
+    public void J13_AnEggFromAPlateIsCrackedIntoAFriedEgg()
+    {
+        HostRunner host = ToolHost.Kitchen(EumsikJongryu.EGG);
+        ToolHost.OpenWith(host, "hurai", 0);
+        host.Wait(1.5f);
+        EumsikGakChae egg = Food.tableFood.Single();
+        Assert.Equal(EumsikJongryu.FRYEGG, egg.OriginBlueprint.Type);
+        Assert.True(egg.Object.customRenderScale > 0.9f);
+    }
+
+    [Fact]
+    public void J14_ThePotBoilsItsFoodTakesTheLiquidsColourAndLoops()
+    {
+        HostRunner host = ToolHost.Kitchen(EumsikJongryu.POTATO);
+        ToolHost.AddLiquid(0, Color.red);
+        ToolHost.OpenWith(host, "nambi", 0);
+        EumsikGakChae potato = Food.tableFood.Single();
+        Assert.True(potato.Boiled > 0.05f && potato.Heat > 0f);
+        Assert.True(potato.DisplayMesh.colors32.All(c => c.a > 0));
+        Assert.Contains("[sound] BoilingWaterLoop", host.Output);
+        NambiJojulja pot = Singleton<NambiJojulja>.Instance;
+        Assert.Equal(new Color(1f, 0f, 0f, 0.5f), pot.tgcolor);
+        host.Wait(2f);
+        Color water = Scenes.Find("nambiWater").GetComponent<Renderer>().material.GetColor("_Color");
+        Assert.True(water.r > 0.9f && water.g < 0.1f);
+    }
+
+    [Fact]
+    public void J15_ATapClosesTheOvenWhichBakesThenOpensAndATapWhileClosedOpensItEarly()
+    {
+        HostRunner host = ToolHost.Kitchen(EumsikJongryu.POTATO);
+        ToolHost.OpenWith(host, "obeun", 0);
+        ObeunJojulja oven = Singleton<ObeunJojulja>.Instance;
+        oven.CookingDuration = 1f;
+        EumsikGakChae potato = Food.tableFood.Single();
+        Assert.False(oven.isClosed);
+        Assert.Equal(0f, potato.Baked);
+
+        ToolHost.Tap(host, host.ScreenPointOf("obeunBody").Value);
+        host.Wait(1.6f);
+        Assert.True(oven.isClosed);
+        Assert.Contains("[sound] OvenOn", host.Output);
+        Assert.Equal(RigidbodyConstraints.FreezePositionZ, potato.Object.rigid.constraints);
+        host.Wait(1f);
+        Assert.False(oven.isClosed);
+        Assert.Contains("[sound] OvenOff", host.Output);
+        Assert.True(potato.Baked > 0.95f);
+
+        ToolHost.Tap(host, host.ScreenPointOf("obeunBody").Value);
+        host.Wait(1.6f);
+        Assert.True(oven.isClosed);
+        ToolHost.Tap(host, host.ScreenPointOf("obeunBody").Value);
+        Assert.False(oven.isClosed);
+    }
+
+    [Fact]
+    public void J16_TheButtonTogglesDeepFryingAndFoodFloatsWhileTheBasketIsDown()
+    {
+        HostRunner host = ToolHost.Kitchen(EumsikJongryu.POTATO);
+        TrayFood(0).Boiled = 0.5f;
+        ToolHost.OpenWith(host, "tuigim", 0);
+        TuigimgiController fryer = Singleton<TuigimgiController>.Instance;
+        EumsikGakChae potato = Food.tableFood.Single();
+        Assert.False(fryer.isButtonPshd);
+        Assert.Equal(0f, potato.DeepFryed);
+
+        ToolHost.Tap(host, host.ScreenPointOf("tuigimButton").Value);
+        Assert.True(fryer.isButtonPshd);
+        host.Wait(1f);
+        // Deep frying drains boiling by what it gives.
+        Assert.True(potato.DeepFryed > 0.05f);
+        Assert.Equal(0.5f, potato.Boiled + potato.DeepFryed, 3);
+
+        Assert.True(Singleton<DeepFryerBasket>.Instance.StateUp);
+        ToolHost.Tap(host, host.ScreenPointOf("DeepFryerBasket").Value);
+        Assert.False(Singleton<DeepFryerBasket>.Instance.StateUp);
+        host.Wait(1.5f);
+        Assert.True(fryer.FloatingPercentage > 0.5f);
+        Assert.Equal(RigidbodyConstraints.FreezePositionY, potato.Object.rigid.constraints);
+
+        ToolHost.Tap(host, host.ScreenPointOf("tuigimButton").Value);
+        Assert.False(fryer.isButtonPshd);
+        float deepFryed = potato.DeepFryed;
+        host.Wait(0.5f);
+        Assert.Equal(deepFryed, potato.DeepFryed);
+    }
+
+    [Fact]
+    public void J18_AContainerDropsItsFoodWhereTheFingerPointsAndSlidesAsideWhileTheTrayIsOpen()
+    {
+        HostRunner host = ToolHost.Kitchen();
+        ToolHost.OpenEmpty(host, "deco");
+        Vector2 at = host.ScreenPointOf("tongStrawberry").Value;
+        host.Press(at.x, at.y);
+        host.Wait(0.05f);
+        EumsikGakChae strawberry = Food.tableFood.Single();
+        Assert.Equal(EumsikJongryu.STRAWBERRY, strawberry.OriginBlueprint.Type);
+        Ray ray = Singleton<GameCamera>.Instance.getCam().ScreenPointToRay(at);
+        Vector3 pointed = ray.GetPoint((0.5f - ray.origin.y) / ray.direction.y);
+        Assert.True((strawberry.Object.trans.position - pointed).magnitude < 0.01f);
+        host.Release();
+        ToolHost.Tap(host, host.ScreenPointOf("tongParsley").Value);
+        Assert.Equal(3, Food.tableFood.Count(f => f.OriginBlueprint.Type == EumsikJongryu.PARSLEY));
+
+        float x = Scenes.Find("tongStrawberry").transform.position.x;
+        float parsleyX = Scenes.Find("tongParsley").transform.position.x;
+        ToolHost.OpenTray(host);
+        Assert.Equal(x + 5f, Scenes.Find("tongStrawberry").transform.position.x, 1);
+        Assert.Equal(parsleyX, Scenes.Find("tongParsley").transform.position.x);
+    }
+
+    [Fact]
+    public void J19_DispenserPressesAlternateStoppingAndStartingTheFill()
+    {
+        HostRunner host = ToolHost.Kitchen();
+        ToolHost.OpenEmpty(host, "jungsugi");
+        JungsugiJojulja dispenser = Singleton<JungsugiJojulja>.Instance;
+        Vector2 button = host.ScreenPointOf("jungsugiButton").Value;
+
+        ToolHost.Tap(host, button);
+        host.Wait(0.3f);
+        Assert.Equal(JungsugiJojulja.State.Default, dispenser.state);
+        host.Press(button.x, button.y);
+        host.Wait(0.1f);
+        Assert.False(dispenser.liquidStream.running);
+        host.Wait(0.15f);
+        Assert.Equal(JungsugiJojulja.State.Filling, dispenser.state);
+        Assert.True(dispenser.liquidStream.running);
+        host.Release();
+        host.Wait(0.5f);
+        Assert.True(dispenser.cW.IsFilled());
+        Assert.True(dispenser.cW.topBone.localPosition.x < -0.02f);
+        Assert.True(dispenser.cW.GetColor().a < 0.99f);
+
+        ToolHost.Tap(host, button);
+        Assert.False(dispenser.liquidStream.running);
+        // In the juicer, the cup cannot be filled here.
+        dispenser.jewsergiCup.isInJewSergi = true;
+        ToolHost.Tap(host, button);
+        host.Wait(0.3f);
+        Assert.Equal(JungsugiJojulja.State.Default, dispenser.state);
+    }
+
+    [Fact]
+    public void J20_LiquidsPouredIntoTheJuicerMixAndItsFilledCupGoesOnATrayPlate()
+    {
+        HostRunner host = ToolHost.Kitchen();
+        ToolHost.AddLiquid(0, Color.red).Salty = 0.4f;
+        ToolHost.AddLiquid(0, Color.blue);
+        ToolHost.OpenWith(host, "jewsergi", 0, 0.1f);
+        // The tool pours the first; the second is poured as a finger would let it go.
+        Food.tableLiquidFood[1].Object.drag.ReleaseTouch();
+        host.Wait(1f);
+        JewsergiJojulja juicer = Singleton<JewsergiJojulja>.Instance;
+        Color mix = new Color(0.5f, 0f, 0.5f, 1f);
+        Assert.Equal(mix, juicer.CalculateColor());
+        Assert.True(juicer.liquidStream.running);
+        Assert.Equal(mix, juicer.liquidStream.streamParticle.startColor);
+        host.Wait(2.5f);
+        Assert.False(juicer.liquidStream.running);
+        JewsergiCup cup = juicer.cup;
+        Assert.True(cup.cw.IsFilled());
+        Assert.True((cup.cw.GetColor() - mix).maxColorComponent < 0.05f);
+
+        ToolHost.OpenTray(host);
+        SunbanJubsi plate = ToolHost.Tray.getPlates()[2];
+        ToolHost.Drag(host, ToolHost.Screen(cup.transform.position + new Vector3(0f, 0.15f, 0f)), ToolHost.Screen(plate.transform.position));
+        host.Wait(0.3f);
+        host.Release();
+        host.Wait(0.5f);
+        LiquidFoodInstance juice = plate.GetTrayLiquids().Single().Instance;
+        Assert.Equal(mix, juice.GetColor());
+        Assert.Equal(0.4f, juice.Salty);
+        Assert.False(cup.cw.IsFilled());
+    }
+
+    [Fact]
+    public void J21_APouredLiquidFollowsTheFingerWithinTheToolAndPlaysItsFillPerTool()
+    {
+        HostRunner host = ToolHost.Kitchen();
+        ToolHost.AddLiquid(0, Color.red);
+        ToolHost.OpenWith(host, "hurai", 0);
+        GiguJojulja tool = Singleton<GiguJojulja>.Instance;
+        LiquidFoodGameObject liquid = Food.tableLiquidFood.Single().Object;
+        Assert.Equal(0.95f, liquid.targetAttachScale);
+
+        // A long press lets the liquid follow the finger (LiquidDrag.StartFoolDrag).
+        Vector2 from = ToolHost.Screen(liquid.trans.position);
+        ToolHost.Drag(host, from, new Vector2(from.x + 600f, from.y), 1.2f);
+        host.Wait(0.5f);
+        Vector3 offset = liquid.trans.position - tool.tool.position;
+        Assert.True(offset.x > 0.1f);
+        Assert.True(new Vector2(offset.x, offset.z).magnitude <= tool.toolRadius * 0.5f + 0.01f);
+        host.Release();
+        host.Wait(0.1f);
+        Assert.True(Singleton<FryingPanController>.Instance.liquidFilling);
+
+        foreach (var (scene, scale) in new[] { ("deco", 0.75f), ("nambi", 0.8f), ("jewsergi", 0.7f), ("obeun", 0.8f) })
+        {
+            host = ToolHost.Kitchen();
+            ToolHost.AddLiquid(0, Color.red);
+            ToolHost.OpenWith(host, scene, 0, 1.2f);
+            Assert.Equal(scale, Food.tableLiquidFood.First(l => l.Object != null).Object.targetAttachScale);
+        }
+    }
+
+    [Fact]
+    public void FullFryingClearsBakingAndFullBakingClearsFrying()
+    {
+        HostRunner host = ToolHost.Kitchen(EumsikJongryu.POTATO);
+        TrayFood(0).Baked = 0.6f;
+        ToolHost.OpenWith(host, "hurai", 0);
+        Singleton<FryingPanController>.Instance.CookingDuration = 0.5f;
+        host.Wait(0.6f);
+        EumsikGakChae potato = Food.tableFood.Single();
+        Assert.Equal(1f, potato.Fryed);
+        Assert.Equal(0f, potato.Baked);
+
+        host = ToolHost.Kitchen(EumsikJongryu.POTATO);
+        TrayFood(0).Fryed = 0.6f;
+        ToolHost.OpenWith(host, "obeun", 0);
+        Singleton<ObeunJojulja>.Instance.CookingDuration = 0.5f;
+        ToolHost.Tap(host, host.ScreenPointOf("obeunBody").Value);
+        host.Wait(2.2f);
+        potato = Food.tableFood.Single();
+        Assert.Equal(1f, potato.Baked);
+        Assert.Equal(0f, potato.Fryed);
+    }
+}

@@ -1,0 +1,177 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The main scene taken to the kitchen with foods (and liquids) on the tray, and the tools opened
+/// from there, for TrayTests and ToolTests.
+/// </summary>
+static class ToolHost
+{
+    public static EumsikJojulja Food { get { return Singleton<EumsikJojulja>.Instance; } }
+    public static SunbanJojulja Tray { get { return Singleton<SunbanJojulja>.Instance; } }
+
+    /// <summary>The given foods on the dining table (one tray plate each), then the kitchen.</summary>
+    public static HostRunner Kitchen(params EumsikJongryu[] foods)
+    {
+        HostRunner host = HostRunner.Start(firstScene: "UI");
+        host.Wait(1f);
+        foreach (EumsikJongryu type in foods)
+            Food.CreateTableFood(Food.CreateFoodInstance(Scenes.Blueprint(type, Color.yellow)), null, new Vector3(0f, 1f, 0.3f), Quaternion.identity, 11);
+        host.Wait(0.5f);
+        host.Do("press moveToJubangButton\nwait 0.1\nrelease\nwait 2.5");
+        return host;
+    }
+
+    /// <summary>A liquid of that colour on tray plate idx, the kitchen table then shown again.</summary>
+    public static LiquidFoodInstance AddLiquid(int idx, Color color)
+    {
+        LiquidFoodInstance liquid = new LiquidFoodInstance(color);
+        Tray.getPlates()[idx].AddLiquidFood(liquid);
+        Singleton<JubangTableController>.Instance.SyncTraySpot();
+        return liquid;
+    }
+
+    public static Vector2 Screen(Vector3 world)
+    {
+        return Singleton<GameCamera>.Instance.getCam().WorldToScreenPoint(world);
+    }
+
+    public static void Drag(HostRunner host, Vector2 from, Vector2 to, float hold = 0.2f)
+    {
+        host.Press(from.x, from.y);
+        host.Wait(hold);
+        for (int i = 1; i <= 8; i++)
+        {
+            host.Move(Mathf.Lerp(from.x, to.x, i / 8f), Mathf.Lerp(from.y, to.y, i / 8f));
+            host.Wait(0.05f);
+        }
+    }
+
+    public static void Tap(HostRunner host, Vector2 p)
+    {
+        host.Press(p.x, p.y);
+        host.Wait(0.1f);
+        host.Release();
+        host.Wait(0.1f);
+    }
+
+    /// <summary>Kitchen plate idx dragged onto the tool's button; waits for the tool and its food.</summary>
+    public static void OpenWith(HostRunner host, string tool, int idx, float settle = 1.5f)
+    {
+        Transform plate = Object.FindObjectsOfType<JubangPlateDrag>().First(p => p.jplateIdx == idx).transform;
+        Drag(host, Screen(plate.position), host.ScreenPointOf(tool + "ToolButton").Value, 0.3f);
+        host.Release();
+        WaitForTool(host, settle);
+    }
+
+    /// <summary>The tool's button held: the tool opens empty.</summary>
+    public static void OpenEmpty(HostRunner host, string tool)
+    {
+        host.Do("press " + tool + "ToolButton\nwait 0.3\nrelease");
+        WaitForTool(host, 1.5f);
+    }
+
+    static void WaitForTool(HostRunner host, float settle)
+    {
+        for (int i = 0; i < 80 && Singleton<GiguJojulja>.Instance == null; i++)
+            host.Wait(0.05f);
+        host.Wait(settle);
+    }
+
+    /// <summary>The tray opened with its button, and the screen point of its middle.</summary>
+    public static Vector2 OpenTray(HostRunner host)
+    {
+        host.Do("press trayRootButton\nwait 0.1\nrelease\nwait 0.6");
+        return Screen(Tray.TrayShelf.position);
+    }
+
+    public static int TrayItems()
+    {
+        return Tray.getPlates().Sum(p => p.GetTrayFoods().Count + p.GetTrayLiquids().Count);
+    }
+}
+
+/// <summary>
+/// The tray shelf and the tools opened from the kitchen (JOBS.md J10, J12): tray plates become
+/// tool food and back.
+/// </summary>
+public class TrayTests
+{
+    [Fact]
+    public void J10_APlateDraggedOntoAToolDropsItsFoodThereAndAHeldButtonOpensItEmpty()
+    {
+        HostRunner host = ToolHost.Kitchen(EumsikJongryu.POTATO);
+        ToolHost.OpenWith(host, "hurai", 0);
+        Assert.Contains("[scene] loaded hurai", host.Output);
+        EumsikGakChae potato = ToolHost.Food.tableFood.Single();
+        Assert.Equal(EumsikJongryu.POTATO, potato.OriginBlueprint.Type);
+        Vector3 pan = Singleton<GiguJojulja>.Instance.spawnPos.position;
+        Assert.True(Vector2.Distance(new Vector2(pan.x, pan.z), new Vector2(potato.Object.trans.position.x, potato.Object.trans.position.z)) < 0.05f);
+        Assert.True(potato.Object.grounded);
+        Assert.Equal(0, ToolHost.TrayItems());
+
+        host = ToolHost.Kitchen(EumsikJongryu.POTATO);
+        ToolHost.OpenEmpty(host, "nambi");
+        Assert.NotNull(Singleton<NambiJojulja>.Instance);
+        Assert.Empty(ToolHost.Food.tableFood);
+        Assert.Equal(1, ToolHost.TrayItems());
+    }
+
+    [Fact]
+    public void J12_TheTrayButtonTogglesTheShelfAndFoodDraggedOntoItGoesOnThePlateNearest()
+    {
+        HostRunner host = ToolHost.Kitchen();
+        ToolHost.OpenEmpty(host, "deco");
+        ToolHost.Tap(host, host.ScreenPointOf("tongParsley").Value);
+        host.Wait(0.5f);
+        Assert.True(ToolHost.Tray.IsClosed);
+        ToolHost.OpenTray(host);
+        Assert.False(ToolHost.Tray.IsClosed);
+
+        // Two of the three parsleys, one after the other, each to the plate it is dropped on.
+        foreach (int plate in new[] { 0, 2 })
+        {
+            EumsikGakChae parsley = ToolHost.Food.tableFood[0];
+            SunbanJubsi spot = ToolHost.Tray.getPlates()[plate];
+            ToolHost.Drag(host, ToolHost.Screen(parsley.Object.trans.position), ToolHost.Screen(spot.transform.position));
+            host.Wait(0.3f);
+            host.Release();
+            host.Wait(0.5f);
+            Assert.Same(parsley, spot.GetTrayFoods().Single().Instance);
+        }
+        Assert.Single(ToolHost.Food.tableFood);
+
+        host.Do("press trayRootButton\nwait 0.1\nrelease\nwait 0.6");
+        Assert.True(ToolHost.Tray.IsClosed);
+    }
+
+    [Fact]
+    public void J12_ALongPressOnALiquidOpensTheTrayAndCarriesItWithTheTableFood()
+    {
+        HostRunner host = ToolHost.Kitchen(EumsikJongryu.POTATO);
+        ToolHost.AddLiquid(0, Color.red);
+        ToolHost.OpenWith(host, "hurai", 0);
+        EumsikGakChae potato = ToolHost.Food.tableFood.Single();
+        LiquidFoodInstance liquid = ToolHost.Food.tableLiquidFood.Single();
+        // The potato is moved aside, off the liquid.
+        ToolHost.Drag(host, ToolHost.Screen(potato.Object.trans.position), ToolHost.Screen(potato.Object.trans.position + new Vector3(0.35f, 0f, 0f)));
+        host.Release();
+        host.Wait(0.5f);
+
+        Vector2 at = ToolHost.Screen(liquid.Object.trans.position);
+        host.Press(at.x, at.y);
+        host.Wait(1.3f);
+        Assert.False(ToolHost.Tray.IsClosed);
+        Assert.Contains(potato.Object, ToolHost.Tray.selFgoGrp);
+        Vector2 tray = ToolHost.Screen(ToolHost.Tray.getPlates()[1].transform.position);
+        ToolHost.Drag(host, at, tray, 0f);
+        host.Wait(0.3f);
+        host.Release();
+        host.Wait(0.5f);
+        Assert.Empty(ToolHost.Food.tableFood);
+        Assert.Empty(ToolHost.Food.tableLiquidFood);
+        Assert.Equal(2, ToolHost.TrayItems());
+        Assert.Contains(ToolHost.Tray.getPlates(), p => p.GetTrayLiquids().Any(l => l.Instance == liquid));
+    }
+}
