@@ -95,6 +95,8 @@ public class HeroineTests
 
         Assert.Contains("[sound] FridgeOpen", host.Do("press congratsGetIt\nwait 0.1\nrelease\nwait 0.1"));
         Assert.Null(host.Find("congratsAdUI"));
+        Assert.False(Singleton<NangJangJojulja>.Instance.IsClosed);
+        Singleton<NangJangJojulja>.Instance.QuickClose();
 
         // Its hide area only closes it.
         Singleton<GuiJojulja>.Instance.ShowCongratsUI();

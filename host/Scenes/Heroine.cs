@@ -130,7 +130,9 @@ public static partial class Scenes
     /// The watch-ad and congrats popups (GameObjects "watchAdUI" and "congratsAdUI" of the shell's
     /// GUI, at (0,100,-9.75), 0.25 before the GUI camera): their components and their two areas
     /// each ("get it" below the middle, "hide" at the right, clear of the gift box and the
-    /// GUI buttons), unless the shell gave them.
+    /// GUI buttons), unless the shell gave them. The congrats "get it" sits in the bottom 15% of
+    /// the screen: the fridge closes on any other press off its front (ads mode 0, the only mode
+    /// with a gift box), and a tap on its front toggles it shut again.
     /// </summary>
     static void PopupParts()
     {
@@ -145,7 +147,7 @@ public static partial class Scenes
         if (congrats != null && congrats.GetComponent<CongratsUI>() == null)
         {
             CongratsUI c = congrats.AddComponent<CongratsUI>();
-            c.getItCol = Box(Go("congratsGetIt", congrats, new Vector3(0f, -0.06f, 0f)), new Vector3(0.12f, 0.04f, 0.01f));
+            c.getItCol = Box(Go("congratsGetIt", congrats, new Vector3(0f, -0.12f, 0f)), new Vector3(0.12f, 0.02f, 0.01f));
             c.hideCol = Box(Go("congratsHide", congrats, new Vector3(0.18f, -0.02f, 0f)), new Vector3(0.04f, 0.04f, 0.01f));
         }
     }

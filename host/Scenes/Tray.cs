@@ -46,10 +46,7 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// The shell's "trayRootButton" becomes the TrayButton; its trayP plays "buttonAnim". The
-    /// shop (a GUIButton, seen through the tray camera) was put for a 60-degree tray camera; it
-    /// comes nearer the middle and smaller, in view of the game camera's 23 to 30 degrees, and
-    /// beyond its near plane (0.3).
+    /// The shell's "trayRootButton" becomes the TrayButton; its trayP plays "buttonAnim".
     /// </summary>
     static partial void UiLinkTray()
     {
@@ -60,20 +57,6 @@ public static partial class Scenes
         Clip(trayP.AddComponent<Animation>(), "buttonAnim", 0.3f);
         trayButton.trayP = trayP.transform;
         Find("SunbanJojulja").GetComponent<SunbanJojulja>().TrayButtonCollider = trayButton.col;
-
-        Transform t = Object.FindObjectOfType<SunbanCamera>().transform;
-        ShopPlace("shopButton", t, 0.5f, 0.05f, 0.1f);
-        ShopPlace("shop", t, 0.51f, 0f, 0f);
-        ShopPlace("shopExitButton", t, 0.49f, 0.075f, 0.13f);
-    }
-
-    static void ShopPlace(string name, Transform cam, float forward, float up, float right)
-    {
-        GameObject go = Find(name);
-        if (go == null)
-            return;
-        go.transform.position = cam.position + cam.forward * forward + cam.up * up + cam.right * right;
-        go.transform.localScale *= 0.5f;
     }
 
     // ---- tool scenes ----
