@@ -18,6 +18,6 @@ public class ShareJojulja : Singleton<ShareJojulja>
         Texture2D shot = new Texture2D(Screen.width, Screen.height);
         shot.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
         shot.Apply();
-        new NativeShare().AddFile(shot, "screenshot.png").Share();
+        ShareSheet.Share(shot, "screenshot.png");
     }
 }

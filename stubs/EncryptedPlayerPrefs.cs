@@ -9,6 +9,4 @@ public static partial class EncryptedPlayerPrefs
 
     public static int GetInt(string key, int defaultValue = 0) => PlayerPrefs.GetInt(key, defaultValue);
     public static void SetInt(string key, int value) => PlayerPrefs.SetInt(key, value);
-    public static bool HasKey(string key) => PlayerPrefs.HasKey(key);
-    public static void DeleteKey(string key) => PlayerPrefs.DeleteKey(key);
 }

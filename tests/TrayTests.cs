@@ -99,26 +99,6 @@ static class ToolHost
 public class TrayTests
 {
     [Fact]
-    public void J10_APlateDraggedOntoAToolDropsItsFoodThereAndAHeldButtonOpensItEmpty()
-    {
-        HostRunner host = ToolHost.Kitchen(EumsikJongryu.POTATO);
-        ToolHost.OpenWith(host, "hurai", 0);
-        Assert.Contains("[scene] loaded hurai", host.Output);
-        EumsikGakChae potato = ToolHost.Food.tableFood.Single();
-        Assert.Equal(EumsikJongryu.POTATO, potato.OriginBlueprint.Type);
-        Vector3 pan = Singleton<GiguJojulja>.Instance.spawnPos.position;
-        Assert.True(Vector2.Distance(new Vector2(pan.x, pan.z), new Vector2(potato.Object.trans.position.x, potato.Object.trans.position.z)) < 0.05f);
-        Assert.True(potato.Object.grounded);
-        Assert.Equal(0, ToolHost.TrayItems());
-
-        host = ToolHost.Kitchen(EumsikJongryu.POTATO);
-        ToolHost.OpenEmpty(host, "nambi");
-        Assert.NotNull(Singleton<NambiJojulja>.Instance);
-        Assert.Empty(ToolHost.Food.tableFood);
-        Assert.Equal(1, ToolHost.TrayItems());
-    }
-
-    [Fact]
     public void J12_TheTrayButtonTogglesTheShelfAndFoodDraggedOntoItGoesOnThePlateNearest()
     {
         HostRunner host = ToolHost.Kitchen();

@@ -10,21 +10,11 @@ namespace UnityEngine.Advertisements
     public partial class ShowOptions
     {
         public Action<ShowResult> resultCallback { get; set; }
-        public string gamerSid { get; set; }
     }
 
     public static partial class Advertisement
     {
-        public static bool isInitialized { get; private set; }
-        public static bool isSupported => true;
-        public static bool isShowing => false;
-        public static void Initialize(string gameId) => Initialize(gameId, false);
-        public static void Initialize(string gameId, bool testMode) { isInitialized = true; }
-        public static bool IsReady() => true;
         public static bool IsReady(string placementId) => true;
-        public static void Show() => Show(null, null);
-        public static void Show(string placementId) => Show(placementId, null);
-        public static void Show(ShowOptions showOptions) => Show(null, showOptions);
         public static void Show(string placementId, ShowOptions showOptions)
         {
             Engine.Print("[ad] rewarded video");

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's AudioSource and AudioClip (the real engine is not here): nothing is heard;
-// Play/PlayOneShot print "[sound] CLIPNAME" through Engine.Print, and isPlaying follows the clip length
+// Play prints "[sound] CLIPNAME" through Engine.Print, and isPlaying follows the clip length
 // on Time.time (looping sources keep playing until Stop).
 namespace UnityEngine
 {
@@ -17,7 +17,6 @@ namespace UnityEngine
         public float volume = 1f;
         public float pitch = 1f;
         public bool loop;
-        public bool mute;
         bool m_Playing;
         float m_Start;
 
@@ -31,10 +30,6 @@ namespace UnityEngine
                 return p > 0f && (Time.time - m_Start) * p < clip.length;
             }
         }
-        public float time
-        {
-            get { if (!isPlaying) return 0f; float t = (Time.time - m_Start) * System.Math.Abs(pitch); return loop && clip.length > 0f ? t % clip.length : t; }
-        }
 
         public void Play()
         {
@@ -42,19 +37,6 @@ namespace UnityEngine
             m_Playing = true; m_Start = Time.time;
             Engine.Print("[sound] " + clip.name);
         }
-        public void Play(ulong delay) => Play();
         public void Stop() { m_Playing = false; }
-        public void Pause() { m_Playing = false; }
-        public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
-        public void PlayOneShot(AudioClip clip, float volumeScale)
-        {
-            if ((Object)clip == (Object)null) return;
-            Engine.Print("[sound] " + clip.name);
-        }
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
-        {
-            if ((Object)clip == (Object)null) return;
-            Engine.Print("[sound] " + clip.name);
-        }
     }
 }

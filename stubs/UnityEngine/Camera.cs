@@ -1,9 +1,8 @@
-// Stand-in for UnityEngine's Camera (the real engine is not here): Unity's projection and the
+// Stand-in for UnityEngine's Camera (the real engine is not here): Unity's perspective projection and the
 // screen/viewport/world conversions. The camera looks down +z of its transform; view space is
 // right-handed with -z forward; screen (0,0) is bottom-left, z of screen/viewport points is the
 // distance in front of the camera (world units).
 using System;
-using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
@@ -13,19 +12,12 @@ namespace UnityEngine
         public float fieldOfView = 60f;
         public float nearClipPlane = 0.3f;
         public float farClipPlane = 1000f;
-        public bool orthographic;
-        public float orthographicSize = 5f;
         public float depth;
-        public int cullingMask = -1;
         Rect m_Rect = new Rect(0, 0, 1, 1);
-        float m_Aspect = -1f;
-        bool m_CustomProjection;
-        Matrix4x4 m_Projection;
 
         /// <summary>Enabled cameras on active objects, ordered by depth.</summary>
         public static Camera[] allCameras =>
             Object.FindObjectsOfType<Camera>().Where(c => c.isActiveAndEnabled).OrderBy(c => c.depth).ToArray();
-        public static int allCamerasCount => allCameras.Length;
 
         /// <summary>The first enabled camera tagged "MainCamera" (the stand-in falls back to the first enabled camera).</summary>
         public static Camera main
@@ -51,36 +43,16 @@ namespace UnityEngine
         public Rect pixelRect
         {
             get { float w = Screen.width, h = Screen.height; return new Rect(m_Rect.x * w, m_Rect.y * h, m_Rect.width * w, m_Rect.height * h); }
-            set { float w = Screen.width, h = Screen.height; rect = new Rect(value.x / w, value.y / h, value.width / w, value.height / h); }
         }
-        public int pixelWidth => (int)Math.Round(pixelRect.width);
-        public int pixelHeight => (int)Math.Round(pixelRect.height);
         public float aspect
         {
-            get { if (m_Aspect > 0f) return m_Aspect; var r = pixelRect; return r.height > 0f ? r.width / r.height : 1f; }
-            set => m_Aspect = value;
+            get { var r = pixelRect; return r.height > 0f ? r.width / r.height : 1f; }
         }
-        public void ResetAspect() { m_Aspect = -1f; }
 
-        public Matrix4x4 projectionMatrix
-        {
-            get
-            {
-                if (m_CustomProjection) return m_Projection;
-                if (orthographic)
-                {
-                    float hw = orthographicSize * aspect;
-                    return Matrix4x4.Ortho(-hw, hw, -orthographicSize, orthographicSize, nearClipPlane, farClipPlane);
-                }
-                return Matrix4x4.Perspective(fieldOfView, aspect, nearClipPlane, farClipPlane);
-            }
-            set { m_Projection = value; m_CustomProjection = true; }
-        }
-        public void ResetProjectionMatrix() { m_CustomProjection = false; }
+        public Matrix4x4 projectionMatrix => Matrix4x4.Perspective(fieldOfView, aspect, nearClipPlane, farClipPlane);
 
         /// <summary>World to view space (ignores the transform's scale, like Unity's camera).</summary>
         public Matrix4x4 worldToCameraMatrix => Matrix4x4.Scale(new Vector3(1, 1, -1)) * Matrix4x4.TRS(transform.position, transform.rotation, Vector3.one).inverse;
-        public Matrix4x4 cameraToWorldMatrix => worldToCameraMatrix.inverse;
 
         // ---- conversions (all through these two helpers so they agree exactly) ----
         // world -> (viewport x, viewport y, depth in front of the camera)
@@ -98,11 +70,6 @@ namespace UnityEngine
         {
             float nx = vx * 2f - 1f, ny = vy * 2f - 1f;
             Matrix4x4 inv = projectionMatrix.inverse;
-            if (orthographic && !m_CustomProjection)
-            {
-                Vector4 q = inv * new Vector4(nx, ny, 0f, 1f);
-                return new Vector3(q.x / q.w, q.y / q.w, d);
-            }
             Vector4 h = inv * new Vector4(nx, ny, -1f, 1f); // point on the near plane, view space
             Vector3 dir = new Vector3(h.x / h.w, h.y / h.w, h.z / h.w);
             float s = d / -dir.z;
@@ -110,7 +77,6 @@ namespace UnityEngine
         }
         Vector3 LocalToWorld(Vector3 local) => transform.position + transform.rotation * local;
 
-        public Vector3 WorldToViewportPoint(Vector3 position) => WorldToViewportRaw(position);
         public Vector3 WorldToScreenPoint(Vector3 position) => ViewportToScreenPoint(WorldToViewportRaw(position));
         public Vector3 ViewportToWorldPoint(Vector3 position) => LocalToWorld(ViewportToLocal(position.x, position.y, position.z));
         public Vector3 ScreenToWorldPoint(Vector3 position) => ViewportToWorldPoint(ScreenToViewportPoint(position));
@@ -125,12 +91,11 @@ namespace UnityEngine
             return new Vector3(r.x + position.x * r.width, r.y + position.y * r.height, position.z);
         }
 
-        /// <summary>Ray from the near plane through the viewport point (perspective: from the camera position's direction).</summary>
+        /// <summary>Ray from the near plane through the viewport point (in the direction from the camera position).</summary>
         public Ray ViewportPointToRay(Vector3 position)
         {
             Vector3 near = ViewportToLocal(position.x, position.y, nearClipPlane);
             Vector3 origin = LocalToWorld(near);
-            if (orthographic && !m_CustomProjection) return new Ray(origin, transform.rotation * Vector3.forward);
             return new Ray(origin, transform.rotation * near);
         }
         public Ray ScreenPointToRay(Vector3 position) => ViewportPointToRay(ScreenToViewportPoint(position));

@@ -1,7 +1,5 @@
 // Stand-in for UnityEngine's Component (the real engine is not here): something attached to a
 // GameObject; name, transform and the GetComponent family forward to its GameObject.
-using System;
-
 namespace UnityEngine
 {
     public partial class Component : Object
@@ -13,8 +11,6 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return m_GameObject; } }
         public Transform transform { get { return m_GameObject?.m_Transform; } }
-        public string tag { get { return m_GameObject.m_Tag; } set { m_GameObject.m_Tag = value; } }
-        public bool CompareTag(string tag) { return m_GameObject.m_Tag == tag; }
 
         internal override string GetNameInternal() { return m_GameObject != null ? m_GameObject.m_Name : m_Name; }
         internal override void SetNameInternal(string value)
@@ -30,13 +26,8 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
-        public Component[] GetComponents(Type type) { return m_GameObject.GetComponents(type); }
-        public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(false); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(false); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
+        public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
+        public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
     }
 }

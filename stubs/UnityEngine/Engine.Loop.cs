@@ -1,5 +1,5 @@
 // The engine stand-in's player loop (not a Unity API): the lifecycle messages, the frame order
-// (input, Start, FixedUpdate + Physics.Simulate in 0.02 s steps, Update, coroutines and Invoke,
+// (input, Start, FixedUpdate + Physics.Simulate in 0.02 s steps, Update, coroutines,
 // LateUpdate, end-of-frame coroutines, destroys, scene loads) and scene loading, as Unity documents them.
 using System;
 using System.Collections;
@@ -24,9 +24,6 @@ namespace UnityEngine
         static readonly List<LoadRequest> s_PendingLoads = new List<LoadRequest>();
         static readonly List<AsyncOperation> s_AsyncLoads = new List<AsyncOperation>();
 
-        sealed class InvokeEntry { public MonoBehaviour mb; public string method; public double due; public float repeat; public int frame; public bool dead; }
-        static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
-
         static void ResetWorld()
         {
             foreach (GameObject go in s_GameObjects)
@@ -43,7 +40,6 @@ namespace UnityEngine
             s_DestroyQueue.Clear();
             s_PendingLoads.Clear();
             s_AsyncLoads.Clear();
-            s_Invokes.Clear();
         }
 
         internal static void RemoveRef<T>(List<T> list, T item) where T : class
@@ -60,8 +56,7 @@ namespace UnityEngine
             if (e is System.Reflection.TargetInvocationException tie && tie.InnerException != null) e = tie.InnerException;
             Exceptions.Add(e);
             Print(e.GetType().Name + ": " + e.Message);
-            if (Echo) Console.Error.WriteLine(e.StackTrace);
-            if (ThrowExceptions) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e).Throw();
+            Console.Error.WriteLine(e.StackTrace);
         }
 
         internal static void Call(Func<object, object> f, object target)
@@ -219,7 +214,7 @@ namespace UnityEngine
                 if (c.m_Messages != null && !c.m_GameObject.m_IsAsset)
                 {
                     Deactivate(c);
-                    if (c is MonoBehaviour mb) { StopCoroutines(mb, null); CancelInvoke(mb, null); }
+                    if (c is MonoBehaviour mb) StopCoroutines(mb, null);
                     if (c.m_Awoken) Call(c.m_Messages.OnDestroy, c);
                 }
                 c.m_Destroyed = true;
@@ -246,7 +241,7 @@ namespace UnityEngine
                 {
                     if (c.m_Messages == null) continue;
                     Deactivate(c);
-                    if (c is MonoBehaviour mb) { StopCoroutines(mb, null); CancelInvoke(mb, null); }
+                    if (c is MonoBehaviour mb) StopCoroutines(mb, null);
                 }
             }
             foreach (GameObject g in list)
@@ -290,8 +285,7 @@ namespace UnityEngine
                 Print("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { m_Owner = owner, m_Root = routine, m_MethodName = methodName };
-            c.m_Stack.Push(routine);
+            var c = new Coroutine { m_Owner = owner, m_Routine = routine, m_MethodName = methodName };
             s_Coroutines.Add(c);
             Step(c);
             return c;
@@ -309,47 +303,17 @@ namespace UnityEngine
 
         static void Step(Coroutine c)
         {
-            while (!c.m_Done)
-            {
-                IEnumerator top = c.m_Stack.Peek();
-                bool more;
-                try { more = top.MoveNext(); }
-                catch (Exception e) { c.m_Done = true; s_Dirty = true; ReportException(e); return; }
-                if (c.m_Done) return;
-                if (!more)
-                {
-                    c.m_Stack.Pop();
-                    if (c.m_Stack.Count == 0) { c.m_Done = true; s_Dirty = true; ResumeWaiters(c); return; }
-                    continue;
-                }
-                object y = top.Current;
-                c.m_YieldFrame = Time.s_FrameCount;
-                if (y is IEnumerator nested && !(y is Coroutine)) { c.m_Stack.Push(nested); continue; }
-                if (y is WaitForSeconds w) { c.m_Wait = Coroutine.Wait.Seconds; c.m_ReadyTime = Time.s_Time + w.m_Seconds; }
-                else if (y is WaitForEndOfFrame) { c.m_Wait = Coroutine.Wait.EndOfFrame; c.m_ReadyFrame = s_InEndOfFrame || !s_InFrame ? Time.s_FrameCount + 1 : Time.s_FrameCount; }
-                else if (y is WaitForFixedUpdate) c.m_Wait = Coroutine.Wait.Fixed;
-                else if (y is Coroutine other) { c.m_Wait = Coroutine.Wait.Routine; c.m_WaitRoutine = other; }
-                else if (y is AsyncOperation op) { c.m_Wait = Coroutine.Wait.Async; c.m_WaitAsync = op; }
-                else { c.m_Wait = Coroutine.Wait.Frame; c.m_ReadyFrame = Time.s_FrameCount + 1; }
-                return;
-            }
-        }
-
-        // a coroutine that yielded this one goes on at once when it ends (as in Unity)
-        static void ResumeWaiters(Coroutine done)
-        {
-            for (int i = 0; i < s_Coroutines.Count; i++)
-            {
-                Coroutine w = s_Coroutines[i];
-                if (!w.m_Done && w.m_Wait == Coroutine.Wait.Routine && ReferenceEquals(w.m_WaitRoutine, done)
-                    && s_InFrame && OwnerAlive(w))
-                {
-                    w.m_WaitRoutine = null;
-                    w.m_Wait = Coroutine.Wait.Frame;
-                    w.m_ReadyFrame = int.MaxValue;
-                    Step(w);
-                }
-            }
+            if (c.m_Done) return;
+            bool more;
+            try { more = c.m_Routine.MoveNext(); }
+            catch (Exception e) { c.m_Done = true; s_Dirty = true; ReportException(e); return; }
+            if (c.m_Done) return;
+            if (!more) { c.m_Done = true; s_Dirty = true; return; }
+            object y = c.m_Routine.Current;
+            c.m_YieldFrame = Time.s_FrameCount;
+            if (y is WaitForSeconds w) { c.m_Wait = Coroutine.Wait.Seconds; c.m_ReadyTime = Time.s_Time + w.m_Seconds; }
+            else if (y is WaitForEndOfFrame) { c.m_Wait = Coroutine.Wait.EndOfFrame; c.m_ReadyFrame = s_InEndOfFrame || !s_InFrame ? Time.s_FrameCount + 1 : Time.s_FrameCount; }
+            else { c.m_Wait = Coroutine.Wait.Frame; c.m_ReadyFrame = Time.s_FrameCount + 1; }
         }
 
         static bool OwnerAlive(Coroutine c)
@@ -371,51 +335,11 @@ namespace UnityEngine
                 {
                     case Coroutine.Wait.Frame: ready = kind == Coroutine.Wait.Frame && Time.s_FrameCount >= c.m_ReadyFrame; break;
                     case Coroutine.Wait.Seconds: ready = kind == Coroutine.Wait.Frame && Time.s_FrameCount > c.m_YieldFrame && Time.s_Time + 1e-5 >= c.m_ReadyTime; break;
-                    case Coroutine.Wait.Routine: ready = kind == Coroutine.Wait.Frame && (c.m_WaitRoutine == null || c.m_WaitRoutine.m_Done); break;
-                    case Coroutine.Wait.Async: ready = kind == Coroutine.Wait.Frame && (c.m_WaitAsync == null || c.m_WaitAsync.m_IsDone); break;
                     case Coroutine.Wait.EndOfFrame: ready = kind == Coroutine.Wait.EndOfFrame && Time.s_FrameCount >= c.m_ReadyFrame; break;
-                    default: ready = kind == Coroutine.Wait.Fixed; break;
+                    default: ready = false; break;
                 }
                 if (ready) Step(c);
             }
-        }
-
-        // ---- Invoke ----
-
-        internal static void AddInvoke(MonoBehaviour mb, string method, float time, float repeat)
-        {
-            s_Invokes.Add(new InvokeEntry { mb = mb, method = method, due = Time.s_Time + Math.Max(0f, time), repeat = repeat, frame = Time.s_FrameCount });
-        }
-
-        internal static void CancelInvoke(MonoBehaviour mb, string method)
-        {
-            foreach (InvokeEntry e in s_Invokes)
-                if (ReferenceEquals(e.mb, mb) && (method == null || e.method == method)) e.dead = true;
-        }
-
-        internal static bool IsInvoking(MonoBehaviour mb, string method)
-        {
-            foreach (InvokeEntry e in s_Invokes)
-                if (!e.dead && ReferenceEquals(e.mb, mb) && e.method == method) return true;
-            return false;
-        }
-
-        static void InvokePass()
-        {
-            int n = s_Invokes.Count;
-            for (int i = 0; i < n; i++)
-            {
-                InvokeEntry e = s_Invokes[i];
-                if (e.dead) continue;
-                if (e.mb.m_Destroyed) { e.dead = true; continue; }
-                if (Time.s_FrameCount <= e.frame || Time.s_Time + 1e-5 < e.due) continue;
-                var m = MonoBehaviour.FindMethod(e.mb.GetType(), e.method, false);
-                if (e.repeat > 0) e.due += e.repeat; else e.dead = true;
-                if (m == null) { Print("Trying to Invoke method: " + e.mb.GetType().Name + "." + e.method + " couldn't be called."); e.dead = true; continue; }
-                if (!e.mb.m_GameObject.m_ActiveInHierarchy) continue;
-                try { m.Invoke(e.mb, null); } catch (Exception ex) { ReportException(ex); }
-            }
-            s_Invokes.RemoveAll(x => x.dead);
         }
 
         // ---- the frame ----
@@ -450,17 +374,16 @@ namespace UnityEngine
         static readonly Func<MessageSet, Func<object, object>> s_PickLate = m => m.LateUpdate;
 
         /// <summary>One frame of 1/60 s: input, Start, FixedUpdate + Physics.Simulate per 0.02 s step,
-        /// Update, coroutines and Invoke, LateUpdate, end-of-frame coroutines, destroys, scene loads.</summary>
+        /// Update, coroutines, LateUpdate, end-of-frame coroutines, destroys, scene loads.</summary>
         public static void Frame()
         {
             if (s_InFrame) throw new InvalidOperationException("Engine.Frame called inside a frame");
             s_InFrame = true;
             try
             {
-                float dt = Time.FrameSeconds * Time.s_TimeScale;
+                float dt = Time.FrameSeconds;
                 Time.s_FrameCount++;
                 Time.s_Time += dt;
-                Time.s_Unscaled += Time.FrameSeconds;
                 Input.BeginFrame();
                 StartPass();
 
@@ -475,7 +398,6 @@ namespace UnityEngine
                     {
                         MessagePass(s_PickFixed);
                         try { Physics.Simulate(fdt); } catch (Exception e) { ReportException(e); }
-                        CoroutinePass(Coroutine.Wait.Fixed);
                     }
                     finally { Time.s_InFixedStep = false; }
                 }
@@ -483,7 +405,6 @@ namespace UnityEngine
                 StartPass();
                 MessagePass(s_PickUpdate);
                 CoroutinePass(Coroutine.Wait.Frame);
-                InvokePass();
                 StartPass();
                 MessagePass(s_PickLate);
                 s_InEndOfFrame = true;
@@ -521,10 +442,10 @@ namespace UnityEngine
             else DoLoad(name, additive);
         }
 
-        internal static AsyncOperation RequestLoadAsync(string name, bool additive)
+        internal static AsyncOperation RequestLoadAsync(string name)
         {
             if (!CheckScene(name)) return null;
-            var op = new AsyncOperation { m_Scene = name, m_Additive = additive };
+            var op = new AsyncOperation { m_Scene = name };
             s_AsyncLoads.Add(op);
             return op;
         }
@@ -540,7 +461,7 @@ namespace UnityEngine
                 else if (op.allowSceneActivation)
                 {
                     s_AsyncLoads.Remove(op);
-                    DoLoad(op.m_Scene, op.m_Additive);
+                    DoLoad(op.m_Scene, false);
                     op.m_Progress = 1f;
                     op.m_IsDone = true;
                 }
@@ -559,8 +480,6 @@ namespace UnityEngine
                     foreach (GameObject go in s_GameObjects.ToArray())
                         if (!go.m_Destroyed && go.m_Transform.m_Parent is null && !go.m_DontDestroy && !go.m_IsAsset)
                             DestroyNow(go);
-                    Application.s_LoadedLevelName = name;
-                    Time.s_LevelLoadTime = Time.s_Time;
                 }
                 s_Pending = new List<Component>();
                 s_Deferring = true;

@@ -15,19 +15,13 @@ namespace UnityEngine
         /// <summary>Exceptions thrown by scripts (each also printed as `Type: message`, like Unity's console).</summary>
         public static readonly List<Exception> Exceptions = new List<Exception>();
 
-        /// <summary>Write printed lines to the console too (default true).</summary>
-        public static bool Echo = true;
-
-        /// <summary>Rethrow script exceptions instead of logging them and going on (Unity goes on).</summary>
-        public static bool ThrowExceptions = false;
-
         /// <summary>The viewer watches the next rewarded video to its end (read by the Unity Ads stand-in).</summary>
         public static bool AdWatchNext;
 
         /// <summary>Set by Application.Quit: Run stops running frames.</summary>
         public static bool QuitRequested { get; private set; }
 
-        /// <summary>The folder holding PlayerPrefs (also Application.persistentDataPath).</summary>
+        /// <summary>The folder holding PlayerPrefs.</summary>
         public static string DataDir { get; private set; }
 
         static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
@@ -47,23 +41,16 @@ namespace UnityEngine
             Exceptions.Clear();
             AdWatchNext = false;
             QuitRequested = false;
-            Application.s_LoadedLevelName = "";
             Resources.s_Assets.Clear();
             DataDir = Path.GetFullPath(dataDir ?? Path.Combine(Path.GetTempPath(), "unity-standin-" + Guid.NewGuid().ToString("N")));
             Directory.CreateDirectory(DataDir);
             PlayerPrefs.Load(DataDir);
-            ResetMath();
         }
-
-        // other stand-in areas with static state may implement this (e.g. in Engine.Math.cs)
-        static partial void ResetMath();
 
         /// <summary>`build` creates the scene's GameObjects; Awake/OnEnable reach them after it returns.</summary>
         public static void RegisterScene(string name, Action build) { s_Scenes[name] = build; }
 
         public static bool HasScene(string name) { return name != null && s_Scenes.ContainsKey(name); }
-
-        public static IEnumerable<string> SceneNames { get { return s_Scenes.Keys; } }
 
         /// <summary>= Application.LoadLevel: at once between frames, at the end of the frame during one.</summary>
         public static void LoadScene(string name) { RequestLoad(name, false); }
@@ -87,7 +74,7 @@ namespace UnityEngine
         public static void Print(string line)
         {
             Output.Add(line);
-            if (Echo) Console.WriteLine(line);
+            Console.WriteLine(line);
         }
 
         /// <summary>One finger (screen pixels, origin bottom left); stays as set until changed. Each
@@ -98,7 +85,7 @@ namespace UnityEngine
         public static bool FingerDown { get { return Input.FingerDownQueued; } }
         public static Vector2 FingerPosition { get { return Input.FingerPosQueued; } }
 
-        /// <summary>The key is down during the next frame only (GetKeyDown/GetKey true then).</summary>
+        /// <summary>The key is down during the next frame only (GetKeyDown true then).</summary>
         public static void PressKey(KeyCode key) { Input.PressKey(key); }
 
         /// <summary>An asset Resources.Load finds by that path. A GameObject becomes a prefab (MakePrefab).</summary>

@@ -16,7 +16,7 @@ namespace UnityEngine
         static Touch[] s_Touches = new Touch[0];
         static bool s_MouseDown, s_MouseUp;
         static readonly HashSet<KeyCode> s_PendingKeys = new HashSet<KeyCode>();
-        static HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>(), s_KeysUp = new HashSet<KeyCode>();
+        static HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
 
         internal static void Reset()
         {
@@ -27,7 +27,6 @@ namespace UnityEngine
             s_MouseDown = s_MouseUp = false;
             s_PendingKeys.Clear();
             s_KeysDown = new HashSet<KeyCode>();
-            s_KeysUp = new HashSet<KeyCode>();
         }
 
         internal static void Feed(bool down, Vector2 pos)
@@ -63,20 +62,14 @@ namespace UnityEngine
                 TouchPhase phase = s_MouseDown ? TouchPhase.Began : s_MouseUp ? TouchPhase.Ended
                     : (s_FingerPos != lastPos ? TouchPhase.Moved : TouchPhase.Stationary);
                 s_Touches = new[] { new Touch {
-                    fingerId = 0, position = s_FingerPos, rawPosition = s_FingerPos,
-                    deltaPosition = phase == TouchPhase.Began ? Vector2.zero : s_FingerPos - lastPos,
-                    deltaTime = Time.deltaTime, tapCount = 1, phase = phase } };
+                    fingerId = 0, position = s_FingerPos, phase = phase } };
             }
-            s_KeysUp = s_KeysDown;
             s_KeysDown = new HashSet<KeyCode>(s_PendingKeys);
             s_PendingKeys.Clear();
         }
 
         public static int touchCount { get { return s_Touches.Length; } }
         public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
-        public static Touch GetTouch(int index) { return s_Touches[index]; }
-        public static bool touchSupported { get { return true; } }
-        public static bool multiTouchEnabled { get; set; } = true;
 
         public static Vector3 mousePosition { get { return new Vector3(s_FingerPos.x, s_FingerPos.y, 0f); } }
         public static bool GetMouseButton(int button) { return button == 0 && s_FingerDown; }
@@ -84,8 +77,5 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) { return button == 0 && s_MouseUp; }
 
         public static bool GetKeyDown(KeyCode key) { return s_KeysDown.Contains(key); }
-        public static bool GetKey(KeyCode key) { return s_KeysDown.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return s_KeysUp.Contains(key); }
-        public static bool anyKeyDown { get { return s_KeysDown.Count > 0 || s_MouseDown; } }
     }
 }

@@ -2,7 +2,6 @@
 // Start, Update, ...), found once per type by reflection, on the class or its bases, at any access
 // level, and compiled into fast delegates.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using System.Reflection;

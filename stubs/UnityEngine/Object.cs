@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's Object (the real engine is not here): the base of every engine object and
-// asset. A destroyed object compares equal to null (overloaded ==, Equals, implicit bool); Destroy takes
+// asset. A destroyed object compares equal to null (overloaded ==, Equals); Destroy takes
 // effect at the end of the frame; DontDestroyOnLoad keeps a root GameObject across LoadLevel;
 // FindObjectOfType/FindObjectsOfType look through the live, active GameObjects.
 using System;
@@ -24,8 +24,6 @@ namespace UnityEngine
         internal virtual string GetNameInternal() { return m_Name; }
         internal virtual void SetNameInternal(string value) { m_Name = value ?? ""; }
 
-        public int GetInstanceID() { return m_InstanceId; }
-
         static bool IsNullLike(Object o) { return o is null || o.m_Destroyed; }
 
         public static bool operator ==(Object x, Object y)
@@ -37,8 +35,6 @@ namespace UnityEngine
         }
 
         public static bool operator !=(Object x, Object y) { return !(x == y); }
-
-        public static implicit operator bool(Object exists) { return !IsNullLike(exists); }
 
         public override bool Equals(object other)
         {
@@ -54,19 +50,11 @@ namespace UnityEngine
             return IsNullLike(this) ? "null" : name + " (" + GetType().FullName + ")";
         }
 
-        // Destroy: removes the object at the end of the current frame (or after t seconds).
-        public static void Destroy(Object obj) { Destroy(obj, 0f); }
-
-        public static void Destroy(Object obj, float t)
+        // Destroy: removes the object at the end of the current frame.
+        public static void Destroy(Object obj)
         {
             if (IsNullLike(obj)) return;
-            Engine.QueueDestroy(obj, t);
-        }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            if (IsNullLike(obj)) return;
-            Engine.DestroyNow(obj);
+            Engine.QueueDestroy(obj, 0f);
         }
 
         public static void DontDestroyOnLoad(Object target)
@@ -108,19 +96,6 @@ namespace UnityEngine
                 if (go is T g) list.Add(g);
                 foreach (Component c in go.m_Components)
                     if (!c.m_Destroyed && c is T t) list.Add(t);
-            }
-            return list.ToArray();
-        }
-
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            var list = new List<Object>();
-            foreach (GameObject go in Engine.s_GameObjects)
-            {
-                if (!go.IsLiveActive) continue;
-                if (type.IsInstanceOfType(go)) list.Add(go);
-                foreach (Component c in go.m_Components)
-                    if (!c.m_Destroyed && type.IsInstanceOfType(c)) list.Add(c);
             }
             return list.ToArray();
         }

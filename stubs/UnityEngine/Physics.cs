@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine's Physics (the real engine is not here): exact raycasts over the live
-// colliders and a plain Rigidbody integrator (gravity, forces, drag, constraints; no collision solver).
-using System;
+// colliders and a plain Rigidbody integrator (gravity, forces, position constraints; no collision solver).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -10,10 +9,7 @@ namespace UnityEngine
     {
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
         public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
-        public static bool queriesHitTriggers = true;
-        public static bool queriesHitBackfaces = false;
 
         /// <summary>All hits along the ray, nearest first (Unity leaves the order unspecified).</summary>
         public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
@@ -22,25 +18,16 @@ namespace UnityEngine
             foreach (var c in Object.FindObjectsOfType<Collider>())
             {
                 if (!c.CanHit || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
-                if (c.isTrigger && !queriesHitTriggers) continue;
                 if (c.Raycast(ray, out RaycastHit h, maxDistance)) hits.Add(h);
             }
             return hits.OrderBy(h => h.distance).ToArray();
         }
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-            => RaycastAll(new Ray(origin, direction), maxDistance, layerMask);
-
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
         {
             var all = RaycastAll(ray, maxDistance, layerMask);
             hitInfo = all.Length > 0 ? all[0] : default(RaycastHit);
             return all.Length > 0;
         }
-        public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => Raycast(ray, out _, maxDistance, layerMask);
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-            => Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-            => Raycast(new Ray(origin, direction), out _, maxDistance, layerMask);
 
         /// <summary>One fixed step for every active Rigidbody (called by the engine loop, as Unity's Physics.Simulate).</summary>
         public static void Simulate(float step)

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's PlayerPrefs (the real engine is not here): saved ints, floats and strings,
+// Stand-in for UnityEngine's PlayerPrefs (the real engine is not here): saved ints and strings,
 // kept in the file PlayerPrefs.txt in the engine's data folder (Engine.DataDir) so they last between
 // runs. Every change is written through at once.
 using System;
@@ -25,7 +25,6 @@ namespace UnityEngine
                 if (p.Length != 3) continue;
                 string key = Unescape(p[1]), val = Unescape(p[2]);
                 if (p[0] == "i" && int.TryParse(val, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i)) s_Values[key] = i;
-                else if (p[0] == "f" && float.TryParse(val, NumberStyles.Float, CultureInfo.InvariantCulture, out float f)) s_Values[key] = f;
                 else if (p[0] == "s") s_Values[key] = val;
             }
         }
@@ -55,32 +54,14 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
 
-        public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue)
         {
             return s_Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
         }
 
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue)
-        {
-            return s_Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-        }
-
-        public static string GetString(string key) { return GetString(key, ""); }
-        public static string GetString(string key, string defaultValue)
-        {
-            return s_Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
-        }
-
         public static bool HasKey(string key) { return s_Values.ContainsKey(key); }
-
-        public static void DeleteKey(string key) { if (s_Values.Remove(key)) Save(); }
-
-        public static void DeleteAll() { s_Values.Clear(); Save(); }
 
         public static void Save()
         {
@@ -88,9 +69,8 @@ namespace UnityEngine
             var sb = new StringBuilder();
             foreach (var kv in s_Values)
             {
-                string type = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
-                string val = kv.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture)
-                    : Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
+                string type = kv.Value is int ? "i" : "s";
+                string val = Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
                 sb.Append(type).Append('\t').Append(Escape(kv.Key)).Append('\t').Append(Escape(val)).Append('\n');
             }
             Directory.CreateDirectory(Path.GetDirectoryName(s_File));

@@ -1,7 +1,5 @@
 // Stand-in for UnityEngine.Random (the real engine is not here): xorshift128 generator like Unity's,
 // seeded by InitState; starts from a fixed seed so host runs are repeatable (Unity seeds randomly).
-using System;
-
 namespace UnityEngine
 {
     public static partial class Random
@@ -30,48 +28,5 @@ namespace UnityEngine
 
         /// <summary>Float in [min,max] (inclusive).</summary>
         public static float Range(float min, float max) => min + (max - min) * value;
-
-        /// <summary>Int in [min,max) (max exclusive); returns min when max == min.</summary>
-        public static int Range(int min, int max)
-        {
-            if (min == max) return min;
-            if (max < min) return min - (int)(Next() % (uint)(min - max)); // (max, min]
-            return min + (int)(Next() % (uint)(max - min));
-        }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                while (true)
-                {
-                    var v = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-                    if (v.sqrMagnitude <= 1f) return v;
-                }
-            }
-        }
-        public static Vector3 insideUnitSphere
-        {
-            get
-            {
-                while (true)
-                {
-                    var v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-                    if (v.sqrMagnitude <= 1f) return v;
-                }
-            }
-        }
-        public static Vector3 onUnitSphere
-        {
-            get
-            {
-                while (true)
-                {
-                    var v = insideUnitSphere;
-                    float m = v.magnitude;
-                    if (m > 1e-4f) return v / m;
-                }
-            }
-        }
     }
 }

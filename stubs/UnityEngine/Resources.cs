@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine's Resources (the real engine is not here): assets loaded by path from what
 // the host registered with Engine.RegisterResource (blank art, prefabs).
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -9,17 +8,10 @@ namespace UnityEngine
     {
         internal static readonly Dictionary<string, Object> s_Assets = new Dictionary<string, Object>();
 
-        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
-
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
-
-        public static Object Load(string path, Type systemTypeInstance)
+        public static T Load<T>(string path) where T : Object
         {
             if (path == null || !s_Assets.TryGetValue(path, out Object asset) || asset == null) return null;
-            if (systemTypeInstance.IsInstanceOfType(asset)) return asset;
-            if (asset is GameObject go && typeof(Component).IsAssignableFrom(systemTypeInstance))
-                return go.GetComponent(systemTypeInstance);
-            return null;
+            return asset as T;
         }
 
         // the asset stays registered: a later Load finds it again, as Unity reloads it from disk

@@ -6,12 +6,10 @@ namespace UnityEngine
 {
     public partial class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-
-        public static ScriptableObject CreateInstance(Type type)
+        public static T CreateInstance<T>() where T : ScriptableObject
         {
-            var so = (ScriptableObject)Activator.CreateInstance(type, true);
-            MessageSet m = MessageSet.For(type);
+            var so = (T)Activator.CreateInstance(typeof(T), true);
+            MessageSet m = MessageSet.For(typeof(T));
             Engine.Call(m.Awake, so);
             Engine.Call(m.OnEnable, so);
             return so;
