@@ -3,6 +3,5 @@
 /// </summary>
 public enum AdsMode
 {
-    ON = 0,
-    OFF = 1
+    ON = 0
 }

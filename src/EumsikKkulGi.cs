@@ -14,8 +14,6 @@ public class EumsikKkulGi : MonoBehaviour
 	private Vector2 firstTouchScreenPos;
 	private bool touchMoved;
 	private float DepthToCamera;
-	[HideInInspector]
-	public bool ignoreAttaching;
 	public Vector3 curDragPos;
 	public bool isToolFoodDraging = true;
 
@@ -24,7 +22,6 @@ public class EumsikKkulGi : MonoBehaviour
 
 	public MTouch Touch
 	{
-		get { return touch; }
 		set { touch = value; }
 	}
 
@@ -56,7 +53,6 @@ public class EumsikKkulGi : MonoBehaviour
 		// Only a release of the held touch ends the drag.
 		if (touch != null && touch.State == MTouchState.Release)
 		{
-			ignoreAttaching = false;
 			ReleaseTouch();
 		}
 	}

@@ -141,7 +141,7 @@ public class EumsikMulchae : MonoBehaviour
 
     public void IgnoreAttaching()
     {
-        drag.ignoreAttaching = true;
+        // A food never attaches to another (only liquids do, in LiquidDrag), so there is nothing to skip.
     }
 
     public Vector3 GetCenter()

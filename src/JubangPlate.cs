@@ -19,8 +19,8 @@ public class JubangPlate : MonoBehaviour
     public Renderer cupWater;
 
     /// <summary>
-    /// Puts a food on the plate, turned by extraRotation degrees in the view plane. A boxed food
-    /// gets a collider half the size of its mesh.
+    /// Puts a food on the plate, turned by extraRotation degrees in the view plane, with a collider
+    /// half the size of its mesh.
     /// </summary>
     public void AddFood(EumsikGakChae instance, float extraRotation, bool withCollider)
     {
@@ -33,11 +33,8 @@ public class JubangPlate : MonoBehaviour
 
         JubangPlateFood food = go.AddComponent<JubangPlateFood>();
         food.Instance = instance;
-        if (withCollider)
-        {
-            food.boxCol = go.AddComponent<BoxCollider>();
-            food.boxCol.size = instance.DisplayMesh.bounds.size * 0.5f;
-        }
+        food.boxCol = go.AddComponent<BoxCollider>();
+        food.boxCol.size = instance.DisplayMesh.bounds.size * 0.5f;
         JpFoods.Add(food);
         ArrangeFoods();
     }

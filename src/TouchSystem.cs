@@ -180,7 +180,7 @@ public class TouchSystem : Singleton<TouchSystem>
     {
         foreach (MTouch t in touches)
         {
-            if ((includeUsed || !t.Used) && condition(t))
+            if (condition(t))
                 return t;
         }
         return null;
