@@ -131,11 +131,6 @@ public class CalJojulja : MonoBehaviour {
 
                     List<EumsikMulchae> foodGameObject = this.EumsikJojulja.HitTestLine(firstScreenTouch, secondScreenTouch);
 
-                    if (foodGameObject == null)
-                        return;
-                    if (foodGameObject.Count == 0)
-                        return;
-
                     foreach (EumsikMulchae fgo in foodGameObject)
                     {
                         SliceFoodGameObject(fgo, ray.origin, ray.origin + ray.direction);

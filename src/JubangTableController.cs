@@ -69,6 +69,8 @@ public class JubangTableController : Singleton<JubangTableController>
     
     public void SyncTraySpot()
     {
+        // The serving tray's plates are among those rebuilt.
+        Singleton<TrayToolButton>.Instance.jplate.Clear();
         // Old plate objects are destroyed before rebuilding so each tray spot maps to exactly one
         // plate.
         if (nPlates.Count != 0)

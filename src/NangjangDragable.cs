@@ -76,6 +76,7 @@ public class NangjangDragable : MonoBehaviour
             // A locked item passes the press to its ad button and is not dragged.
             if(trans.parent.GetComponent<NangjangEumsikSpawner>().playBtn != null){
               trans.parent.GetComponent<NangjangEumsikSpawner>().playBtn.GetComponent<PlayAdsButton>().OnRelease(trans.parent.GetComponent<NangjangEumsikSpawner>());
+              touch = null;
               return;
             }
             touch.Used = true;

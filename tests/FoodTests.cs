@@ -118,11 +118,13 @@ public class FoodTests
             Vector2 p = Screen(ShelfItem("ORANGE").transform.position);
             if (watch)
                 host.Do("ad watch");
-            string shown = host.Do("press " + p.x + " " + p.y + "\nwait 0.1\nrelease\nwait 1");
+            // The finger is dragged off the shelf before it lets go: the item is not dragged along.
+            string shown = host.Do("press " + p.x + " " + p.y + "\nwait 0.1\nmove 1300 450\nwait 0.2\nrelease\nwait 1");
             Assert.Contains("[ad] rewarded video", shown);
             Assert.Equal(watch, LocalDataController.Instance.ExFoodPossible(1));
             Assert.Equal(watch, slot.playBtn == null);
             Assert.Empty(Food.tableFood);
+            Assert.NotNull(ShelfItem("ORANGE"));
         }
     }
 

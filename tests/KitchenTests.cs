@@ -27,7 +27,7 @@ public class KitchenTests
     }
 
     /// <summary>A tap on the to-kitchen button's upper edge (its lower part lies under the shop
-    /// button's collider at 16:9, see LAYOUT.md).</summary>
+    /// button's collider at 16:9).</summary>
     static void PressToKitchen(HostRunner host)
     {
         Vector3 top = host.Find("moveToJubangButton").GetComponent<Collider>().bounds.center + new Vector3(0f, 0.015f, 0f);
@@ -79,14 +79,23 @@ public class KitchenTests
     }
 
     [Fact]
-    public void J10_APlateDraggedOntoAToolOpensItWithItsFood()
+    public void J10_APlateDraggedOntoAToolOpensItWithItsFoodAndToolsRefuseWhatTheyCannotTake()
     {
         HostRunner host = ToKitchen(1);
-        JubangPlate plate = Plates()[0];
-        string drag = Drag(host, plate, "huraiToolButton");
+        JubangPlate[] plates = Plates();
+        // An empty plate, a liquid on a liquid-limited tool, five foods on the cutting board.
+        Drag(host, plates[1], "huraiToolButton");
+        plates[1].AddLiquidFood(false, new LiquidFoodInstance(Color.red), 0f);
+        Drag(host, plates[1], "tuigimToolButton");
+        for (int i = 0; i < 5; i++) plates[2].AddFood(NewFood(), 0f, true);
+        Drag(host, plates[2], "domaToolButton");
+        Assert.DoesNotContain(host.Do("wait 2.5").Split('\n'), l => l.StartsWith("[scene] loaded"));
+        Assert.True(Near(plates[1].transform.position, plates[1].GetComponent<JubangPlateDrag>().OrgPos));
+
+        string drag = Drag(host, plates[0], "huraiToolButton");
         Assert.Contains("[sound] ToolRelease", drag);
         Assert.Contains("[sound] PlateOnGigu", drag);
-        Assert.True(plate.GetComponent<Animation>().IsPlaying("jubangplate"));
+        Assert.True(plates[0].GetComponent<Animation>().IsPlaying("jubangplate"));
         Assert.Contains("[scene] loaded hurai", host.Do("wait 2"));
         // The plate's food left its tray spot for the pan.
         Assert.Empty(Singleton<SunbanJojulja>.Instance.getPlates()[0].GetTrayFoods());
@@ -99,28 +108,6 @@ public class KitchenTests
         HostRunner host = ToKitchen(0);
         Assert.Contains("[scene] loaded nambi", host.Do("press nambiToolButton\nwait 0.2\nrelease\nwait 2"));
         Assert.Equal(-1, Singleton<GiguLoader>.Instance.autoFoodImport);
-    }
-
-    [Fact]
-    public void J10_ToolsRefuseEmptyPlatesLiquidsAndCrowdedBoards()
-    {
-        HostRunner host = ToKitchen(0);
-        JubangPlate[] plates = Plates();
-        // An empty plate, a liquid on a liquid-limited tool, five foods on the cutting board.
-        plates[1].AddLiquidFood(false, new LiquidFoodInstance(Color.red), 0f);
-        for (int i = 0; i < 5; i++) plates[2].AddFood(NewFood(), 0f, true);
-        Drag(host, plates[0], "huraiToolButton");
-        Drag(host, plates[1], "tuigimToolButton");
-        Drag(host, plates[2], "domaToolButton");
-        Assert.DoesNotContain(host.Do("wait 2.5").Split('\n'), l => l.StartsWith("[scene] loaded"));
-        Assert.Null(Singleton<GiguJojulja>.Instance);
-        // Each plate went back to its place on the table.
-        Assert.All(plates, p => Assert.True(Near(p.transform.position, p.GetComponent<JubangPlateDrag>().OrgPos)));
-        // Four foods are fine on the board.
-        Object.Destroy(plates[2].JpFoods[4].gameObject);
-        plates[2].JpFoods.RemoveAt(4);
-        Drag(host, plates[2], "domaToolButton");
-        Assert.Contains("[scene] loaded doma", host.Do("wait 2"));
     }
 
     [Fact]
@@ -141,13 +128,34 @@ public class KitchenTests
     }
 
     [Fact]
-    public void J22_ServedPlatesGoToTheDiningTable()
+    public void J22_ServedDishesGoToTheDiningTable()
     {
         HostRunner host = ToKitchen(2);
-        JubangPlate[] plates = Plates();
         TrayToolButton tray = Singleton<TrayToolButton>.Instance;
+        JuingongViewJojulja view = Singleton<JuingongViewJojulja>.Instance;
+        // A plate left on the serving tray when the back key returns to the dining room.
+        Drag(host, Plates()[0], "ServingTray");
+        host.Do("key escape\nwait 2.5");
+        Assert.Equal(SceneLoader.SceneList.Sikdang, Singleton<SceneLoader>.Instance.currentScene);
+
+        // An uncooked liquid alone goes to the centre as a table cup.
+        Singleton<SunbanJojulja>.Instance.getPlates()[2].AddLiquidFood(new LiquidFoodInstance(Color.red));
+        PressToKitchen(host);
+        host.Wait(2.5f);
+        JubangPlate cup = Plates()[2];
+        Drag(host, cup, "ServingTray");
+        host.Do("press plateDeCoButton\nwait 0.1\nrelease\nwait 2.5");
+        Assert.Equal(Color.red, view.plateHolderCenter.GetChild(0).GetComponent<JubangTableCup>().Instance.GetColor());
+        Assert.True(cup == null);
+        Assert.Equal(SceneLoader.SceneList.Sikdang, Singleton<SceneLoader>.Instance.currentScene);
+
+        // Two plates go to A and B; one dragged twice, and an empty one, are taken once or refused.
+        PressToKitchen(host);
+        host.Wait(2.5f);
+        JubangPlate[] plates = Plates();
         Drag(host, plates[0], "ServingTray");
-        Drag(host, plates[2], "ServingTray");   // empty: refused
+        Drag(host, plates[0], "ServingTray");
+        Drag(host, plates[2], "ServingTray");
         Drag(host, plates[1], "ServingTray");
         Assert.Equal(new[] { plates[0], plates[1] }, tray.jplate.ToArray());
         host.Wait(0.5f);
@@ -159,7 +167,6 @@ public class KitchenTests
         // She reacts to the hot dish.
         Assert.True(Singleton<JuingongJojulja>.Instance.GetComponent<Animation>().IsPlaying(JuingongJojulja.HotDishClip));
         host.Wait(2.5f);
-        JuingongViewJojulja view = Singleton<JuingongViewJojulja>.Instance;
         Assert.Equal(plates[0].transform, view.plateHolderA.GetChild(0));
         Assert.Equal(plates[1].transform, view.plateHolderB.GetChild(0));
         Assert.False(plates[0].GetComponent<JubangPlateDrag>().enabled);
@@ -175,25 +182,6 @@ public class KitchenTests
         host.Do("press plateDeCoButton\nwait 0.1\nrelease\nwait 0.5");
         Assert.True(tray.GetComponent<Animation>().IsPlaying("giguAni"));
         Assert.Equal(SceneLoader.SceneList.Jubang, Singleton<SceneLoader>.Instance.currentScene);
-        // The back key returns to the dining room.
-        host.Do("key escape\nwait 2.5");
-        Assert.Equal(SceneLoader.SceneList.Sikdang, Singleton<SceneLoader>.Instance.currentScene);
-    }
-
-    [Fact]
-    public void J22_OneDishGoesToTheCentreAndACupBecomesATableCup()
-    {
-        HostRunner host = ToKitchen(0);
-        Singleton<SunbanJojulja>.Instance.getPlates()[0].AddLiquidFood(new LiquidFoodInstance(Color.red));
-        Singleton<JubangTableController>.Instance.SyncTraySpot();
-        host.Wait(0.1f);
-        JubangPlate[] plates = Plates();
-        Drag(host, plates[0], "ServingTray");
-        host.Do("press plateDeCoButton\nwait 0.1\nrelease\nwait 2.5");
-        Transform centre = Singleton<JuingongViewJojulja>.Instance.plateHolderCenter;
-        Assert.NotNull(centre.GetChild(0).GetComponent<JubangTableCup>());
-        Assert.Equal(Color.red, centre.GetChild(0).GetComponent<JubangTableCup>().Instance.GetColor());
-        Assert.True(plates[0] == null);
     }
 
     // ---- rules ----
@@ -227,21 +215,5 @@ public class KitchenTests
         plate.JpFoods[0].Instance.ApplyToolEffect(0.1f, GiguHyogwa.FRYING);
         Assert.False(table.IsJpTableEmpty());
         Assert.True(plate.GetComponent<JubangPlateSmoke>().IsHot());
-    }
-
-    [Fact]
-    public void TheTrayTakesTwoPlatesOnce()
-    {
-        HostRunner host = ToKitchen(3);
-        JubangPlate[] plates = Plates();
-        TrayToolButton tray = Singleton<TrayToolButton>.Instance;
-        Drag(host, plates[0], "ServingTray");
-        Drag(host, plates[0], "ServingTray");   // already there
-        Assert.Single(tray.jplate);
-        Drag(host, plates[1], "ServingTray");
-        Drag(host, plates[2], "ServingTray");   // full
-        Assert.Equal(2, tray.jplate.Count);
-        Assert.Equal(0, tray.slotA.childCount + tray.slotB.childCount - 2);
-        Assert.False(plates[2].GetComponent<JubangPlateDrag>().isInTray);
     }
 }

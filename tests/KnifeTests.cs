@@ -3,9 +3,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The cutting board (JOBS.md J17), opened from the kitchen's tool button, then the rules of the
-/// cut: two pieces on either side of the swipe's plane keeping the cooking state, a short swipe
-/// cuts nothing, and more than five foods make the knife refuse.
+/// The cutting board (JOBS.md J17), opened from the kitchen's tool button, then the rule of the
+/// cut: two pieces on either side of the swipe's plane keeping the cooking state.
 /// </summary>
 public class KnifeTests
 {
@@ -13,24 +12,31 @@ public class KnifeTests
     static Camera Cam { get { return Singleton<GameCamera>.Instance.getCam(); } }
 
     /// <summary>The cutting board, opened empty by holding its button in the kitchen, with foods
-    /// dropped on it (count of them, 0.25 apart along x) and come to rest.</summary>
+    /// dropped on it (see Drop).</summary>
     static HostRunner Board(int count)
     {
         HostRunner host = HostRunner.Start(firstScene: "UI");
         host.Do("wait 1\npress moveToJubangButton\nwait 0.1\nrelease\nwait 2\npress domaToolButton\nwait 0.3\nrelease\nwait 3");
         Assert.NotNull(Singleton<CalJojulja>.Instance);
+        Drop(host, count);
+        return host;
+    }
+
+    /// <summary>That many tomatoes dropped at the spawn point, 0.25 apart along x, come to rest.</summary>
+    static void Drop(HostRunner host, int count)
+    {
         EumsikBoksa blueprint = Scenes.Find("shelf_TOMATO").GetComponent<NangjangEumsikSpawner>().EumsikBoksa;
         Vector3 spawn = Singleton<GiguJojulja>.Instance.spawnPos.position;
         for (int i = 0; i < count; i++)
             Food.CreateFood(Food.CreateFoodInstance(blueprint), null, spawn + new Vector3(0.25f * i - 0.25f * (count - 1) / 2f, 0f, 0f), Quaternion.identity, false, true, 10);
         host.Wait(1f);
-        return host;
     }
 
-    /// <summary>A horizontal swipe of that many pixels, centred on the food.</summary>
-    static string Swipe(HostRunner host, EumsikMulchae food, float pixels)
+    /// <summary>A horizontal swipe of that many pixels, centred on the food (raised by above pixels).</summary>
+    static string Swipe(HostRunner host, EumsikMulchae food, float pixels, float above = 0f)
     {
         Vector2 c = Cam.WorldToScreenPoint(food.trans.TransformPoint(food.Instance.rootAABBCenter));
+        c.y += above;
         string commands = "press " + (c.x - pixels / 2) + " " + c.y + "\nwait 0.05\n";
         for (int i = 1; i <= 5; i++)
             commands += "move " + (c.x - pixels / 2 + pixels * i / 5) + " " + c.y + "\nwait 0.03\n";
@@ -38,15 +44,28 @@ public class KnifeTests
     }
 
     [Fact]
-    public void J17_ASwipeAcrossAFoodCutsItIntoTwoSlicedPieces()
+    public void J17_ASwipeAcrossAFoodCutsItAShortOrMissingOneCutsNothingAndSixFoodsAreRefused()
     {
         HostRunner host = Board(1);
         EumsikGakChae whole = Food.tableFood[0];
+        // 0.05 units at the knife's depth (0.53) is about 250 pixels here.
+        Assert.DoesNotContain("[sound] FoodCut", Swipe(host, whole.Object, 150f));
+        // A swipe above the food misses it; the next one still cuts.
+        Assert.DoesNotContain("[sound] FoodCut", Swipe(host, whole.Object, 700f, 200f));
+        Assert.Same(whole, Food.tableFood.Single());
+
         string cut = Swipe(host, whole.Object, 700f);
         Assert.Contains("[sound] FoodCut", cut);
         Assert.Equal(2, Food.tableFood.Count);
         Assert.DoesNotContain(whole, Food.tableFood);
         Assert.All(Food.tableFood, p => Assert.True(p.Sliced && p.isPiece && p.Object != null));
+
+        Drop(host, 4);
+        string refused = Swipe(host, Food.tableFood[0].Object, 700f);
+        Assert.Contains("[sound] FailedCutFood", refused);
+        Assert.DoesNotContain("[sound] FoodCut", refused);
+        Assert.Equal(6, Food.tableFood.Count);
+        Assert.True(Scenes.Find("limitParticle").GetComponent<ParticleSystem>().isPlaying);
     }
 
     [Fact]
@@ -84,36 +103,5 @@ public class KnifeTests
         }
         Assert.True(sides[0] * sides[1] < 0f);
         Assert.True(Food.tableFood.Sum(p => p.DisplayMesh.triangles.Length / 3) > wholeTriangles);
-    }
-
-    [Fact]
-    public void AShortSwipeCutsNothing()
-    {
-        HostRunner host = Board(1);
-        EumsikGakChae whole = Food.tableFood[0];
-        // 0.05 units at the knife's depth (0.53) is about 250 pixels here.
-        Assert.DoesNotContain("[sound] FoodCut", Swipe(host, whole.Object, 150f));
-        Assert.Same(whole, Food.tableFood.Single());
-    }
-
-    [Fact]
-    public void WithMoreThanFiveFoodsTheKnifeRefuses()
-    {
-        HostRunner host = Board(6);
-        string refused = Swipe(host, Food.tableFood[2].Object, 700f);
-        Assert.Contains("[sound] FailedCutFood", refused);
-        Assert.DoesNotContain("[sound] FoodCut", refused);
-        Assert.Equal(6, Food.tableFood.Count);
-        Assert.True(Scenes.Find("limitParticle").GetComponent<ParticleSystem>().isPlaying);
-    }
-
-    [Fact]
-    public void ASwipeBesideTheFoodMissesIt()
-    {
-        HostRunner host = Board(1);
-        EumsikMulchae food = Food.tableFood[0].Object;
-        Vector2 c = Cam.WorldToScreenPoint(food.trans.position);
-        Assert.Empty(Food.HitTestLine(new Vector3(c.x - 400f, c.y + 200f, 0f), new Vector3(c.x + 400f, c.y + 200f, 0f)));
-        Assert.Same(food, Food.HitTestLine(new Vector3(c.x - 400f, c.y, 0f), new Vector3(c.x + 400f, c.y, 0f)).Single());
     }
 }
