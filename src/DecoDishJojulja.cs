@@ -31,10 +31,9 @@ public class DecoDishJojulja : Singleton<DecoDishJojulja>
 			food.Object.trans.position = Singleton<GiguJojulja>.Instance.spawnPos.position;
 		}
 
-		// Only the first liquid is moved; its release pours it.
-		if (Singleton<EumsikJojulja>.Instance.tableLiquidFood.Count > 0)
+		// Every liquid is moved too; its release pours it.
+		foreach (LiquidFoodInstance liquid in Singleton<EumsikJojulja>.Instance.tableLiquidFood)
 		{
-			LiquidFoodInstance liquid = Singleton<EumsikJojulja>.Instance.tableLiquidFood[0];
 			liquid.Object.trans.position = Singleton<GiguJojulja>.Instance.spawnPos.position;
 			liquid.Object.drag.ReleaseTouch();
 		}

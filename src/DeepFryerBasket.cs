@@ -2,12 +2,13 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The deep fryer's basket: a press on it lifts it out of the oil or lowers it in. Food floats in
-/// the oil only while it is down (TuigimgiController.FloatingPercentage, TuigimgiEumsik).
+/// The deep fryer's basket: a press on it lifts it out of the oil or lowers it in. It starts down,
+/// under the food lying on the oil; food floats in the oil only while it is down
+/// (TuigimgiController.FloatingPercentage, TuigimgiEumsik).
 /// </summary>
 public class DeepFryerBasket : Singleton<DeepFryerBasket>
 {
-	public bool StateUp = true;
+	public bool StateUp = false;
 
 	// How far above its scene height the basket sits when up.
 	public float liftHeight = 0.3f;

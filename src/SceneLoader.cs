@@ -111,14 +111,15 @@ public class SceneLoader : Singleton<SceneLoader>
        
       
 
-        // Aspect 1.7 or wider (16:9) and 1.5 or wider (3:2) copy the target camera's FOV; narrower
-        // screens such as 4:3 get fixed FOVs of 28 in the kitchen and 24 in the dining room.
-        if (movingCamera.aspect >= 1.7)
+        // Screens (as GameCamera.Start saw them, before FixCamRes letterboxes the camera) 1.7 or
+        // wider (16:9) and 1.5 or wider (3:2) copy the target camera's FOV; narrower screens such
+        // as 4:3 get fixed FOVs of 28 in the kitchen and 24 in the dining room.
+        if ((float)Screen.width / Screen.height >= 1.7)
         {
 
             movingCamera.fieldOfView = targetCamera.fieldOfView;
         }
-        else if (movingCamera.aspect >= 1.5)
+        else if ((float)Screen.width / Screen.height >= 1.5)
         {
             movingCamera.fieldOfView = targetCamera.fieldOfView;
            

@@ -58,7 +58,7 @@ public class KitchenTests
 
     static bool Near(Vector3 a, Vector3 b) { return Vector3.Distance(a, b) < 0.01f; }
 
-    static bool InKitchen() { return Near(Singleton<GameCamera>.Instance.transform.position, new Vector3(30f, 1.5f, -8f)); }
+    static bool InKitchen() { return Near(Singleton<GameCamera>.Instance.transform.position, new Vector3(30f, 1.5f, -10.5f)); }
 
     [Fact]
     public void J9_ToTheKitchenPutsTheTableFoodOnTheTrayAndTheKitchenTable()

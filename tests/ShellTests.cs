@@ -141,7 +141,16 @@ public class ShellTests
     {
         string data = Path.Combine(Path.GetTempPath(), "shelltest-" + System.Guid.NewGuid().ToString("N"));
         HostRunner host = HostRunner.Start(dataDir: data, firstScene: "UI");
-        host.Wait(0.2f);
+        // In the kitchen, a press where the deco tool's button is.
+        string pressDecoTool()
+        {
+            host.Do("wait 1\npress moveToJubangButton\nwait 0.1\nrelease\nwait 2.5");
+            Vector2 p = Singleton<GameCamera>.Instance.getCam().WorldToScreenPoint(Scenes.Find("decoToolButton").transform.position);
+            return host.Do("press " + p.x + " " + p.y + "\nwait 0.3\nrelease\nwait 2");
+        }
+        // Morning set 0: the deco tool is locked.
+        Assert.DoesNotContain("[scene] loaded deco", pressDecoTool());
+        Assert.True(Active(host, "grayDeco") && Active(host, "decoGiguLock"));
         LocalDataController.Instance.SetAdsMode(1);
         LocalDataController.Instance.SetMorningSet(1);
         LocalDataController.Instance.SetExFood(3);
@@ -153,6 +162,7 @@ public class ShellTests
         Assert.True(LocalDataController.Instance.ExFoodPossible(3));
         Assert.True(Active(host, "deco"));
         Assert.False(Active(host, "grayDeco"));
+        Assert.Contains("[scene] loaded deco", pressDecoTool());
         Directory.Delete(data, true);
     }
 
@@ -168,5 +178,19 @@ public class ShellTests
         Rect rect = Singleton<GameCamera>.Instance.getCam().rect;
         Assert.Equal(0.1f, rect.y, 3);
         Assert.Equal(0.8f, rect.height, 3);
+
+        // The kitchen widens the view to 28 and the dining room is back at 24; a 16:9 screen keeps 23.
+        void RoundTrip(float kitchen, float dining)
+        {
+            host.Do("press moveToJubangButton\nwait 0.1\nrelease\nwait 2.5");
+            Assert.Equal(kitchen, Singleton<GameCamera>.Instance.getCam().fieldOfView);
+            host.Do("key escape\nwait 2.5");
+            Assert.Equal(dining, Singleton<GameCamera>.Instance.getCam().fieldOfView);
+        }
+        RoundTrip(28f, 24f);
+        host = HostRunner.Start(firstScene: "UI");
+        host.Wait(0.5f);
+        Assert.Equal(23f, Singleton<GameCamera>.Instance.getCam().fieldOfView);
+        RoundTrip(23f, 23f);
     }
 }

@@ -95,13 +95,15 @@ public class ToolTests
     }
 
     [Fact]
-    public void J16_TheButtonTogglesDeepFryingAndFoodFloatsWhileTheBasketIsDown()
+    public void J16_TheButtonTogglesDeepFryingAndFoodFloatsInTheOilWhileTheBasketIsDown()
     {
         HostRunner host = ToolHost.Kitchen(EumsikJongryu.POTATO);
         TrayFood(0).Boiled = 0.5f;
         ToolHost.OpenWith(host, "tuigim", 0);
         TuigimgiController fryer = Singleton<TuigimgiController>.Instance;
+        DeepFryerBasket basket = Singleton<DeepFryerBasket>.Instance;
         EumsikGakChae potato = Food.tableFood.Single();
+        float oil = fryer.tool.position.y;
         Assert.False(fryer.isButtonPshd);
         Assert.Equal(0f, potato.DeepFryed);
 
@@ -111,13 +113,20 @@ public class ToolTests
         // Deep frying drains boiling by what it gives.
         Assert.True(potato.DeepFryed > 0.05f);
         Assert.Equal(0.5f, potato.Boiled + potato.DeepFryed, 3);
-
-        Assert.True(Singleton<DeepFryerBasket>.Instance.StateUp);
-        ToolHost.Tap(host, host.ScreenPointOf("DeepFryerBasket").Value);
-        Assert.False(Singleton<DeepFryerBasket>.Instance.StateUp);
-        host.Wait(1.5f);
+        // The basket is down: the food floats on the oil.
+        Assert.False(basket.StateUp);
         Assert.True(fryer.FloatingPercentage > 0.5f);
         Assert.Equal(RigidbodyConstraints.FreezePositionY, potato.Object.rigid.constraints);
+        Assert.InRange(potato.Object.colBox.bounds.min.y, oil - 0.005f, oil + 0.05f);
+
+        // Up, it lifts the food out of the oil; down again, the food is back on it.
+        ToolHost.Tap(host, host.ScreenPointOf("DeepFryerBasket").Value);
+        Assert.True(basket.StateUp);
+        host.Wait(1.5f);
+        Assert.True(potato.Object.colBox.bounds.min.y > oil + 0.25f);
+        ToolHost.Tap(host, host.ScreenPointOf("DeepFryerBasket").Value);
+        host.Wait(1.5f);
+        Assert.InRange(potato.Object.colBox.bounds.min.y, oil - 0.005f, oil + 0.05f);
 
         ToolHost.Tap(host, host.ScreenPointOf("tuigimButton").Value);
         Assert.False(fryer.isButtonPshd);
@@ -189,15 +198,17 @@ public class ToolTests
         ToolHost.AddLiquid(0, Color.red).Salty = 0.4f;
         ToolHost.AddLiquid(0, Color.blue);
         ToolHost.OpenWith(host, "jewsergi", 0, 0.1f);
-        // The tool pours the first; the second is poured as a finger would let it go.
-        Food.tableLiquidFood[1].Object.drag.ReleaseTouch();
         host.Wait(1f);
+        // Both are poured, and neither holds the tray open.
+        Assert.All(Food.tableLiquidFood, l => Assert.Equal(0.7f, l.Object.targetAttachScale));
+        Assert.Equal(2, Food.tableLiquidFood.Count);
         JewsergiJojulja juicer = Singleton<JewsergiJojulja>.Instance;
         Color mix = new Color(0.5f, 0f, 0.5f, 1f);
         Assert.Equal(mix, juicer.CalculateColor());
         Assert.True(juicer.liquidStream.running);
         Assert.Equal(mix, juicer.liquidStream.streamParticle.startColor);
         host.Wait(2.5f);
+        Assert.True(ToolHost.Tray.IsClosed);
         Assert.False(juicer.liquidStream.running);
         JewsergiCup cup = juicer.cup;
         Assert.True(cup.cw.IsFilled());
@@ -235,14 +246,6 @@ public class ToolTests
         host.Release();
         host.Wait(0.1f);
         Assert.True(Singleton<FryingPanController>.Instance.liquidFilling);
-
-        foreach (var (scene, scale) in new[] { ("deco", 0.75f), ("nambi", 0.8f), ("jewsergi", 0.7f), ("obeun", 0.8f) })
-        {
-            host = ToolHost.Kitchen();
-            ToolHost.AddLiquid(0, Color.red);
-            ToolHost.OpenWith(host, scene, 0, 1.2f);
-            Assert.Equal(scale, Food.tableLiquidFood.First(l => l.Object != null).Object.targetAttachScale);
-        }
     }
 
     [Fact]

@@ -11,10 +11,12 @@ static class ToolHost
     public static EumsikJojulja Food { get { return Singleton<EumsikJojulja>.Instance; } }
     public static SunbanJojulja Tray { get { return Singleton<SunbanJojulja>.Instance; } }
 
-    /// <summary>The given foods on the dining table (one tray plate each), then the kitchen.</summary>
+    /// <summary>The given foods on the dining table (one tray plate each), then the kitchen, with
+    /// the morning set saved so that the deco tool is open (J30).</summary>
     public static HostRunner Kitchen(params EumsikJongryu[] foods)
     {
         HostRunner host = HostRunner.Start(firstScene: "UI");
+        LocalDataController.Instance.SetMorningSet(1);
         host.Wait(1f);
         foreach (EumsikJongryu type in foods)
             Food.CreateTableFood(Food.CreateFoodInstance(Scenes.Blueprint(type, Color.yellow)), null, new Vector3(0f, 1f, 0.3f), Quaternion.identity, 11);

@@ -2,8 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The kitchen parts of "UI": the kitchen camera and decorations, the kitchen table with its plate
-/// and cup prefabs, the tool buttons, the serving tray, and the kitchen's GUI buttons (see
-/// /tmp/work/LAYOUT.md, "Kitchen").
+/// and cup prefabs, the tool buttons, the serving tray, and the kitchen's GUI buttons.
 /// </summary>
 public static partial class Scenes
 {
@@ -18,19 +17,21 @@ public static partial class Scenes
     {
         GameObject root = Go("JubangViewRoot", null, new Vector3(30f, 0f, 0f));
 
-        // The camera SceneLoader moves the game camera to (the shell links it to SceneLoader).
-        GameObject camGo = Find("jubangCam") ?? Go("jubangCam", null, new Vector3(30f, 1.5f, -8f));
-        Camera cam = camGo.GetComponent<Camera>() ?? Cam(camGo, 30f, -5f);
+        // The camera SceneLoader moves the game camera to (the shell links it to SceneLoader), with
+        // the game's wide-screen FOV, far enough back to see the whole kitchen.
+        GameObject camGo = Go("jubangCam", null, new Vector3(30f, 1.5f, -10.5f));
+        Camera cam = Cam(camGo, 23f, -5f);
         cam.enabled = false;
-        CamAdPosition camPos = camGo.GetComponent<CamAdPosition>() ?? camGo.AddComponent<CamAdPosition>();
+        CamAdPosition camPos = camGo.AddComponent<CamAdPosition>();
         camPos.AdPosition = camPos.DefPosition = camGo.transform.position;
 
         JubangViewRootController view = root.AddComponent<JubangViewRootController>();
         view.jubangCam = cam;
         view.deco = Go("deco", root, new Vector3(0f, 3.2f, 1f));
         view.grayDeco = Go("grayDeco", root, new Vector3(0f, 3.2f, 1f));
-        view.decoGigu = Go("decoGigu", root, new Vector3(1.4f, 2.6f, 0.5f));
-        view.decoGiguLock = Go("decoGiguLock", root, new Vector3(1.4f, 2.6f, 0.5f));
+        // The deco tool's button sits under decoGigu, which the morning set (J30) shows or locks.
+        view.decoGigu = Go("decoGigu", root);
+        view.decoGiguLock = Go("decoGiguLock", root);
 
         // Kitchen table: plates line up leftwards from JTStuffHolder, 0.22 apart, scaled by 4.
         GameObject table = Go("JubangTable", null, new Vector3(30f, 0.8f, 0f));
@@ -52,7 +53,7 @@ public static partial class Scenes
         for (int i = 0; i < KitchenTools.Length; i++)
         {
             var t = KitchenTools[i];
-            GameObject b = Go(t.scene + "ToolButton", root, new Vector3(-2.1f + 0.8f * i, 2.6f, 0f));
+            GameObject b = Go(t.scene + "ToolButton", t.scene == "deco" ? view.decoGigu : root, new Vector3(-2.1f + 0.8f * i, 2.6f, 0f));
             Box(b, new Vector3(0.6f, 0.6f, 0.2f));
             ToolButton tb = b.AddComponent<ToolButton>();
             tb.ToolScene = t.scene;

@@ -161,8 +161,9 @@ public static partial class Scenes
         // One game camera that SceneLoader moves between the dining room and the kitchen.
         Camera game = MainCam("GameCamera", new Vector3(0f, 1.5f, -8f), 30f);
         game.gameObject.AddComponent<GameCamera>();
+        // The dining room's view, with the game's wide-screen FOV (GameCamera.Start).
         GameObject sikdang = Go("sikdangCam", null, new Vector3(0f, 1.5f, -8f));
-        Cam(sikdang, 30f, 0f).enabled = false;
+        Cam(sikdang, 23f, 0f).enabled = false;
         CamAdPosition sikdangPos = sikdang.AddComponent<CamAdPosition>();
         sikdangPos.AdPosition = sikdangPos.DefPosition = sikdang.transform.position;
 
@@ -255,19 +256,10 @@ public static partial class Scenes
     static partial void UiLinkShell()
     {
         SceneLoader loader = Find("SceneLoader").GetComponent<SceneLoader>();
-        GameObject jubang = Find("jubangCam");
-        if (jubang == null)
-        {
-            jubang = Go("jubangCam", null, new Vector3(30f, 1.5f, -8f));
-            Cam(jubang, 30f, 0f).enabled = false;
-            CamAdPosition pos = jubang.AddComponent<CamAdPosition>();
-            pos.AdPosition = pos.DefPosition = jubang.transform.position;
-        }
-        if (loader.jubangCam == null) loader.jubangCam = jubang.GetComponent<Camera>();
+        loader.jubangCam = Find("jubangCam").GetComponent<Camera>();
 
         // The shop, its button and exit ride on the tray camera (GUIButton's rays come from it).
-        SunbanCamera trayCam = Object.FindObjectOfType<SunbanCamera>();
-        GameObject anchor = trayCam != null ? trayCam.gameObject : Go("ShopAnchor", null, new Vector3(0f, 200f, -10f));
+        GameObject anchor = Object.FindObjectOfType<SunbanCamera>().gameObject;
         Find("shopButton").transform.SetParent(anchor.transform, false);
         Find("shopButton").transform.localPosition = new Vector3(0.2f, 0.12f, 1f);
         Find("shop").transform.SetParent(anchor.transform, false);
