@@ -234,7 +234,14 @@ public class HostRunner
             sb.Append("\n  [").Append(c.GetType().Name).Append(']');
             if (c is Behaviour b && !b.enabled) sb.Append(" (disabled)");
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-                sb.Append("\n    ").Append(f.Name).Append(" = ").Append(Fmt(f.GetValue(c)));
+            {
+                object v = f.GetValue(c);
+                sb.Append("\n    ").Append(f.Name).Append(" = ").Append(Fmt(v));
+                // A plain object that prints as its type name (a food's Instance) shows its public fields.
+                if (v != null && Fmt(v) == v.GetType().ToString())
+                    foreach (FieldInfo g in v.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+                        sb.Append("\n      ").Append(g.Name).Append(" = ").Append(Fmt(g.GetValue(v)));
+            }
         }
         return sb.ToString();
     }

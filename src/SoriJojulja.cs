@@ -9,6 +9,7 @@ public class SoriJojulja : Singleton<SoriJojulja>
 {
     readonly List<AudioSource> effectSources = new List<AudioSource>();
     readonly List<AudioSource> loopSources = new List<AudioSource>();
+    readonly HashSet<AudioSource> askedLoops = new HashSet<AudioSource>();
 
     /// <summary>
     /// A pitch of 0 or less keeps the normal pitch.
@@ -53,11 +54,23 @@ public class SoriJojulja : Singleton<SoriJojulja>
             handle.Source.loop = true;
             loopSources.Add(handle.Source);
         }
+        askedLoops.Add(handle.Source);
         handle.Source.volume = volume;
         handle.Source.pitch = pitch;
         if (!handle.Source.isPlaying)
             handle.Source.Play();
         return handle;
+    }
+
+    /// <summary>
+    /// A loop that its owner did not ask for this frame stops.
+    /// </summary>
+    void LateUpdate()
+    {
+        foreach (AudioSource s in loopSources)
+            if (!askedLoops.Contains(s))
+                s.Stop();
+        askedLoops.Clear();
     }
 
     public void StopAllEffects()

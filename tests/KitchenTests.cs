@@ -119,6 +119,8 @@ public class KitchenTests
         Assert.NotNull(Singleton<GiguJojulja>.Instance);
         Assert.Contains("[sound] ToolBackButton", host.Do("press backButton\nwait 0.1\nrelease\nwait 2.5"));
         Assert.Null(Singleton<GiguJojulja>.Instance);
+        // The pan's frying loop does not play on in the kitchen.
+        Assert.DoesNotContain(Singleton<SoriJojulja>.Instance.GetComponents<AudioSource>(), s => s.isPlaying && s.loop);
         Assert.True(InKitchen());
         JubangPlate[] plates = Plates();
         Assert.Equal(3, plates.Length);

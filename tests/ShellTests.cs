@@ -90,6 +90,10 @@ public class ShellTests
         Assert.Contains("[sound] ToolBackButton", home);
         Assert.True(PlayerPrefs.HasKey("LastTime"));
         Assert.Contains("[scene] loaded Doip", home + host.Do("wait 0.5"));
+        // The title flow again: the kept banner stays shown in the new main scene.
+        string again = host.Do("wait 1\npress startButton\nwait 0.1\nrelease\nwait 6");
+        Assert.Contains("[scene] loaded UI", again);
+        Assert.DoesNotContain("[ad] banner hidden", again);
 
         host = HostRunner.Start(firstScene: "UI");
         Assert.Contains("[scene] loaded Doip", host.Do("wait 1\nkey escape\nwait 0.5"));

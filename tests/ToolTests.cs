@@ -24,7 +24,8 @@ public class ToolTests
         ToolHost.OpenWith(host, "hurai", 0);
         FryingPanController pan = Singleton<FryingPanController>.Instance;
         EumsikGakChae potato = Food.tableFood.Single();
-        Assert.True(potato.Fryed > 0.05f && potato.Heat == 1f);
+        Assert.True(potato.Fryed > 0.05f);
+        Assert.Contains("\n      Heat = 1\n", host.Do("inspect Food POTATO"));
         Assert.Contains("[sound] FryingLoop", host.Output);
         Assert.True(Food.tableLiquidFood.Single().Object.isFilled);
         Assert.True(Singleton<ParticleHub>.Instance.HuraiLiquidBubble.particles.particleCount > 0);

@@ -350,10 +350,24 @@ namespace UnityEngine
             for (int i = 0; i < n; i++)
             {
                 Component c = s_Behaviours[i];
-                if (c.m_Started || !c.m_Awoken || !c.IsActiveAndEnabledInternal) continue;
+                if (c.m_Started || !c.m_Awoken || !c.IsActiveAndEnabledInternal || DestroyDue(c)) continue;
                 c.m_Started = true;
                 Call(c.m_Messages.Start, c);
             }
+        }
+
+        // A component destroyed before its Start (itself, or its object or a parent of it, with no
+        // delay) gets no Start.
+        static bool DestroyDue(Component c)
+        {
+            foreach (DestroyEntry e in s_DestroyQueue)
+            {
+                if (e.due > Time.s_Time + 1e-6) continue;
+                if (ReferenceEquals(e.obj, c)) return true;
+                for (Transform t = c.m_GameObject.transform; t != null; t = t.parent)
+                    if (ReferenceEquals(e.obj, t.gameObject)) return true;
+            }
+            return false;
         }
 
         static void MessagePass(Func<MessageSet, Func<object, object>> pick)
