@@ -155,14 +155,8 @@ public class HostRunner
         void Add(Camera c) { if (c != null && !list.Contains(c)) list.Add(c); }
         GUICamera gui = Singleton<GUICamera>.Instance;
         if (gui != null) Add(gui.getCam() ?? gui.GetComponent<Camera>());
-        Type trayType = typeof(GUICamera).Assembly.GetType("SunbanCamera");
-        Component tray = trayType != null ? Object.FindObjectOfType(trayType) as Component : null;
-        if (tray != null) Add(tray.GetComponent<Camera>() ?? tray.GetComponentInChildren<Camera>());
-        else
-        {
-            GameObject trayGo = GameObject.Find("SunbanCamera");
-            if (trayGo != null) Add(trayGo.GetComponent<Camera>());
-        }
+        SunbanCamera tray = Singleton<SunbanCamera>.Instance;
+        if (tray != null) Add(tray.getCam());
         GameCamera game = Singleton<GameCamera>.Instance;
         if (game != null) Add(game.getCam() ?? game.GetComponent<Camera>());
         foreach (Camera c in Camera.allCameras.OrderByDescending(c => c.depth)) Add(c);

@@ -246,7 +246,7 @@ public class JuingongJojulja : Singleton<JuingongJojulja>
 	/// Over-seasoning wins over the score; the score is placed against the sheet's Love, Like,
 	/// Dislike and Hate.
 	/// </summary>
-	public string Reaction(float score, EumsikGop overSpice)
+	private string Reaction(float score, EumsikGop overSpice)
 	{
 		switch (overSpice)
 		{

@@ -4,8 +4,7 @@ using Xunit;
 
 /// <summary>
 /// The fridge and the food (JOBS.md J5, J6, J7), played from the main scene through the host, then
-/// the rules they rest on: food comes to rest on the table or at a tool's spawn point, and a full
-/// table takes no more food.
+/// the rules they rest on: food comes to rest on the table or at a tool's spawn point.
 /// </summary>
 public class FoodTests
 {
@@ -105,6 +104,16 @@ public class FoodTests
         Tap(host, new Vector2(1500f, 500f));
         host.Wait(1f);
         Assert.NotNull(ShelfItem("POTATO"));
+
+        // With ten foods on the table, a shelf item only goes back.
+        Tap(host, Screen(Scenes.Find("FridgeCol").transform.position));
+        host.Wait(1f);
+        for (int i = 0; i < 9; i++)
+            Food.CreateTableFood(Food.CreateFoodInstance(food.Instance.OriginBlueprint), null, new Vector3(-1f + 0.2f * i, 1f, 0.3f), Quaternion.identity, 11);
+        DragToTable(host, "POTATO");
+        host.Wait(0.5f);
+        Assert.Equal(10, Food.tableFood.Count);
+        Assert.True(ShelfItem("POTATO").transform.localPosition.magnitude < 0.001f);
     }
 
     [Fact]
@@ -126,34 +135,6 @@ public class FoodTests
             Assert.Empty(Food.tableFood);
             Assert.NotNull(ShelfItem("ORANGE"));
         }
-    }
-
-    [Fact]
-    public void InAdsModeOneALockedExtraFoodHasNoAdButton()
-    {
-        string data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "foodtest-" + System.Guid.NewGuid().ToString("N"));
-        HostRunner host = HostRunner.Start(dataDir: data, firstScene: "UI");
-        host.Wait(0.2f);
-        LocalDataController.Instance.SetAdsMode(1);
-        host = HostRunner.Start(dataDir: data, firstScene: "UI");
-        host.Wait(3f);
-        Assert.Null(Scenes.Find("shelf_ORANGE").GetComponent<NangjangEumsikSpawner>().playBtn);
-        Assert.NotNull(ShelfItem("ORANGE"));
-        System.IO.Directory.Delete(data, true);
-    }
-
-    [Fact]
-    public void WithTenFoodsOnTheTableAShelfItemOnlyGoesBack()
-    {
-        HostRunner host = DiningRoom();
-        EumsikBoksa blueprint = Scenes.Find("shelf_CARROT").GetComponent<NangjangEumsikSpawner>().EumsikBoksa;
-        for (int i = 0; i < 10; i++)
-            Food.CreateTableFood(Food.CreateFoodInstance(blueprint), null, new Vector3(-1f + 0.2f * i, 1f, 0.3f), Quaternion.identity, 11);
-        DragToTable(host, "POTATO");
-        host.Wait(0.5f);
-        Assert.Equal(10, Food.tableFood.Count);
-        Assert.NotNull(ShelfItem("POTATO"));
-        Assert.True(ShelfItem("POTATO").transform.localPosition.magnitude < 0.001f);
     }
 
     [Fact]

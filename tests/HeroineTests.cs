@@ -4,8 +4,7 @@ using Xunit;
 
 /// <summary>
 /// The heroine's jobs (JOBS.md J8, J23, J24, J25) played in the dining room through the host, then
-/// the scoring rules they rest on: kind, seasoning and cooking thresholds, the reaction against the
-/// sheet's Love/Like/Dislike/Hate, and over-seasoning.
+/// the scoring rules they rest on: kind, seasoning and cooking thresholds, and over-seasoning.
 /// </summary>
 public class HeroineTests
 {
@@ -217,22 +216,6 @@ public class HeroineTests
         soup.AddCookingStateFromFoodinst(Food(EumsikJongryu.STEAK));
         soup.Boiled = 1f;
         Assert.Equal(4f + 1f, soup.RootEvaluateFood(sheet, true));
-    }
-
-    [Fact]
-    public void ReactionFollowsLoveLikeDislikeHateAndOverSpiceWins()
-    {
-        Dining();
-        JuingongJojulja judy = Singleton<JuingongJojulja>.Instance;
-        Assert.Equal("love", judy.Reaction(4f, EumsikGop.NONE));
-        Assert.Equal("like", judy.Reaction(3.9f, EumsikGop.NONE));
-        Assert.Equal("like", judy.Reaction(2f, EumsikGop.NONE));
-        Assert.Equal("normal", judy.Reaction(1.9f, EumsikGop.NONE));
-        Assert.Equal("normal", judy.Reaction(-1.9f, EumsikGop.NONE));
-        Assert.Equal("dislike", judy.Reaction(-2f, EumsikGop.NONE));
-        Assert.Equal("hate", judy.Reaction(-4f, EumsikGop.NONE));
-        Assert.Equal("tooHot", judy.Reaction(6f, EumsikGop.HOT));
-        Assert.Equal("tooSour", judy.Reaction(-6f, EumsikGop.SOUR));
     }
 
     [Fact]

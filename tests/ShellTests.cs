@@ -167,6 +167,8 @@ public class ShellTests
         Assert.True(Active(host, "deco"));
         Assert.False(Active(host, "grayDeco"));
         Assert.Contains("[scene] loaded deco", pressDecoTool());
+        // No ad button on a locked extra food (J7).
+        Assert.Null(Scenes.Find("shelf_ORANGE").GetComponent<NangjangEumsikSpawner>().playBtn);
         Directory.Delete(data, true);
     }
 

@@ -4,8 +4,8 @@ using Xunit;
 
 /// <summary>
 /// The kitchen's tools (JOBS.md J13-J16, J18-J21) opened from the kitchen with a plate's food or
-/// empty, then the cooking rules they apply: a full frying clears baking and a full baking
-/// clears frying, deep frying drains what boiling gave, and the juicer's mix is the mean colour.
+/// empty, with the cooking rules they apply: a full frying clears baking and a full baking clears
+/// frying, deep frying drains what boiling gave, and the juicer's mix is the mean colour.
 /// </summary>
 public class ToolTests
 {
@@ -17,13 +17,15 @@ public class ToolTests
     }
 
     [Fact]
-    public void J13_ThePanFriesItsFoodReactsToADragLoopsAndBubblesItsLiquid()
+    public void J13_ThePanFriesItsFoodCracksAnEggReactsToADragLoopsAndBubblesItsLiquid()
     {
         HostRunner host = ToolHost.Kitchen(EumsikJongryu.POTATO);
+        TrayFood(0).Baked = 0.6f;
+        ToolHost.Tray.getPlates()[0].AddFood(Food.CreateFoodInstance(Scenes.Blueprint(EumsikJongryu.EGG, Color.white)), 0f, false, false);
         ToolHost.AddLiquid(0, Color.red);
         ToolHost.OpenWith(host, "hurai", 0);
         FryingPanController pan = Singleton<FryingPanController>.Instance;
-        EumsikGakChae potato = Food.tableFood.Single();
+        EumsikGakChae potato = Food.tableFood.Single(f => f.OriginBlueprint.Type == EumsikJongryu.POTATO);
         Assert.True(potato.Fryed > 0.05f);
         Assert.Contains("\n      Heat = 1\n", host.Do("inspect Food POTATO"));
         Assert.Contains("[sound] FryingLoop", host.Output);
@@ -37,16 +39,13 @@ public class ToolTests
         Assert.Contains("[sound] MovementInPan", host.Output);
         Assert.True((pan.CollisionRotationPivot.position - pivot).magnitude > 0.001f);
         host.Release();
-    }
 
-    [Fact]
-    public void J13_AnEggFromAPlateIsCrackedIntoAFriedEgg()
-    {
-        HostRunner host = ToolHost.Kitchen(EumsikJongryu.EGG);
-        ToolHost.OpenWith(host, "hurai", 0);
-        host.Wait(1.5f);
-        EumsikGakChae egg = Food.tableFood.Single();
-        Assert.Equal(EumsikJongryu.FRYEGG, egg.OriginBlueprint.Type);
+        // Fried through, the potato's baking is cleared; the egg has cracked into a fried egg.
+        pan.CookingDuration = 0.5f;
+        host.Wait(1f);
+        Assert.Equal(1f, potato.Fryed);
+        Assert.Equal(0f, potato.Baked);
+        EumsikGakChae egg = Food.tableFood.Single(f => f.OriginBlueprint.Type == EumsikJongryu.FRYEGG);
         Assert.True(egg.Object.customRenderScale > 0.9f);
     }
 
@@ -71,6 +70,7 @@ public class ToolTests
     public void J15_ATapClosesTheOvenWhichBakesThenOpensAndATapWhileClosedOpensItEarly()
     {
         HostRunner host = ToolHost.Kitchen(EumsikJongryu.POTATO);
+        TrayFood(0).Fryed = 0.6f;
         ToolHost.OpenWith(host, "obeun", 0);
         ObeunJojulja oven = Singleton<ObeunJojulja>.Instance;
         oven.CookingDuration = 1f;
@@ -86,7 +86,9 @@ public class ToolTests
         host.Wait(1f);
         Assert.False(oven.isClosed);
         Assert.Contains("[sound] OvenOff", host.Output);
-        Assert.True(potato.Baked > 0.95f);
+        // Baked through, its frying is cleared.
+        Assert.Equal(1f, potato.Baked);
+        Assert.Equal(0f, potato.Fryed);
 
         ToolHost.Tap(host, host.ScreenPointOf("obeunBody").Value);
         host.Wait(1.6f);
@@ -247,28 +249,5 @@ public class ToolTests
         host.Release();
         host.Wait(0.1f);
         Assert.True(Singleton<FryingPanController>.Instance.liquidFilling);
-    }
-
-    [Fact]
-    public void FullFryingClearsBakingAndFullBakingClearsFrying()
-    {
-        HostRunner host = ToolHost.Kitchen(EumsikJongryu.POTATO);
-        TrayFood(0).Baked = 0.6f;
-        ToolHost.OpenWith(host, "hurai", 0);
-        Singleton<FryingPanController>.Instance.CookingDuration = 0.5f;
-        host.Wait(0.6f);
-        EumsikGakChae potato = Food.tableFood.Single();
-        Assert.Equal(1f, potato.Fryed);
-        Assert.Equal(0f, potato.Baked);
-
-        host = ToolHost.Kitchen(EumsikJongryu.POTATO);
-        TrayFood(0).Fryed = 0.6f;
-        ToolHost.OpenWith(host, "obeun", 0);
-        Singleton<ObeunJojulja>.Instance.CookingDuration = 0.5f;
-        ToolHost.Tap(host, host.ScreenPointOf("obeunBody").Value);
-        host.Wait(2.2f);
-        potato = Food.tableFood.Single();
-        Assert.Equal(1f, potato.Baked);
-        Assert.Equal(0f, potato.Fryed);
     }
 }

@@ -3,7 +3,6 @@ using UnityEngine;
 /// <summary>
 /// The food's parts of the scenes: the dining table's markers, the fridge with its shelf slots, the
 /// food registry (EumsikJojulja) with its materials and blueprints, and the cutting board ("doma").
-/// Layout: /tmp/work/LAYOUT.md, section "Food".
 /// </summary>
 public static partial class Scenes
 {

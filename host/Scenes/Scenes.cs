@@ -25,7 +25,6 @@ public static partial class Scenes
         UiTray();
         UiKitchen();
         UiLinkShell();
-        UiLinkFood();
         UiLinkTray();
         UiLinkKitchen();
     }
@@ -36,7 +35,6 @@ public static partial class Scenes
     static partial void UiTray();
     static partial void UiKitchen();
     static partial void UiLinkShell();
-    static partial void UiLinkFood();
     static partial void UiLinkTray();
     static partial void UiLinkKitchen();
 }

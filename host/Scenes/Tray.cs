@@ -3,8 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The tray's parts of the scenes: the tray shelf of "UI" (SunbanJojulja, its camera, the tray
 /// button) and the tool scenes "hurai", "nambi", "obeun", "tuigim", "deco", "jungsugi" and
-/// "jewsergi", each a GiguJojulja root holding its controller and parts. Layout: /tmp/work/LAYOUT.md,
-/// section "Tray and tools".
+/// "jewsergi", each a GiguJojulja root holding its controller and parts.
 /// </summary>
 public static partial class Scenes
 {

@@ -14,7 +14,6 @@ namespace UnityEngine
     {
         public float length;
         public WrapMode wrapMode;
-        public AnimationClip() { }
         /// <summary>Stand-in constructor (not a Unity API): a named clip of the given length in seconds.</summary>
         public AnimationClip(string name, float length) { this.name = name; this.length = length; }
     }

@@ -18,7 +18,6 @@ namespace UnityEngine
     {
         readonly List<Keyframe> m_Keys = new List<Keyframe>();
 
-        public AnimationCurve() { }
         public AnimationCurve(params Keyframe[] keys) { if (keys != null) { m_Keys.AddRange(keys); Sort(); } }
 
         void Sort() => m_Keys.Sort((a, b) => a.time.CompareTo(b.time));

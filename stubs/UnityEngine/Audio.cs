@@ -6,7 +6,6 @@ namespace UnityEngine
     public partial class AudioClip : Object
     {
         public float length;
-        public AudioClip() { }
         /// <summary>Stand-in constructor (not a Unity API): a named clip of the given length in seconds.</summary>
         public AudioClip(string name, float length) { this.name = name; this.length = length; }
     }

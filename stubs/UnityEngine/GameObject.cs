@@ -17,8 +17,6 @@ namespace UnityEngine
         // part of a prefab/asset (registered resource or Kit prefab): never in the scene, never updated
         internal bool m_IsAsset;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, true) { }
 
         internal GameObject(string name, bool notify)
