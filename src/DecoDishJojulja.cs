@@ -20,7 +20,10 @@ public class DecoDishJojulja : Singleton<DecoDishJojulja>
 		}
 	}
 
-	IEnumerator SpawnFoodCo()
+	/// <summary>
+	/// Drops the carried plate's foods and liquids at the spawn point; the juicer's too.
+	/// </summary>
+	public static IEnumerator SpawnFoodCo()
 	{
 		// Waiting until the end of the frame lets the spawned tray items exist before they move.
 		yield return new WaitForEndOfFrame();

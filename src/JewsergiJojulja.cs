@@ -25,7 +25,7 @@ public class JewsergiJojulja : Singleton<JewsergiJojulja>
 		if (Singleton<GiguLoader>.Instance.autoFoodImport != -1)
 		{
 			Singleton<SunbanJojulja>.Instance.SpawnTrayFood(Singleton<GiguLoader>.Instance.autoFoodImport);
-			StartCoroutine(SpawnFoodCo());
+			StartCoroutine(DecoDishJojulja.SpawnFoodCo());
 		}
 	}
 
@@ -72,24 +72,5 @@ public class JewsergiJojulja : Singleton<JewsergiJojulja>
 
 		liquidStream.endStream();
 		cup.cw.StopFilling();
-	}
-
-	IEnumerator SpawnFoodCo()
-	{
-		// Waiting until the end of the frame lets the spawned tray items exist before they move.
-		yield return new WaitForEndOfFrame();
-
-		foreach (EumsikGakChae food in Singleton<EumsikJojulja>.Instance.tableFood)
-		{
-			food.Object.drag.ReleaseTouch();
-			food.Object.trans.position = Singleton<GiguJojulja>.Instance.spawnPos.position;
-		}
-
-		// Every liquid is moved too; its release pours it.
-		foreach (LiquidFoodInstance liquid in Singleton<EumsikJojulja>.Instance.tableLiquidFood)
-		{
-			liquid.Object.trans.position = Singleton<GiguJojulja>.Instance.spawnPos.position;
-			liquid.Object.drag.ReleaseTouch();
-		}
 	}
 }
