@@ -34,8 +34,8 @@ public class FoodTests
     static void DragToTable(HostRunner host, string slot)
     {
         Vector2 from = Screen(ShelfItem(slot).transform.position);
-        Vector2 to = Screen(new Vector3(0.8f, 0.9f, 0.3f));
-        host.Press(from.x, from.y);
+        Vector2 to = ToolHost.OnScreen(Screen(new Vector3(0.8f, 0.9f, 0.3f)));
+        host.Press(ToolHost.OnScreen(from).x, from.y);
         host.Wait(0.3f);
         for (int i = 1; i <= 10; i++)
         {
@@ -48,7 +48,7 @@ public class FoodTests
 
     static void Tap(HostRunner host, Vector2 p)
     {
-        host.Do("press " + p.x + " " + p.y + "\nwait 0.1\nrelease\nwait 0.1");
+        host.Do("press " + ToolHost.OnScreen(p).x + " " + p.y + "\nwait 0.1\nrelease\nwait 0.1");
     }
 
     [Fact]
@@ -58,7 +58,7 @@ public class FoodTests
         ShopButton shop = Scenes.Find("shopButton").GetComponent<ShopButton>();
         Assert.False(Fridge.IsClosed);
         Assert.False(shop.isOn);
-        Tap(host, new Vector2(1500f, 500f));
+        Tap(host, new Vector2(1500f, 300f));
         Assert.True(Fridge.IsClosed);
         Assert.True(shop.isOn);
         Assert.Contains("[sound] FridgeClose", host.Output);
@@ -101,7 +101,7 @@ public class FoodTests
         Assert.True(food.grounded);
 
         // Closing the fridge restocks the slot.
-        Tap(host, new Vector2(1500f, 500f));
+        Tap(host, new Vector2(1500f, 300f));
         host.Wait(1f);
         Assert.NotNull(ShelfItem("POTATO"));
 

@@ -29,7 +29,7 @@ public class HeroineTests
     /// <summary>A tap where the game camera sees this object.</summary>
     static void TapSeen(HostRunner host, string name)
     {
-        Vector2 p = Screen(host.Find(name).transform.position);
+        Vector2 p = ToolHost.OnScreen(Screen(host.Find(name).transform.position));
         host.Press(p.x, p.y);
         host.Do("wait 0.1\nrelease\nwait 0.1");
     }
@@ -54,8 +54,8 @@ public class HeroineTests
     /// <summary>Drags from a point to her mouth and lets go there; returns what was printed.</summary>
     static string FeedFrom(HostRunner host, Vector3 world, float hold = 0.3f)
     {
-        Vector2 from = Screen(world);
-        Vector2 mouth = Screen(Singleton<JuingongLip>.Instance.mouth.position);
+        Vector2 from = ToolHost.OnScreen(Screen(world));
+        Vector2 mouth = ToolHost.OnScreen(Screen(Singleton<JuingongLip>.Instance.mouth.position));
         int start = host.Output.Count;
         host.Press(from.x, from.y);
         host.Wait(0.2f);

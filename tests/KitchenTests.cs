@@ -45,7 +45,7 @@ public class KitchenTests
     /// <summary>Drags a plate by its collider onto the named object and lets go there.</summary>
     static string Drag(HostRunner host, JubangPlate plate, string target)
     {
-        Vector3 p = Singleton<GameCamera>.Instance.getCam().WorldToScreenPoint(plate.GetComponent<Collider>().bounds.center);
+        Vector2 p = ToolHost.OnScreen(Singleton<GameCamera>.Instance.getCam().WorldToScreenPoint(plate.GetComponent<Collider>().bounds.center));
         int start = host.Output.Count;
         host.Press(p.x, p.y);
         host.Wait(0.1f);

@@ -168,7 +168,7 @@ public class ToolTests
         HostRunner host = ToolHost.Kitchen();
         ToolHost.OpenEmpty(host, "jungsugi");
         JungsugiJojulja dispenser = Singleton<JungsugiJojulja>.Instance;
-        Vector2 button = host.ScreenPointOf("jungsugiButton").Value;
+        Vector2 button = ToolHost.Screen(Scenes.Find("jungsugiButton").transform.position);
 
         ToolHost.Tap(host, button);
         host.Wait(0.3f);

@@ -39,9 +39,18 @@ static class ToolHost
         return Singleton<GameCamera>.Instance.getCam().WorldToScreenPoint(world);
     }
 
+    /// <summary>A point a player can touch: inside the screen.</summary>
+    public static Vector2 OnScreen(Vector2 p)
+    {
+        Assert.InRange(p.x, 0f, UnityEngine.Screen.width - 1f);
+        Assert.InRange(p.y, 0f, UnityEngine.Screen.height - 1f);
+        return p;
+    }
+
     public static void Drag(HostRunner host, Vector2 from, Vector2 to, float hold = 0.2f)
     {
-        host.Press(from.x, from.y);
+        OnScreen(to);
+        host.Press(OnScreen(from).x, from.y);
         host.Wait(hold);
         for (int i = 1; i <= 8; i++)
         {
@@ -52,7 +61,7 @@ static class ToolHost
 
     public static void Tap(HostRunner host, Vector2 p)
     {
-        host.Press(p.x, p.y);
+        host.Press(OnScreen(p).x, p.y);
         host.Wait(0.1f);
         host.Release();
         host.Wait(0.1f);

@@ -11,8 +11,9 @@ public static partial class Scenes
 
     /// <summary>
     /// The tray camera is the game camera's own view (LiquidDrag and SunbanJojulja project the
-    /// game's touches through it), and the shelf hangs 0.5 before it, just above its top edge
-    /// (open, it comes 0.035 down into view).
+    /// game's touches through it), and the shelf hangs 0.5 before it, where the top edge of the
+    /// game's FOV 23 is 0.102 up: closed (0.115 up) it is just above that edge, open (0.08 up) it
+    /// is wholly in view.
     /// </summary>
     static partial void UiTray()
     {
@@ -21,7 +22,7 @@ public static partial class Scenes
 
         SunbanJojulja tray = Go("SunbanJojulja", gameCam).AddComponent<SunbanJojulja>();
         tray.TrayLayer = TrayLayer;
-        GameObject shelf = Go("TrayShelf", tray.gameObject, new Vector3(0f, 0.1f, 0.5f));
+        GameObject shelf = Go("TrayShelf", tray.gameObject, new Vector3(0f, 0.065f, 0.5f));
         tray.TrayShelf = shelf.transform;
         tray.TrayShelfGeo = Go("TrayShelfGeo", shelf).transform;
         tray.TrayItem = Go("TrayItem", shelf).transform;
@@ -167,15 +168,15 @@ public static partial class Scenes
 
         ObeunJojulja oven = Go("ObeunJojulja", root).AddComponent<ObeunJojulja>();
         oven.ObeunPan = tool.tool;
-        GameObject body = Go("obeunBody", root, new Vector3(0f, 0.9f, 0.75f));
-        oven.BodyCollider = Box(body, new Vector3(1.4f, 0.8f, 0.5f));
-        body.AddComponent<MeshFilter>().sharedMesh = BoxMesh(new Vector3(1.4f, 0.8f, 0.5f));
+        GameObject body = Go("obeunBody", root, new Vector3(0f, 0.7f, 0.65f));
+        oven.BodyCollider = Box(body, new Vector3(1.4f, 0.4f, 0.3f));
+        body.AddComponent<MeshFilter>().sharedMesh = BoxMesh(new Vector3(1.4f, 0.4f, 0.3f));
         body.AddComponent<MeshRenderer>().sharedMaterial = Mat("ObeunBody", Color.white);
         oven.ovenBody = body.transform;
         oven.ovenOffTexture = Tex("ovenOff");
         oven.ovenOnTexture = Tex("ovenOn");
         GameObject hatch = Go("obeunHatch", root, new Vector3(0f, 0.5f, 0.5f));
-        oven.HatchCollider = Box(hatch, new Vector3(1.4f, 0.6f, 0.04f), new Vector3(0f, 0.3f, 0f));
+        oven.HatchCollider = Box(hatch, new Vector3(1.4f, 0.4f, 0.04f), new Vector3(0f, 0.2f, 0f));
         oven.Hatch = hatch.transform;
     }
 
@@ -234,7 +235,7 @@ public static partial class Scenes
         GiguJojulja tool = ToolRoot("Jungsugi", 6, out GameObject root);
         JungsugiJojulja dispenser = Go("JungsugiJojulja", root).AddComponent<JungsugiJojulja>();
         dispenser.waterColor = new Color(0.7f, 0.85f, 1f, 1f);
-        GameObject button = Go("jungsugiButton", root, new Vector3(0.6f, 1.4f, 0.3f));
+        GameObject button = Go("jungsugiButton", root, new Vector3(0.6f, 1.1f, 0.3f));
         dispenser.ButtonCollider = Box(button, new Vector3(0.25f, 0.25f, 0.1f));
         dispenser.Button = Go("jungsugiButtonCap", button, new Vector3(0f, 0f, 0.00847f)).transform;
 
