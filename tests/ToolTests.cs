@@ -187,6 +187,20 @@ public class ToolTests
 
         ToolHost.Tap(host, button);
         Assert.False(dispenser.liquidStream.running);
+        // The filled cup onto a tray plate; with the tray still open, a press on the button closes
+        // it and fills the cup again.
+        ToolHost.OpenTray(host);
+        SunbanJubsi plate = ToolHost.Tray.getPlates()[2];
+        ToolHost.Drag(host, ToolHost.Screen(dispenser.jewsergiCup.transform.position + new Vector3(0f, 0.15f, 0f)), ToolHost.Screen(plate.transform.position));
+        host.Wait(0.3f);
+        host.Release();
+        host.Wait(0.5f);
+        Assert.Single(plate.GetTrayLiquids());
+        ToolHost.Tap(host, button);
+        host.Wait(0.3f);
+        Assert.True(ToolHost.Tray.IsClosed);
+        Assert.Equal(JungsugiJojulja.State.Filling, dispenser.state);
+        ToolHost.Tap(host, button);
         // In the juicer, the cup cannot be filled here.
         dispenser.jewsergiCup.isInJewSergi = true;
         ToolHost.Tap(host, button);

@@ -227,7 +227,8 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// The water dispenser: its button, the stream and the cup in its holder under the spout.
+    /// The water dispenser: its button beside the spout, below the open tray shelf, the stream and
+    /// the cup in its holder under the spout.
     /// </summary>
     [Scene("jungsugi")]
     static void Jungsugi()
@@ -235,7 +236,7 @@ public static partial class Scenes
         GiguJojulja tool = ToolRoot("Jungsugi", 6, out GameObject root);
         JungsugiJojulja dispenser = Go("JungsugiJojulja", root).AddComponent<JungsugiJojulja>();
         dispenser.waterColor = new Color(0.7f, 0.85f, 1f, 1f);
-        GameObject button = Go("jungsugiButton", root, new Vector3(0.6f, 1.1f, 0.3f));
+        GameObject button = Go("jungsugiButton", root, new Vector3(0.6f, 0.75f, 0.3f));
         dispenser.ButtonCollider = Box(button, new Vector3(0.25f, 0.25f, 0.1f));
         dispenser.Button = Go("jungsugiButtonCap", button, new Vector3(0f, 0f, 0.00847f)).transform;
 
