@@ -190,12 +190,7 @@ public class ToolTests
         // The filled cup onto a tray plate; with the tray still open, a press on the button closes
         // it and fills the cup again.
         ToolHost.OpenTray(host);
-        SunbanJubsi plate = ToolHost.Tray.getPlates()[2];
-        ToolHost.Drag(host, ToolHost.Screen(dispenser.jewsergiCup.transform.position + new Vector3(0f, 0.15f, 0f)), ToolHost.Screen(plate.transform.position));
-        host.Wait(0.3f);
-        host.Release();
-        host.Wait(0.5f);
-        Assert.Single(plate.GetTrayLiquids());
+        Assert.Single(ToolHost.CupOntoPlate(host, dispenser.jewsergiCup, 2).GetTrayLiquids());
         ToolHost.Tap(host, button);
         host.Wait(0.3f);
         Assert.True(ToolHost.Tray.IsClosed);
@@ -232,12 +227,7 @@ public class ToolTests
         Assert.True((cup.cw.GetColor() - mix).maxColorComponent < 0.05f);
 
         ToolHost.OpenTray(host);
-        SunbanJubsi plate = ToolHost.Tray.getPlates()[2];
-        ToolHost.Drag(host, ToolHost.Screen(cup.transform.position + new Vector3(0f, 0.15f, 0f)), ToolHost.Screen(plate.transform.position));
-        host.Wait(0.3f);
-        host.Release();
-        host.Wait(0.5f);
-        LiquidFoodInstance juice = plate.GetTrayLiquids().Single().Instance;
+        LiquidFoodInstance juice = ToolHost.CupOntoPlate(host, cup, 2).GetTrayLiquids().Single().Instance;
         Assert.Equal(mix, juice.GetColor());
         Assert.Equal(0.4f, juice.Salty);
         Assert.False(cup.cw.IsFilled());

@@ -97,6 +97,17 @@ static class ToolHost
         return Screen(Tray.TrayShelf.position);
     }
 
+    /// <summary>The cup (held by its top) dragged onto tray plate idx, which is returned.</summary>
+    public static SunbanJubsi CupOntoPlate(HostRunner host, JewsergiCup cup, int idx)
+    {
+        SunbanJubsi plate = Tray.getPlates()[idx];
+        Drag(host, Screen(cup.transform.position + new Vector3(0f, 0.15f, 0f)), Screen(plate.transform.position));
+        host.Wait(0.3f);
+        host.Release();
+        host.Wait(0.5f);
+        return plate;
+    }
+
     public static int TrayItems()
     {
         return Tray.getPlates().Sum(p => p.GetTrayFoods().Count + p.GetTrayLiquids().Count);
