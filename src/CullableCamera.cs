@@ -84,7 +84,7 @@ public class CullableCamera : MonoBehaviour
         {
             // Behind the plane and farther than Radius means the circle lies fully outside, so it
             // is culled.
-            if (p.GetDistanceToPoint(TestPotion) > Radius && p.GetSide(TestPotion) == false)
+            if (Mathf.Abs(p.GetDistanceToPoint(TestPotion)) > Radius && p.GetSide(TestPotion) == false)
             {
                 return false;
             }

@@ -658,7 +658,7 @@ public class EumsikGakChae
 		vertices.Add (new Vector3(min.x, max.y, min.z));
 		vertices.Add (new Vector3(max.x, max.y, min.z));
 		vertices.Add (new Vector3(max.x, min.y, min.z));
-		vertices.Add (max);
+		vertices.Add (new Vector3(min.x, min.y, max.z));
 		vertices.Add (new Vector3(min.x, max.y, max.z));
 		vertices.Add (new Vector3(max.x, max.y, max.z));
 		vertices.Add (new Vector3(max.x, min.y, max.z));

@@ -95,6 +95,7 @@ public class FryingPanController : Singleton<FryingPanController>
                         touch = nt;
                         touch.Used = true;
                         prevPos = touch.ScreenPositionAtDepthOnPlane(0f);
+                        break;
                     }
                 }
             }
@@ -114,6 +115,7 @@ public class FryingPanController : Singleton<FryingPanController>
         if (EumsikJojulja != null)
         {
             EumsikJojulja.OnFoodGameObjectSpawned -= OnFoodGameObjectSpawned;
+            EumsikJojulja.OnComputeFoodSpawnPosition -= ComputeFoodSpawnPosition;
         }
         fryingLoop.Source.volume = 0;
         Singleton<ParticleHub>.Instance.huraiOilbubble.trans.position = Vector3.zero;
@@ -199,7 +201,7 @@ public class FryingPanController : Singleton<FryingPanController>
 
                 Bounds rootBounds_inWorld_inner = new Bounds(
                     foodObject.trans.TransformPoint(f.rootAABBCenter),
-                    f.rootAABBSize.UnitaryMul(fgo.Scale));
+                    f.rootAABBSize.UnitaryMul(foodObject.Scale));
 
                 if (rootBounds_inWorld.Intersects(rootBounds_inWorld_inner) == false)
                     continue;
@@ -258,11 +260,10 @@ public class FryingPanController : Singleton<FryingPanController>
 
         foreach (var f in EumsikJojulja.activeFood)
         {
-            // A null Object ends the whole pass for this frame, so entries after it are not cooked
-            // either.
+            // A food with no object is skipped.
             if (f.Object == null)
             {
-                return;
+                continue;
             }
 
             // Only food lower than 0.1 above the pan's height counts as in the pan.
@@ -275,7 +276,7 @@ public class FryingPanController : Singleton<FryingPanController>
         {
             if (f.Object == null)
             {
-                return;
+                continue;
             }
             if (f.Object.transform.position.y < PanTransform.position.y + 0.1f)
             {
@@ -340,8 +341,8 @@ public class FryingPanController : Singleton<FryingPanController>
             int counter = 0;
             while (counter < 10)
             {
-                // The egg grows from 0.3 in steps of 0.07, one every 0.15 s, over ten steps.
-                huraiEgg.Object.customRenderScale = Mathf.Lerp(0.3f, 1f, counter / 10f);
+                // The egg grows from 0.3 to 1 in ten steps of 0.07, one every 0.15 s.
+                huraiEgg.Object.customRenderScale = Mathf.Lerp(0.3f, 1f, (counter + 1) / 10f);
                 counter++;
                 yield return new WaitForSeconds(0.15f);
             }

@@ -96,7 +96,7 @@ public class GameCamera : Singleton<GameCamera>
     public Vector2 ScreenToWorldPoint(Vector2 screenPos, Vector3 projectionPlane)
     {
         // Ray distance to a plane at projectionPlane.z, measured from the near clip plane.
-        float distance = projectionPlane.z - (trans.position.z - cam.nearClipPlane);
+        float distance = projectionPlane.z - (trans.position.z + cam.nearClipPlane);
         return cam.ScreenPointToRay(screenPos).GetPoint(distance);
     }
 

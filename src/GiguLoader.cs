@@ -48,7 +48,7 @@ public class GiguLoader : Singleton<GiguLoader>
             return;
 
         Singleton<TrayToolButton>.Instance.jplate.Clear();
-        loadingScene = false;
+        loadingScene = true;
         this.autoFoodImport = autoFoodImport;
         targetScene = sceneName;
         FadeToWhite();
@@ -148,6 +148,7 @@ public class GiguLoader : Singleton<GiguLoader>
 
     public void LoadFinished()
     {
+        loadingScene = false;
         if (Singleton<GiguJojulja>.Instance == null)
             return;
         if (OnToolLoaded != null)

@@ -42,6 +42,10 @@ public class HomeButton : MonoBehaviour {
 
     void OnDestroy()
     {
+        if (Singleton<TouchSystem>.Instance != null)
+        {
+            Singleton<TouchSystem>.Instance.RemoveTouchDelegate(OnTouch);
+        }
         if (Singleton<PicaJojulja>.Instance != null)
         {
             Singleton<PicaJojulja>.Instance.OnAndroidBackPressed -= OnRelease;

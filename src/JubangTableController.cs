@@ -94,6 +94,7 @@ public class JubangTableController : Singleton<JubangTableController>
             UnityEngine.Object.Destroy(current.gameObject);
         }
         this.nPlates.Clear();
+        this.plates.Clear();
     }
 
     public void RemovePlateGrpMember(JubangPlate jplate)
@@ -186,7 +187,7 @@ public class JubangTableController : Singleton<JubangTableController>
         // The render queue counter is passed by reference so each plate continues numbering where
         // the previous plate stopped.
         int num = EumsikJojulja.MaxRenderQueue;
-        // Plates destroyed by a resync or after eating drop out.
+        // Plates destroyed after eating drop out.
         this.plates.RemoveAll(p => p == null);
         foreach (JubangPlate current in this.plates)
         {

@@ -83,9 +83,8 @@ public class JubangTableCupStraw : Singleton<JubangTableCupStraw>
 			return;
 		}
 		
-		// Drinking only counts after the mouth stays within range for longer than DrinkDelay;
-		// these are signed deltas, so being far above or behind also passes.
-		if (deltaY < 0.035f && deltaZ < 0.095f && !jtCupWater.IsDrinkFinished())
+		// Drinking only counts after the mouth stays within range for longer than DrinkDelay.
+		if (Mathf.Abs(deltaY) < 0.035f && Mathf.Abs(deltaZ) < 0.095f && !jtCupWater.IsDrinkFinished())
 		{
 			drinkTime += Time.deltaTime;
 			if (this.drinkTime > (double) this.DrinkDelay)
@@ -111,6 +110,7 @@ public class JubangTableCupStraw : Singleton<JubangTableCupStraw>
 		else
 		{
 			targetPos = origPos;
+			drinkTime = 0;
 			
 			// Leaving the mouth range ends the sip once: the liquid stops draining and the mouth
 			// closes.

@@ -129,6 +129,7 @@ public class JubangTableCupWater : MonoBehaviour
 		// it heads toward that cap.
 		mag = Mathf.Clamp(Mathf.Lerp(mag, isDrinkStart ? 1 : magTemp, Time.deltaTime), 0f, 0.0008f);
 		
+		currentColor = Color.Lerp(currentColor, colorTarget, 3 * Time.deltaTime);
 		glassLiquidMat.SetColor(waterColor, currentColor);
 
 		if (isDrinkStart)
@@ -202,6 +203,7 @@ public class JubangTableCupWater : MonoBehaviour
 	private void OnDestroy()
 	{
 		mesh.vertices = verticesOrg;
+		Destroy(glassLiquidMat);
 	}
 
 	public void UpdateColor(Color currentColor)

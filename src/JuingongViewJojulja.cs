@@ -404,10 +404,7 @@ public class JuingongViewJojulja : Singleton<JuingongViewJojulja>
 		{
 			UnityEngine.Object.Destroy(this.plateHolderB.GetChild(0).gameObject);
 		}
-		Vector3 curTrayPos = this.tray.position;
-		// Likewise a single partial step toward origP, while isTrayClosed is set immediately
-		// afterwards.
-		this.tray.position = Vector3.Lerp(curTrayPos, this.origP, Time.deltaTime * 10f);
+		this.tray.position = this.origP;
 		this.isTrayClosed = true;
 		// Clearing initTray allows Update to start another clear.
 		this.initTray = false;

@@ -129,6 +129,7 @@ public class JungsugiJojulja : Singleton<JungsugiJojulja>
 
 	public void StopFilling()
 	{
+		base.StopCoroutine("StartFillingCo");
 		this.OnFillingFinished();
 	}
 

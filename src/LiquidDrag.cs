@@ -61,6 +61,12 @@ public class LiquidDrag : MonoBehaviour
 		}
 	}
 
+	private void OnDestroy()
+	{
+		if (Singleton<TouchSystem>.Instance != null)
+			Singleton<TouchSystem>.Instance.RemoveTouchDelegate(OnTouch);
+	}
+
 	public void OnTouch(List<MTouch> touches)
 	{
 		// Only a release of the held touch ends the drag; other touches in the list are ignored

@@ -463,7 +463,7 @@ public class LiquidFoodInstance {
         boundsCorners.Add(new Vector3(vmin.x, vmax.y, vmin.z));
         boundsCorners.Add(new Vector3(vmax.x, vmax.y, vmin.z));
         boundsCorners.Add(new Vector3(vmax.x, vmin.y, vmin.z));
-        boundsCorners.Add(new Vector3(vmax.x, vmax.y, vmax.z));
+        boundsCorners.Add(new Vector3(vmin.x, vmin.y, vmax.z));
         boundsCorners.Add(new Vector3(vmin.x, vmax.y, vmax.z));
         boundsCorners.Add(new Vector3(vmax.x, vmax.y, vmax.z));
         boundsCorners.Add(new Vector3(vmax.x, vmin.y, vmax.z));

@@ -96,7 +96,7 @@ public class Maegae3
     //a에서 b에 val 만큼 떨어진 위치 리턴
     public static Vector3 Lerp(Vector3 a, Vector3 b, float val)
     {
-        //b로 부터 단위벡터 형성
-        return a + b.normalized * val;
+        //a에서 b로 향하는 단위벡터 형성
+        return a + (b - a).normalized * val;
     }
 }

@@ -118,9 +118,8 @@ public class NambiJojulja : Singleton<NambiJojulja>
 
             if (instance.Object == null)
             {
-                // A destroyed food object ends the whole pass for this frame, including the liquid
-                // loop below.
-                return;
+                // A destroyed food object is skipped.
+                continue;
             }
             // Solid food counts as in the pot up to one unit above the tool, liquid only 0.1 above
             // it.
@@ -134,7 +133,7 @@ public class NambiJojulja : Singleton<NambiJojulja>
         {
             if (lqdInstance.Object == null)
             {
-                return;
+                continue;
             }
             if(lqdInstance.Object.transform.position.y < tool.position.y + 0.1f){
                 Debug.Log(CookingEffect);

@@ -71,6 +71,7 @@ public class NangjangDragable : MonoBehaviour
             }
             if (touch.Used)
             {
+                touch = null;
                 return;
             }
             // A locked item passes the press to its ad button and is not dragged.

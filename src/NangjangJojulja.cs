@@ -342,7 +342,7 @@ public class NangJangJojulja : Singleton<NangJangJojulja> {
         OnFrigdeClosed();
       }
     }
-    else
+    else if (progz >= 0.1f)
       wasOpen = true;
 
     Vector3 v = FridgeBody.transform.position;

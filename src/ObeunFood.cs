@@ -35,6 +35,7 @@ public class ObeunFood : MonoBehaviour
     public void SetRigid()
     {
         rigid.constraints = RigidbodyConstraints.FreezePositionZ;
+        this.StopCoroutine("DelaySmoke");
         isReleased = true;
 
         this.offsetZ = this.obeunPan.position.z - this.trans.position.z;

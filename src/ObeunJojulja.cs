@@ -108,12 +108,14 @@ public class ObeunJojulja : Singleton<ObeunJojulja>
                     this.StartCoroutine("SetRigid");
                 }
                 
+                this.StopCoroutine("Open");
                 this.StartCoroutine("Close");
                 
             }
             else
             {
                 Singleton<SoriJojulja>.Instance.StopAllEffects();
+                this.StopCoroutine("Close");
                 this.StartCoroutine("Open");
                 if (Singleton<EumsikJojulja>.Instance.GetTableFood().Count() > 0)
                 {
@@ -178,6 +180,7 @@ public class ObeunJojulja : Singleton<ObeunJojulja>
     {
         Singleton<SoriJojulja>.Instance.PlayEffect(Singleton<PicaSoriJungsim>.Instance.OvenOff, 0.3f);
         this.StartCoroutine("Open");
+        this.StartCoroutine("FinishRigid");
         CookingTime = 0;
     }
 

@@ -188,6 +188,9 @@ public class ObeunWater : MonoBehaviour
         // Baked 0 keeps the target color and Baked 1 gives LiquidBakedColor; a value in between
         // blends the two.
         newTarget = Color.Lerp(newTarget, lqdFgo.Instance.LiquidBakedColor, lqdFgo.Instance.Baked);
+        // A fading liquid keeps its falling alpha.
+        if (isFading)
+            newTarget.a = colorTarget.a;
 
         colorTarget = newTarget;
     }
@@ -197,6 +200,7 @@ public class ObeunWater : MonoBehaviour
         // Puts the rest shape back on the shared mesh, which this script has been changing in
         // place.
         this.mesh.vertices = this.verticesOrg;
+        Destroy(glassLiquidMat);
     }
 
     public void SetFade()

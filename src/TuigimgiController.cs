@@ -194,7 +194,7 @@ public class TuigimgiController : Singleton<TuigimgiController>
 		foreach (EumsikGakChae food in EumsikJojulja.activeFood)
 		{
 			if (food.Object == null) {
-				return;
+				continue;
 			}
 
 			var foodPos = food.Object.transform.position;

@@ -56,6 +56,8 @@ public class FoodTests
     {
         HostRunner host = DiningRoom();
         ShopButton shop = Scenes.Find("shopButton").GetComponent<ShopButton>();
+        int closings = 0;
+        Fridge.OnFrigdeClosed += () => closings++;
         Assert.False(Fridge.IsClosed);
         Assert.False(shop.isOn);
         Tap(host, new Vector2(1500f, 300f));
@@ -63,7 +65,9 @@ public class FoodTests
         Assert.True(shop.isOn);
         Assert.Contains("[sound] FridgeClose", host.Output);
 
+        // Shut, it tells its slots once.
         host.Wait(1f);
+        Assert.Equal(1, closings);
         Tap(host, Screen(Scenes.Find("FridgeCol").transform.position));
         Assert.False(Fridge.IsClosed);
         Assert.False(shop.isOn);
@@ -105,9 +109,20 @@ public class FoodTests
         host.Wait(1f);
         Assert.NotNull(ShelfItem("POTATO"));
 
-        // With ten foods on the table, a shelf item only goes back.
+        // A press the fridge's bottom bar swallows leaves the item on its shelf.
         Tap(host, Screen(Scenes.Find("FridgeCol").transform.position));
         host.Wait(1f);
+        GameObject bar = new GameObject("fridgeBottomBar");
+        bar.transform.position = ShelfItem("POTATO").transform.position;
+        BoxCollider barCol = bar.AddComponent<BoxCollider>();
+        barCol.size = new Vector3(0.05f, 0.05f, 0.01f);
+        bar.AddComponent<NangjangBottomBar>().SmallCollider = barCol;
+        DragToTable(host, "POTATO");
+        Assert.Single(Food.tableFood);
+        Assert.NotNull(ShelfItem("POTATO"));
+        Object.Destroy(bar);
+
+        // With ten foods on the table, a shelf item only goes back.
         for (int i = 0; i < 9; i++)
             Food.CreateTableFood(Food.CreateFoodInstance(food.Instance.OriginBlueprint), null, new Vector3(-1f + 0.2f * i, 1f, 0.3f), Quaternion.identity, 11);
         DragToTable(host, "POTATO");

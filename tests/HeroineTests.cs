@@ -52,7 +52,7 @@ public class HeroineTests
     }
 
     /// <summary>Drags from a point to her mouth and lets go there; returns what was printed.</summary>
-    static string FeedFrom(HostRunner host, Vector3 world, float hold = 0.3f)
+    static string FeedFrom(HostRunner host, Vector3 world)
     {
         Vector2 from = ToolHost.OnScreen(Screen(world));
         Vector2 mouth = ToolHost.OnScreen(Screen(Singleton<JuingongLip>.Instance.mouth.position));
@@ -60,7 +60,7 @@ public class HeroineTests
         host.Press(from.x, from.y);
         host.Wait(0.2f);
         host.Move(mouth.x, mouth.y);
-        host.Wait(hold);
+        host.Wait(0.3f);
         host.Release();
         host.Wait(0.1f);
         return string.Join("\n", host.Output.Skip(start));
@@ -109,6 +109,7 @@ public class HeroineTests
     {
         HostRunner host = Dining();
         JuingongViewJojulja view = Singleton<JuingongViewJojulja>.Instance;
+        Vector3 trayRest = view.tray.position;
         GameObject plate = Serve(false, null, Food(EumsikJongryu.STEAK));
         host.Wait(1.2f);
         JubangPlateFood food = plate.GetComponent<JubangPlate>().JpFoods[0];
@@ -125,6 +126,7 @@ public class HeroineTests
         host.Wait(3f);
         Assert.Equal(0, view.plateHolderCenter.childCount);
         Assert.True(view.isTrayClosed);
+        Assert.Equal(trayRest, view.tray.position);
 
         // A soup on a plate is lifted from the plate and eaten too.
         LiquidFoodInstance soup = new LiquidFoodInstance(Color.red);
@@ -136,11 +138,27 @@ public class HeroineTests
         host.Wait(3f);
         Assert.True(view.isTrayClosed);
 
-        // A cup: the straw drains it at her mouth, she tastes it as the mouth closes.
+        // A cup: held with the straw's tip well above her mouth, it is not drunk; with the tip at
+        // her mouth the straw drains it, and she tastes it as the mouth closes.
         Serve(true, new LiquidFoodInstance(Color.blue));
         host.Wait(2.5f);
         JubangTableCup cup = view.plateHolderCenter.GetComponentInChildren<JubangTableCup>();
-        string drink = FeedFrom(host, cup.GetComponent<Collider>().bounds.center, 5f);
+        Transform tip = cup.GetComponentInChildren<JubangTableCupStraw>().midJoint;
+        Vector2 mouth = ToolHost.OnScreen(Screen(Singleton<JuingongLip>.Instance.mouth.position));
+        Vector2 from = ToolHost.OnScreen(Screen(cup.GetComponent<Collider>().bounds.center));
+        int start = host.Output.Count;
+        host.Press(from.x, from.y);
+        host.Wait(0.2f);
+        host.Move(mouth.x, mouth.y);
+        host.Wait(1f);
+        Assert.True(Screen(tip.position).y > mouth.y + 50f);
+        Assert.NotEqual(JuingongJojulja.State.Drinking, Singleton<JuingongJojulja>.Instance.state);
+        Vector2 finger = ToolHost.OnScreen(mouth + mouth - Screen(tip.position));
+        host.Move(finger.x, finger.y);
+        host.Wait(5f);
+        host.Release();
+        host.Wait(0.1f);
+        string drink = string.Join("\n", host.Output.Skip(start));
         Assert.True(cup.cw.IsDrinkFinished());
         Assert.Contains("Juingong drinks 0: normal", drink);
         host.Wait(3.5f);

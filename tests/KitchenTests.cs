@@ -106,7 +106,11 @@ public class KitchenTests
     public void J10_HoldingAToolButtonOpensItEmpty()
     {
         HostRunner host = ToKitchen(0);
-        Assert.Contains("[scene] loaded nambi", host.Do("press nambiToolButton\nwait 0.2\nrelease\nwait 2"));
+        // Another tool held while the first one loads is ignored.
+        string shown = host.Do("press nambiToolButton\nwait 0.2\nrelease\nwait 0.2\npress obeunToolButton\nwait 0.2\nrelease\nwait 2");
+        Assert.Contains("[scene] loaded nambi", shown);
+        Assert.DoesNotContain("[scene] loaded obeun", shown);
+        Assert.Equal("nambi", Singleton<GiguLoader>.Instance.currentScene);
         Assert.Equal(-1, Singleton<GiguLoader>.Instance.autoFoodImport);
     }
 

@@ -86,14 +86,37 @@ public class ToolTests
         host.Wait(1f);
         Assert.False(oven.isClosed);
         Assert.Contains("[sound] OvenOff", host.Output);
-        // Baked through, its frying is cleared.
+        // Baked through, its frying is cleared; opened by itself, the oven lets the food go.
         Assert.Equal(1f, potato.Baked);
         Assert.Equal(0f, potato.Fryed);
+        host.Wait(1f);
+        Assert.Equal(RigidbodyConstraints.None, potato.Object.rigid.constraints);
 
+        // Closed again before the last opening's 5 s of smoke are over, the food smokes on.
+        oven.CookingDuration = 10f;
         ToolHost.Tap(host, host.ScreenPointOf("obeunBody").Value);
-        host.Wait(1.6f);
+        host.Wait(5f);
         Assert.True(oven.isClosed);
+        ParticleSystem smoke = Singleton<ParticleHub>.Instance.OvenFoodSmoke.particles;
+        int puffs = smoke.particleCount;
+        host.Wait(0.5f);
+        Assert.True(smoke.particleCount > puffs);
+
+        // A tap while closed opens it early; a tap while it is still opening closes it with the pan
+        // in, and one while it is still closing opens it for good.
+        float panIn = oven.ObeunPan.localPosition.z;
         ToolHost.Tap(host, host.ScreenPointOf("obeunBody").Value);
+        Assert.False(oven.isClosed);
+        ToolHost.Tap(host, host.ScreenPointOf("obeunBody").Value);
+        host.Wait(2f);
+        Assert.True(oven.isClosed);
+        Assert.Equal(panIn, oven.ObeunPan.localPosition.z, 3);
+        ToolHost.Tap(host, host.ScreenPointOf("obeunBody").Value);
+        host.Wait(1f);
+        ToolHost.Tap(host, host.ScreenPointOf("obeunBody").Value);
+        host.Wait(0.7f);
+        ToolHost.Tap(host, host.ScreenPointOf("obeunBody").Value);
+        host.Wait(1.5f);
         Assert.False(oven.isClosed);
     }
 
@@ -142,6 +165,9 @@ public class ToolTests
     public void J18_AContainerDropsItsFoodWhereTheFingerPointsAndSlidesAsideWhileTheTrayIsOpen()
     {
         HostRunner host = ToolHost.Kitchen();
+        // The pan, opened and closed before, leaves no say in where the food drops.
+        ToolHost.OpenEmpty(host, "hurai");
+        host.Do("press backButton\nwait 0.1\nrelease\nwait 2.5");
         ToolHost.OpenEmpty(host, "deco");
         Vector2 at = host.ScreenPointOf("tongStrawberry").Value;
         host.Press(at.x, at.y);

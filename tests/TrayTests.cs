@@ -124,10 +124,26 @@ public class TrayTests
     public void J12_TheTrayButtonTogglesTheShelfAndFoodDraggedOntoItGoesOnThePlateNearest()
     {
         HostRunner host = ToolHost.Kitchen();
-        ToolHost.OpenEmpty(host, "deco");
+        LiquidFoodInstance liquid = ToolHost.AddLiquid(0, Color.red);
+        ToolHost.OpenWith(host, "deco", 0);
+        Assert.True(ToolHost.Tray.IsClosed);
+
+        // A long press on the liquid alone opens the tray and carries it onto a plate.
+        Vector2 at = ToolHost.Screen(liquid.Object.trans.position);
+        host.Press(at.x, at.y);
+        host.Wait(1.3f);
+        Assert.False(ToolHost.Tray.IsClosed);
+        ToolHost.Drag(host, at, ToolHost.Screen(ToolHost.Tray.getPlates()[1].transform.position), 0f);
+        host.Wait(0.3f);
+        host.Release();
+        host.Wait(0.5f);
+        Assert.Empty(ToolHost.Food.tableLiquidFood);
+        Assert.Same(liquid, ToolHost.Tray.getPlates()[1].GetTrayLiquids().Single().Instance);
+        host.Do("press trayRootButton\nwait 0.1\nrelease\nwait 0.6");
+        Assert.True(ToolHost.Tray.IsClosed);
+
         ToolHost.Tap(host, host.ScreenPointOf("tongParsley").Value);
         host.Wait(0.5f);
-        Assert.True(ToolHost.Tray.IsClosed);
         ToolHost.OpenTray(host);
         Assert.False(ToolHost.Tray.IsClosed);
 
