@@ -78,7 +78,8 @@ public class ToolTests
         Assert.False(oven.isClosed);
         Assert.Equal(0f, potato.Baked);
 
-        ToolHost.Tap(host, host.ScreenPointOf("obeunBody").Value);
+        Vector2 body = host.ScreenPointOf("obeunBody").Value;
+        ToolHost.Tap(host, body);
         host.Wait(1.6f);
         Assert.True(oven.isClosed);
         Assert.Contains("[sound] OvenOn", host.Output);
@@ -94,7 +95,7 @@ public class ToolTests
 
         // Closed again before the last opening's 5 s of smoke are over, the food smokes on.
         oven.CookingDuration = 10f;
-        ToolHost.Tap(host, host.ScreenPointOf("obeunBody").Value);
+        ToolHost.Tap(host, body);
         host.Wait(5f);
         Assert.True(oven.isClosed);
         ParticleSystem smoke = Singleton<ParticleHub>.Instance.OvenFoodSmoke.particles;
@@ -105,17 +106,17 @@ public class ToolTests
         // A tap while closed opens it early; a tap while it is still opening closes it with the pan
         // in, and one while it is still closing opens it for good.
         float panIn = oven.ObeunPan.localPosition.z;
-        ToolHost.Tap(host, host.ScreenPointOf("obeunBody").Value);
+        ToolHost.Tap(host, body);
         Assert.False(oven.isClosed);
-        ToolHost.Tap(host, host.ScreenPointOf("obeunBody").Value);
+        ToolHost.Tap(host, body);
         host.Wait(2f);
         Assert.True(oven.isClosed);
         Assert.Equal(panIn, oven.ObeunPan.localPosition.z, 3);
-        ToolHost.Tap(host, host.ScreenPointOf("obeunBody").Value);
+        ToolHost.Tap(host, body);
         host.Wait(1f);
-        ToolHost.Tap(host, host.ScreenPointOf("obeunBody").Value);
+        ToolHost.Tap(host, body);
         host.Wait(0.7f);
-        ToolHost.Tap(host, host.ScreenPointOf("obeunBody").Value);
+        ToolHost.Tap(host, body);
         host.Wait(1.5f);
         Assert.False(oven.isClosed);
     }
