@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The fridge and the food (JOBS.md J5, J6, J7), played from the main scene through the host, then
+/// The fridge and the food, played from the main scene through the host, then
 /// the rules they rest on: food comes to rest on the table or at a tool's spawn point.
 /// </summary>
 public class FoodTests
@@ -52,7 +52,7 @@ public class FoodTests
     }
 
     [Fact]
-    public void J5_FridgeTogglesScrollsAndClosesOnAPressElsewhere()
+    public void FridgeTogglesScrollsAndClosesOnAPressElsewhere()
     {
         HostRunner host = DiningRoom();
         ShopButton shop = Scenes.Find("shopButton").GetComponent<ShopButton>();
@@ -90,7 +90,7 @@ public class FoodTests
     }
 
     [Fact]
-    public void J6_FoodFromTheFridgeFallsOntoTheTableAndTheSlotRestocks()
+    public void FoodFromTheFridgeFallsOntoTheTableAndTheSlotRestocks()
     {
         HostRunner host = DiningRoom();
         DragToTable(host, "POTATO");
@@ -132,7 +132,7 @@ public class FoodTests
     }
 
     [Fact]
-    public void J7_AWatchedAdUnlocksTheExtraFoodASkippedOneDoesNot()
+    public void AWatchedAdUnlocksTheExtraFoodASkippedOneDoesNot()
     {
         foreach (bool watch in new[] { false, true })
         {

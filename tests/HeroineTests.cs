@@ -3,8 +3,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The heroine's jobs (JOBS.md J8, J23, J24, J25) played in the dining room through the host, then
-/// the scoring rules they rest on: kind, seasoning and cooking thresholds, and over-seasoning.
+/// The gift box and the heroine's eating, drinking, taste and eyes, played in the dining room
+/// through the host, then the scoring rules they rest on: kind, seasoning and cooking thresholds,
+/// and over-seasoning.
 /// </summary>
 public class HeroineTests
 {
@@ -67,7 +68,7 @@ public class HeroineTests
     }
 
     [Fact]
-    public void J8_GiftBoxAfterAMealOpensTheAdAndCongratsPopups()
+    public void GiftBoxAfterAMealOpensTheAdAndCongratsPopups()
     {
         HostRunner host = Dining();
         // An emptied meal: the tray is open and nothing is left to eat.
@@ -105,7 +106,7 @@ public class HeroineTests
     }
 
     [Fact]
-    public void J23_SheEatsThePlateAndDrinksTheCupThenTheTableClears()
+    public void SheEatsThePlateAndDrinksTheCupThenTheTableClears()
     {
         HostRunner host = Dining();
         JuingongViewJojulja view = Singleton<JuingongViewJojulja>.Instance;
@@ -168,7 +169,7 @@ public class HeroineTests
     }
 
     [Fact]
-    public void J24_EachBiteIsScoredAndHerReactionFollows()
+    public void EachBiteIsScoredAndHerReactionFollows()
     {
         HostRunner host = Dining();
         EumsikGakChae carrot = Food(EumsikJongryu.CARROT);
@@ -195,7 +196,7 @@ public class HeroineTests
     }
 
     [Fact]
-    public void J25_HerEyesAndNeckFollowAHeldFingerAndEaseBack()
+    public void HerEyesAndNeckFollowAHeldFingerAndEaseBack()
     {
         HostRunner host = Dining();
         Transform eye = host.Find("JudyLeftEye").transform;

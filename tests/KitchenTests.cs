@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The kitchen table and serving (JOBS.md J9, J10, J11, J22), played in "UI" through the host, then
+/// The kitchen table and serving, played in "UI" through the host, then
 /// the rules they rest on.
 /// </summary>
 public class KitchenTests
@@ -61,7 +61,7 @@ public class KitchenTests
     static bool InKitchen() { return Near(Singleton<GameCamera>.Instance.transform.position, new Vector3(30f, 1.5f, -10.5f)); }
 
     [Fact]
-    public void J9_ToTheKitchenPutsTheTableFoodOnTheTrayAndTheKitchenTable()
+    public void ToTheKitchenPutsTheTableFoodOnTheTrayAndTheKitchenTable()
     {
         HostRunner host = ToKitchen(2);
         Assert.True(InKitchen());
@@ -79,7 +79,7 @@ public class KitchenTests
     }
 
     [Fact]
-    public void J10_APlateDraggedOntoAToolOpensItWithItsFoodAndToolsRefuseWhatTheyCannotTake()
+    public void APlateDraggedOntoAToolOpensItWithItsFoodAndToolsRefuseWhatTheyCannotTake()
     {
         HostRunner host = ToKitchen(1);
         JubangPlate[] plates = Plates();
@@ -103,7 +103,7 @@ public class KitchenTests
     }
 
     [Fact]
-    public void J10_HoldingAToolButtonOpensItEmpty()
+    public void HoldingAToolButtonOpensItEmpty()
     {
         HostRunner host = ToKitchen(0);
         // Another tool held while the first one loads is ignored.
@@ -115,7 +115,7 @@ public class KitchenTests
     }
 
     [Fact]
-    public void J11_BackFromAToolShowsTheTraysPlatesAgain()
+    public void BackFromAToolShowsTheTraysPlatesAgain()
     {
         HostRunner host = ToKitchen(1);
         Drag(host, Plates()[0], "huraiToolButton");
@@ -134,7 +134,7 @@ public class KitchenTests
     }
 
     [Fact]
-    public void J22_ServedDishesGoToTheDiningTable()
+    public void ServedDishesGoToTheDiningTable()
     {
         HostRunner host = ToKitchen(2);
         TrayToolButton tray = Singleton<TrayToolButton>.Instance;

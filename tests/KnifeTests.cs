@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The cutting board (JOBS.md J17), opened from the kitchen's tool button, then the rule of the
+/// The cutting board, opened from the kitchen's tool button, then the rule of the
 /// cut: two pieces on either side of the swipe's plane keeping the cooking state.
 /// </summary>
 public class KnifeTests
@@ -44,7 +44,7 @@ public class KnifeTests
     }
 
     [Fact]
-    public void J17_ASwipeAcrossAFoodCutsItAShortOrMissingOneCutsNothingAndSixFoodsAreRefused()
+    public void ASwipeAcrossAFoodCutsItAShortOrMissingOneCutsNothingAndSixFoodsAreRefused()
     {
         HostRunner host = Board(1);
         EumsikGakChae whole = Food.tableFood[0];

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The app shell's jobs (JOBS.md J1-J4, J26-J31), each played from its scene through the host.
+/// The app shell, each part played from its scene through the host.
 /// </summary>
 public class ShellTests
 {
@@ -24,7 +24,7 @@ public class ShellTests
     }
 
     [Fact]
-    public void J1_SplashFadesInWaitsAndLoadsTheTitle()
+    public void SplashFadesInWaitsAndLoadsTheTitle()
     {
         HostRunner host = HostRunner.Start();
         Assert.DoesNotContain("[scene] loaded Doip", host.Do("wait 2.5"));
@@ -32,7 +32,7 @@ public class ShellTests
     }
 
     [Fact]
-    public void J2_TitlePromotionLinksStartAndBackKey()
+    public void TitlePromotionLinksStartAndBackKey()
     {
         HostRunner host = HostRunner.Start(firstScene: "Doip");
         host.Wait(0.5f);
@@ -59,7 +59,7 @@ public class ShellTests
     }
 
     [Fact]
-    public void J3_LoadingHoldsTheMainSceneUntilFadedToWhite()
+    public void LoadingHoldsTheMainSceneUntilFadedToWhite()
     {
         HostRunner host = HostRunner.Start(firstScene: "DaeGi");
         Assert.DoesNotContain("[scene] loaded UI", host.Do("wait 2.4"));
@@ -67,7 +67,7 @@ public class ShellTests
     }
 
     [Fact]
-    public void J4_MainSceneStartsInTheDiningRoom()
+    public void MainSceneStartsInTheDiningRoom()
     {
         HostRunner host = HostRunner.Start(firstScene: "UI");
         string start = host.Do("wait 0.3");
@@ -82,7 +82,7 @@ public class ShellTests
     }
 
     [Fact]
-    public void J26_HomeSavesTheTimeAndGoesBackToTheTitle()
+    public void HomeSavesTheTimeAndGoesBackToTheTitle()
     {
         HostRunner host = HostRunner.Start(firstScene: "UI");
         host.Wait(1f);
@@ -100,7 +100,7 @@ public class ShellTests
     }
 
     [Fact]
-    public void J27_ShareSharesAScreenshot()
+    public void ShareSharesAScreenshot()
     {
         HostRunner host = HostRunner.Start(firstScene: "UI");
         host.Wait(1f);
@@ -110,7 +110,7 @@ public class ShellTests
     }
 
     [Fact]
-    public void J28_ShopOpensAndItsExitBringsTheButtonsBack()
+    public void ShopOpensAndItsExitBringsTheButtonsBack()
     {
         HostRunner host = HostRunner.Start(firstScene: "UI");
         host.Wait(0.7f);
@@ -123,7 +123,7 @@ public class ShellTests
     }
 
     [Fact]
-    public void J29_AnInterstitialOnEveryFifthSceneSwitch()
+    public void AnInterstitialOnEveryFifthSceneSwitch()
     {
         HostRunner host = HostRunner.Start(firstScene: "UI");
         host.Wait(1f);
@@ -141,7 +141,7 @@ public class ShellTests
     }
 
     [Fact]
-    public void J30_SavedFlagsLastBetweenRuns()
+    public void SavedFlagsLastBetweenRuns()
     {
         string data = Path.Combine(Path.GetTempPath(), "shelltest-" + System.Guid.NewGuid().ToString("N"));
         HostRunner host = HostRunner.Start(dataDir: data, firstScene: "UI");
@@ -167,13 +167,13 @@ public class ShellTests
         Assert.True(Active(host, "deco"));
         Assert.False(Active(host, "grayDeco"));
         Assert.Contains("[scene] loaded deco", pressDecoTool());
-        // No ad button on a locked extra food (J7).
+        // No ad button on a locked extra food.
         Assert.Null(Scenes.Find("shelf_ORANGE").GetComponent<NangjangEumsikSpawner>().playBtn);
         Directory.Delete(data, true);
     }
 
     [Fact]
-    public void J31_AFourByThreeScreenNarrowsTheViewAndLetterboxes()
+    public void AFourByThreeScreenNarrowsTheViewAndLetterboxes()
     {
         HostRunner host = HostRunner.Start(1440, 1080, firstScene: "UI");
         host.Wait(0.5f);

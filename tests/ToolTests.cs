@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The kitchen's tools (JOBS.md J13-J16, J18-J21) opened from the kitchen with a plate's food or
+/// The kitchen's tools opened from the kitchen with a plate's food or
 /// empty, with the cooking rules they apply: a full frying clears baking and a full baking clears
 /// frying, deep frying drains what boiling gave, and the juicer's mix is the mean colour.
 /// </summary>
@@ -17,7 +17,7 @@ public class ToolTests
     }
 
     [Fact]
-    public void J13_ThePanFriesItsFoodCracksAnEggReactsToADragLoopsAndBubblesItsLiquid()
+    public void ThePanFriesItsFoodCracksAnEggReactsToADragLoopsAndBubblesItsLiquid()
     {
         HostRunner host = ToolHost.Kitchen(EumsikJongryu.POTATO);
         TrayFood(0).Baked = 0.6f;
@@ -50,7 +50,7 @@ public class ToolTests
     }
 
     [Fact]
-    public void J14_ThePotBoilsItsFoodTakesTheLiquidsColourAndLoops()
+    public void ThePotBoilsItsFoodTakesTheLiquidsColourAndLoops()
     {
         HostRunner host = ToolHost.Kitchen(EumsikJongryu.POTATO);
         ToolHost.AddLiquid(0, Color.red);
@@ -67,7 +67,7 @@ public class ToolTests
     }
 
     [Fact]
-    public void J15_ATapClosesTheOvenWhichBakesThenOpensAndATapWhileClosedOpensItEarly()
+    public void ATapClosesTheOvenWhichBakesThenOpensAndATapWhileClosedOpensItEarly()
     {
         HostRunner host = ToolHost.Kitchen(EumsikJongryu.POTATO);
         TrayFood(0).Fryed = 0.6f;
@@ -122,7 +122,7 @@ public class ToolTests
     }
 
     [Fact]
-    public void J16_TheButtonTogglesDeepFryingAndFoodFloatsInTheOilWhileTheBasketIsDown()
+    public void TheButtonTogglesDeepFryingAndFoodFloatsInTheOilWhileTheBasketIsDown()
     {
         HostRunner host = ToolHost.Kitchen(EumsikJongryu.POTATO);
         TrayFood(0).Boiled = 0.5f;
@@ -163,7 +163,7 @@ public class ToolTests
     }
 
     [Fact]
-    public void J18_AContainerDropsItsFoodWhereTheFingerPointsAndSlidesAsideWhileTheTrayIsOpen()
+    public void AContainerDropsItsFoodWhereTheFingerPointsAndSlidesAsideWhileTheTrayIsOpen()
     {
         HostRunner host = ToolHost.Kitchen();
         // The pan, opened and closed before, leaves no say in where the food drops.
@@ -190,7 +190,7 @@ public class ToolTests
     }
 
     [Fact]
-    public void J19_DispenserPressesAlternateStoppingAndStartingTheFill()
+    public void DispenserPressesAlternateStoppingAndStartingTheFill()
     {
         HostRunner host = ToolHost.Kitchen();
         ToolHost.OpenEmpty(host, "jungsugi");
@@ -231,7 +231,7 @@ public class ToolTests
     }
 
     [Fact]
-    public void J20_LiquidsPouredIntoTheJuicerMixAndItsFilledCupGoesOnATrayPlate()
+    public void LiquidsPouredIntoTheJuicerMixAndItsFilledCupGoesOnATrayPlate()
     {
         HostRunner host = ToolHost.Kitchen();
         ToolHost.AddLiquid(0, Color.red).Salty = 0.4f;
@@ -261,7 +261,7 @@ public class ToolTests
     }
 
     [Fact]
-    public void J21_APouredLiquidFollowsTheFingerWithinTheToolAndPlaysItsFillPerTool()
+    public void APouredLiquidFollowsTheFingerWithinTheToolAndPlaysItsFillPerTool()
     {
         HostRunner host = ToolHost.Kitchen();
         ToolHost.AddLiquid(0, Color.red);

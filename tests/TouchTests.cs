@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue #3's dispatch rules: priority order, Used touches, handlers removed or added twice, and a
+/// TouchSystem's dispatch rules: priority order, Used touches, handlers removed or added twice, and a
 /// touch's life from press to release.
 /// </summary>
 public class TouchTests

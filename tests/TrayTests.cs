@@ -12,7 +12,7 @@ static class ToolHost
     public static SunbanJojulja Tray { get { return Singleton<SunbanJojulja>.Instance; } }
 
     /// <summary>The given foods on the dining table (one tray plate each), then the kitchen, with
-    /// the morning set saved so that the deco tool is open (J30).</summary>
+    /// the morning set saved so that the deco tool is open.</summary>
     public static HostRunner Kitchen(params EumsikJongryu[] foods)
     {
         HostRunner host = HostRunner.Start(firstScene: "UI");
@@ -115,13 +115,13 @@ static class ToolHost
 }
 
 /// <summary>
-/// The tray shelf and the tools opened from the kitchen (JOBS.md J10, J12): tray plates become
+/// The tray shelf and the tools opened from the kitchen: tray plates become
 /// tool food and back.
 /// </summary>
 public class TrayTests
 {
     [Fact]
-    public void J12_TheTrayButtonTogglesTheShelfAndFoodDraggedOntoItGoesOnThePlateNearest()
+    public void TheTrayButtonTogglesTheShelfAndFoodDraggedOntoItGoesOnThePlateNearest()
     {
         HostRunner host = ToolHost.Kitchen();
         LiquidFoodInstance liquid = ToolHost.AddLiquid(0, Color.red);
@@ -165,7 +165,7 @@ public class TrayTests
     }
 
     [Fact]
-    public void J12_ALongPressOnALiquidOpensTheTrayAndCarriesItWithTheTableFood()
+    public void ALongPressOnALiquidOpensTheTrayAndCarriesItWithTheTableFood()
     {
         HostRunner host = ToolHost.Kitchen(EumsikJongryu.POTATO);
         ToolHost.AddLiquid(0, Color.red);

@@ -29,7 +29,7 @@ public static partial class Scenes
         view.jubangCam = cam;
         view.deco = Go("deco", root, new Vector3(0f, 3.2f, 1f));
         view.grayDeco = Go("grayDeco", root, new Vector3(0f, 3.2f, 1f));
-        // The deco tool's button sits under decoGigu, which the morning set (J30) shows or locks.
+        // The deco tool's button sits under decoGigu, which the morning set shows or locks.
         view.decoGigu = Go("decoGigu", root);
         view.decoGiguLock = Go("decoGiguLock", root);
 
