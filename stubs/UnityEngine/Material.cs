@@ -78,5 +78,8 @@ namespace UnityEngine
     public sealed partial class Texture2D : Texture
     {
         public Texture2D(int width, int height) { this.width = width; this.height = height; name = ""; }
+        // Reading the screen into the texture keeps nothing, since nothing is drawn.
+        public void ReadPixels(Rect source, int destX, int destY) { }
+        public void Apply() { }
     }
 }

@@ -71,18 +71,4 @@ namespace UnityEngine
             set { m_Mesh = value; m_Instanced = true; }
         }
     }
-
-    public sealed partial class Mesh
-    {
-        internal Mesh CopyForInstance()
-        {
-            var m = new Mesh();
-            m.m_Vertices = (Vector3[])m_Vertices.Clone();
-            m.normals = normals; m.uv = uv; m.m_Colors = (Color[])m_Colors.Clone(); m.boneWeights = boneWeights;
-            m.m_SubMeshes.Clear();
-            for (int s = 0; s < m_SubMeshes.Count; s++) m.m_SubMeshes.Add((int[])m_SubMeshes[s].Clone());
-            m.bounds = bounds;
-            return m;
-        }
-    }
 }
