@@ -78,13 +78,13 @@ public class CullableCamera : MonoBehaviour
     public bool CullCircle(Vector2 Position, float Radius)
     {
         // The 2D point maps to world x and z at the camera's own height.
-        Vector3 TestPotion = new Vector3(Position.x, trans.position.y, Position.y);
+        Vector3 testPosition = new Vector3(Position.x, trans.position.y, Position.y);
 
         foreach (Plane p in frustumPlanes)
         {
             // Behind the plane and farther than Radius means the circle lies fully outside, so it
             // is culled.
-            if (Mathf.Abs(p.GetDistanceToPoint(TestPotion)) > Radius && p.GetSide(TestPotion) == false)
+            if (Mathf.Abs(p.GetDistanceToPoint(testPosition)) > Radius && p.GetSide(testPosition) == false)
             {
                 return false;
             }

@@ -55,14 +55,14 @@ public class EumsikGakChae
 
 	public bool egg__isSkinOff = false;
 
-	public EumsikGakChae(EumsikBoksa blueprint, int originInstanceID, bool contructFromBlueprint)
+	public EumsikGakChae(EumsikBoksa blueprint, int originInstanceID, bool constructFromBlueprint)
 	{
 		OriginBlueprint = blueprint;
 		OriginInstanceID = originInstanceID;
 
 		this.objectTransform = this.localTransform = Matrix4x4.identity;
 		
-		if (contructFromBlueprint)
+		if (constructFromBlueprint)
 		{
 			// Vertex colors are written to the cloned mesh so splats stay per instance.
 			DisplayMesh = MeshExtensions.Clone(OriginBlueprint.DisplayMesh); //원본 식재료 Mesh를 복제해서 출력

@@ -169,7 +169,7 @@ public class FryingPanController : Singleton<FryingPanController>
             CollisionReactionMovement = Vector2.zero;
         }
 
-        ApplyCookiingEffect();
+        ApplyCookingEffect();
         // PlayLoop returns the loop handle, which is stored again every frame so the same loop
         // keeps playing rather than restarting.
         fryingLoop = Singleton<SoriJojulja>.Instance.PlayLoop(Singleton<PicaSoriJungsim>.Instance.FryingLoop, fryingLoop, 0.6f, 1f);
@@ -252,7 +252,7 @@ public class FryingPanController : Singleton<FryingPanController>
         return p;
     }
 
-    protected void ApplyCookiingEffect()
+    protected void ApplyCookingEffect()
     {
         // Cooking progress per frame as a fraction of CookingDuration. At 10 s, one second adds
         // 0.1.

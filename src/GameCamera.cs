@@ -16,7 +16,7 @@ public class GameCamera : Singleton<GameCamera>
 	float moveOffsetY;
 	float moveOffsetZ;
     Vector3 Offset;
-    bool animateing;
+    bool animating;
     Vector3 animationPos;
     public float extraMove = 0;
 
@@ -57,7 +57,7 @@ public class GameCamera : Singleton<GameCamera>
     }
     void Update()
     {
-        if (animateing)
+        if (animating)
         {
         }
         else
@@ -86,7 +86,7 @@ public class GameCamera : Singleton<GameCamera>
     }
 	internal void MoveY(float y)
 	{ 
-        animateing = false;
+        animating = false;
 		moveOffsetY = y;
 	}
     internal void MoveZ(float z)
@@ -102,13 +102,13 @@ public class GameCamera : Singleton<GameCamera>
 
     public void SetAnimationPos(Vector3 p)
     {
-        animateing = true;
+        animating = true;
         animationPos = p;
     }
 
     public void SetAnimationFalse()
     {
-        animateing = false;
+        animating = false;
     }
     public void SetOrigP()
     {

@@ -50,7 +50,7 @@ public class GiftBoxController : Singleton<GiftBoxController> {
         return Col.Raycast(filterTouch.ToRay(Singleton<GameCamera>.Instance.getCam()), out hit, 1000f);
     }
 
-    public void RleaseGiftBox()
+    public void ReleaseGiftBox()
     {
         StartCoroutine(ReleaseGiftBoxCo());
     }    

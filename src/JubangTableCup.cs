@@ -174,7 +174,7 @@ public class JubangTableCup : MonoBehaviour
 		trans.localScale = Vector3.Lerp(trans.localScale, scaleTgt, Time.deltaTime*10);
 	}
 
-	private void SetUpDraging(MTouch touch)
+	private void SetUpDragging(MTouch touch)
 	{
 		this.touch = touch;
 		firstTouchPos = touch.ScreenPositionAtDepthOnPlane(Singleton<SunbanJojulja>.Instance.TrayShelf.position.z - 2.0f,
@@ -187,14 +187,14 @@ public class JubangTableCup : MonoBehaviour
 
 	internal void StartFullDrag(MTouch touch)
 	{
-		SetUpDraging(touch);
+		SetUpDragging(touch);
 		Singleton<SunbanJojulja>.Instance.LoseScrollTouch();
 		this.dragState = SunbanEumsik.DragState.FULL;
 	}
 
 	internal void StartVerticalDrag(MTouch touch)
 	{
-		SetUpDraging(touch);
+		SetUpDragging(touch);
 		firstTouchTime = Time.time;
 		dragState = SunbanEumsik.DragState.LIMITED;
 	}

@@ -282,7 +282,7 @@ public class JuingongJojulja : Singleton<JuingongJojulja>
 	/// Asked when a fridge food is dropped on her mouth: she turns away from a food that scores at
 	/// or below Hate, and otherwise eats it.
 	/// </summary>
-	public bool WillIngoreFood(EumsikGakChae food)
+	public bool WillIgnoreFood(EumsikGakChae food)
 	{
 		float score = food.RootEvaluateFood(FoodEvaluation, true);
 		if (score <= FoodEvaluation.Hate)

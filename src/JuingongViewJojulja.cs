@@ -153,7 +153,7 @@ public class JuingongViewJojulja : Singleton<JuingongViewJojulja>
 	/// Moves the selected one or two plates from TrayToolButton onto the table holders and opens
 	/// the tray.
 	/// </summary>
-	public void setDishFinised()
+	public void setDishFinished()
 	{
 		this.tray.position = this.hiddenP;
 		this.isTrayClosed = false;
@@ -417,7 +417,7 @@ public class JuingongViewJojulja : Singleton<JuingongViewJojulja>
 		if (!LocalDataController.Instance.IsAllOpened())
 		{
 			yield return new WaitForSeconds(1f);
-			Singleton<GiftBoxController>.Instance.RleaseGiftBox();
+			Singleton<GiftBoxController>.Instance.ReleaseGiftBox();
 		}
 		yield return null;
 		yield break;

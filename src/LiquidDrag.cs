@@ -181,7 +181,7 @@ public class LiquidDrag : MonoBehaviour
 				if (longPressTime > 1f)
 				{
 					longPressing = true;
-					StartFoolDrag();
+					StartFullDrag();
 				}
 			}
 			else
@@ -296,7 +296,7 @@ public class LiquidDrag : MonoBehaviour
 	/// Opens the tray if closed, then presses this liquid and every table food with the same touch
 	/// and collider, so they all move with one finger.
 	/// </summary>
-	public void StartFoolDrag()
+	public void StartFullDrag()
     {
 		if (Singleton<SunbanJojulja>.Instance.IsClosed)
 		{

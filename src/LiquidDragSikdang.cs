@@ -187,7 +187,7 @@ public class LiquidDragSikdang : MonoBehaviour
 	/// Only re-presses with the stored touch; no tray, table food or pick animation is involved
 	/// here.
 	/// </summary>
-	public void StartFoolDrag()
+	public void StartFullDrag()
     {
 		isToolFoodDraging = true;
 

@@ -90,7 +90,7 @@ public class LiquidFoodInstance {
     }
 
     //2번째 식칼로 그린선의 위아래로 나누어진 조각의 식재료물을 위한 생성자
-    public LiquidFoodInstance(Mesh liquid, int originInstanceID, bool contructFromBlueprint)
+    public LiquidFoodInstance(Mesh liquid, int originInstanceID, bool constructFromBlueprint)
     {
         mBlock = new MaterialPropertyBlock();
         OriginInstanceID = originInstanceID;
@@ -100,7 +100,7 @@ public class LiquidFoodInstance {
         objectTransform = Matrix4x4.identity;
         localTransform = Matrix4x4.identity;
 
-        if (contructFromBlueprint)
+        if (constructFromBlueprint)
         {
             //객체 복사
             DisplayMesh = liquid.Clone();

@@ -38,7 +38,7 @@ public class NambiJojulja : Singleton<NambiJojulja>
 
         EumsikJojulja = Singleton<EumsikJojulja>.Instance;
         EumsikJojulja.OnFoodGameObjectSpawned += OnFoodGameObjectSpawned;
-        EumsikJojulja.OnLiquidObjectSpawned += OnLiquiudObjectSpawned;
+        EumsikJojulja.OnLiquidObjectSpawned += OnLiquidObjectSpawned;
 
         // autoFoodImport of -1 means no food is imported on scene start.
         if (Singleton<GiguLoader>.Instance.autoFoodImport != -1){
@@ -51,7 +51,7 @@ public class NambiJojulja : Singleton<NambiJojulja>
     {
         if (EumsikJojulja != null) {
             EumsikJojulja.OnFoodGameObjectSpawned -= OnFoodGameObjectSpawned;
-            EumsikJojulja.OnLiquidObjectSpawned -= OnLiquiudObjectSpawned;
+            EumsikJojulja.OnLiquidObjectSpawned -= OnLiquidObjectSpawned;
         }
         // Mutes the looping boil sound so it does not keep playing after this object is gone.
         boilingAudio.Source.volume = 0;
@@ -64,7 +64,7 @@ public class NambiJojulja : Singleton<NambiJojulja>
             isButtonPshd = true;
         }
     }
-    void OnLiquiudObjectSpawned(LiquidFoodGameObject fgo)
+    void OnLiquidObjectSpawned(LiquidFoodGameObject fgo)
     {
         // Only the first liquid gets a companion instance; with a count other than one nothing is
         // added.
@@ -101,14 +101,14 @@ public class NambiJojulja : Singleton<NambiJojulja>
             Singleton<EumsikJojulja>.Instance.tableLiquidFood[0].SetColor(tgcolor);
         }
         if(isButtonPshd){
-            ApplyCookiingEffect();
+            ApplyCookingEffect();
         }
         // PlayLoop is given the previous handle and its result is stored, so the same loop is
         // reused each frame.
         boilingAudio = Singleton<SoriJojulja>.Instance.PlayLoop(Singleton<PicaSoriJungsim>.Instance.BoilingWaterLoop, boilingAudio, 0.6f, 1.0f);
     }
 
-    protected void ApplyCookiingEffect()
+    protected void ApplyCookingEffect()
     {
         // With CookingDuration 10 and a 60 fps frame this is about 0.00167, so ten seconds near
         // the tool gives a full cooking step of 1.

@@ -37,7 +37,7 @@ public class NambiWater : MonoBehaviour
     private bool isFading = false;
 
     private LiquidFoodGameObject lqdFgo;
-    private Transform panTransfrom;
+    private Transform panTransform;
     private Vector3 panTempPos;
     // Start is called before the first frame update
     void Start()
@@ -63,8 +63,8 @@ public class NambiWater : MonoBehaviour
 
         glassLiquidMat.SetColor(waterColor, currentColor);
 
-        panTransfrom = Singleton<GiguJojulja>.Instance.toolGigu;
-        panTempPos = panTransfrom.position;
+        panTransform = Singleton<GiguJojulja>.Instance.toolGigu;
+        panTempPos = panTransform.position;
         magTemp = 0;
     }
     void FillUp(float top)

@@ -97,12 +97,12 @@ public class NangjangDragable : MonoBehaviour
                 if (TouchOutsideEatBoundFilter(touch) && (TouchOutsideFridgeFilter(touch)))
                 {
                     GetComponent<NangjangEumsik>().SpawnFood(null, new Vector2(Random.Range(0.2f, 1f), Random.Range(0.5f, 1f)).normalized * 10);
-                    GetComponent<NangjangEumsik>().spawner.DeleteCurrentFoodd();
+                    GetComponent<NangjangEumsik>().spawner.DeleteCurrentFood();
                     Destroy(gameObject);
                 }
-                else if (!TouchOutsideEatBoundFilter(touch) && !Singleton<JuingongJojulja>.Instance.WillIngoreFood(GetComponent<NangjangEumsik>().GetFoodInstance()))
+                else if (!TouchOutsideEatBoundFilter(touch) && !Singleton<JuingongJojulja>.Instance.WillIgnoreFood(GetComponent<NangjangEumsik>().GetFoodInstance()))
                 {
-                    GetComponent<NangjangEumsik>().spawner.DeleteCurrentFoodd();
+                    GetComponent<NangjangEumsik>().spawner.DeleteCurrentFood();
                     Destroy(gameObject);
                 }
             }
@@ -195,12 +195,12 @@ public class NangjangDragable : MonoBehaviour
         }
     }
 
-    private void SetUpDraging(MTouch touch)
+    private void SetUpDragging(MTouch touch)
     {
     }
     private void SetFullDrag()
     {
-        SetUpDraging(touch);
+        SetUpDragging(touch);
         dragState = DragState.FULL;
     }
     public void Release()
@@ -225,7 +225,7 @@ public class NangjangDragable : MonoBehaviour
         RaycastHit hit;
         return col.Raycast(ray, out hit, 1000f);
     }
-    internal bool IsDraging()
+    internal bool IsDragging()
     {
         if (touch != null)
         {

@@ -50,7 +50,7 @@ public class NangjangEumsik : MonoBehaviour {
     Matrix4x4 rootModelMatrix = trans.localToWorldMatrix * Matrix4x4.TRS(Vector3.zero, Quaternion.identity, scale);
 
     // A dragged item draws with the top queue so it stays in front of the shelves.
-    if (!drag.IsDraging())
+    if (!drag.IsDragging())
     {
         EumsikGakChae.RootRender(ref rootModelMatrix, gameObject.layer, ref queue, false);
     }
@@ -65,7 +65,7 @@ public class NangjangEumsik : MonoBehaviour {
     fgo.IgnoreAttaching();
     Singleton<EumsikJojulja>.Instance.SelectFood(fgo.Instance);
     // Frees the spawner slot, so closing the fridge restocks it.
-    spawner.DeleteCurrentFoodd();
+    spawner.DeleteCurrentFood();
     if (Singleton<JuingongJojulja>.Instance != null) {
       Singleton<JuingongJojulja>.Instance.ReactToSpawnFood(fgo);
     }

@@ -40,14 +40,14 @@ public class NangjangEumsikSpawner : MonoBehaviour {
     else{
       SpawnFood();
     }
-    Singleton<NangJangJojulja>.Instance.OnFrigdeClosed += OnFrigdeClosed;
+    Singleton<NangJangJojulja>.Instance.OnFridgeClosed += OnFridgeClosed;
   }
   void OnDestroy()
   {
       if (Singleton<NangJangJojulja>.Instance != null)
-          Singleton<NangJangJojulja>.Instance.OnFrigdeClosed -= OnFrigdeClosed;
+          Singleton<NangJangJojulja>.Instance.OnFridgeClosed -= OnFridgeClosed;
   }
-  public void OnFrigdeClosed(){
+  public void OnFridgeClosed(){
       // The slot restocks only when its food was taken.
       if (activeFood != null){
           return;
@@ -107,7 +107,7 @@ public class NangjangEumsikSpawner : MonoBehaviour {
     ff = activeFood.GetComponent<NangjangEumsik>();
     ff.Init(EumsikBoksa, this);
   }
-  internal void DeleteCurrentFoodd()
+  internal void DeleteCurrentFood()
   {
     activeFood = null;
   }

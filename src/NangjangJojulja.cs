@@ -32,9 +32,9 @@ public class NangJangJojulja : Singleton<NangJangJojulja> {
   public float CameraScroll = 3f;
   private float tapTimer;
   private int dragDir;
-    public delegate void FrigdeDelegate();
-  public event FrigdeDelegate OnFrigdeOpen;
-  public event FrigdeDelegate OnFrigdeClosed;
+    public delegate void FridgeDelegate();
+  public event FridgeDelegate OnFridgeOpen;
+  public event FridgeDelegate OnFridgeClosed;
   private Vector3 scrollLastPos;
   private float doorRot;
   private static bool UserHasClosed;
@@ -176,9 +176,9 @@ public class NangJangJojulja : Singleton<NangJangJojulja> {
           Singleton<SoriJojulja>.Instance.PlayEffect(Singleton<PicaSoriJungsim>.Instance.FridgeOpen, 0.8f);
           Singleton<GuiJojulja>.Instance.shopButton.GetComponent<ShopButton>().buttonOff();                                  
         }
-        if (this.OnFrigdeOpen != null)
+        if (this.OnFridgeOpen != null)
         {
-          this.OnFrigdeOpen();
+          this.OnFridgeOpen();
         }
       }
     }
@@ -212,9 +212,9 @@ public class NangJangJojulja : Singleton<NangJangJojulja> {
           Singleton<GuiJojulja>.Instance.shopButton.GetComponent<ShopButton>().buttonOn();
         }
       }      
-      if (!IsClosed && this.OnFrigdeOpen != null)
+      if (!IsClosed && this.OnFridgeOpen != null)
       {
-        this.OnFrigdeOpen();
+        this.OnFridgeOpen();
       }
     }else if(this.fridgeSelected){
       this.touch = null;
@@ -333,13 +333,13 @@ public class NangJangJojulja : Singleton<NangJangJojulja> {
     float prog = Mathf.Clamp01((((trans.position.z - closedZ) / SlideOutDist) - (0.5f))*2f);
     this.lastProg = prog;
     float progz = (trans.position.z - closedZ) / SlideOutDist;
-    // OnFrigdeClosed fires once each time the drawer comes back within 10% of closed.
+    // OnFridgeClosed fires once each time the drawer comes back within 10% of closed.
     if (progz < 0.1f && wasOpen)
     {
       wasOpen = false;
-      if (OnFrigdeClosed != null)
+      if (OnFridgeClosed != null)
       {
-        OnFrigdeClosed();
+        OnFridgeClosed();
       }
     }
     else if (progz >= 0.1f)

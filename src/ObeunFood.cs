@@ -16,8 +16,8 @@ public class ObeunFood : MonoBehaviour
     private float random;
     private Transform obeunPan;
 
-    private Vector2 BoilingGitterSpeed = new Vector2(1.0f, 6.5f);
-    private Vector2 BoilingGitterAmount = new Vector2(0, 0.1f);
+    private Vector2 BoilingJitterSpeed = new Vector2(1.0f, 6.5f);
+    private Vector2 BoilingJitterAmount = new Vector2(0, 0.1f);
 
     void Start()
     {

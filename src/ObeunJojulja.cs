@@ -148,12 +148,12 @@ public class ObeunJojulja : Singleton<ObeunJojulja>
         if (this.isClosed)
         {
             this.CookingTime += Time.deltaTime;
-            this.ApplyCookiingEffect();
+            this.ApplyCookingEffect();
             // Cooking ends after CookingDuration seconds of being closed, and Open resets the
             // timer.
             if (CookingTime > this.CookingDuration)
             {
-                this.CookFinised();
+                this.CookFinished();
             }            
         }
 
@@ -176,7 +176,7 @@ public class ObeunJojulja : Singleton<ObeunJojulja>
         targetRotation = 78.5f;
     }
 
-    private void CookFinised()
+    private void CookFinished()
     {
         Singleton<SoriJojulja>.Instance.PlayEffect(Singleton<PicaSoriJungsim>.Instance.OvenOff, 0.3f);
         this.StartCoroutine("Open");
@@ -184,7 +184,7 @@ public class ObeunJojulja : Singleton<ObeunJojulja>
         CookingTime = 0;
     }
 
-    protected void ApplyCookiingEffect()
+    protected void ApplyCookingEffect()
     {
         // Each frame adds its share of the full bake, so a whole cycle adds 1; e.g. 0.02 s over 5
         // s adds 0.004.

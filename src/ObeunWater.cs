@@ -33,7 +33,7 @@ public class ObeunWater : MonoBehaviour
     float mag = 0;
     private bool isFading;
     private LiquidFoodGameObject lqdFgo;
-    private Transform panTransfrom;
+    private Transform panTransform;
     private Vector3 panTempPos;
 
     public float targetY = 0f;
@@ -66,8 +66,8 @@ public class ObeunWater : MonoBehaviour
         glassLiquidMat.SetColor(waterColor, currentColor);
 
         isFading = false;
-        panTransfrom = Singleton<GiguJojulja>.Instance.toolGigu;
-        panTempPos = panTransfrom.position;
+        panTransform = Singleton<GiguJojulja>.Instance.toolGigu;
+        panTempPos = panTransform.position;
         this.magTemp = 0;
         orgY = transform.localPosition.y;
         targetY = 0;
@@ -80,7 +80,7 @@ public class ObeunWater : MonoBehaviour
 
     void Update()
     {
-        Vector3 curPanPos = panTransfrom.transform.position;
+        Vector3 curPanPos = panTransform.transform.position;
         float panmag = (curPanPos - panTempPos).magnitude;
         if (panmag > magTemp)
         {
@@ -161,7 +161,7 @@ public class ObeunWater : MonoBehaviour
 
         glassLiquidMat.SetColor(waterColor, currentColor);
 
-        panTempPos = panTransfrom.position;
+        panTempPos = panTransform.position;
         // The peak pan speed decays by 5% each frame, so ripples settle once the pan stops.
         this.magTemp *= 0.95f;
 

@@ -20,9 +20,9 @@ public class Scene__SeonTak : MonoBehaviour
     Material TableAddMtl;
     float trayTime = 0f;
     public AudioSource audiosource;
-    bool OnProssPromoList = false;
+    bool OnCrossPromoList = false;
     
-    bool OnProssPromo = true;
+    bool OnCrossPromo = true;
 
 
     private void Start()
@@ -83,17 +83,17 @@ public class Scene__SeonTak : MonoBehaviour
     {
         crossPromotion.gameObject.SetActive(false);
         // These flags are only written in this class.
-        OnProssPromo = false;
+        OnCrossPromo = false;
     }
     void OnTouchCrossPromotionList(UnityInputDetectorTouch touch)
     {
         crossPromotionList.gameObject.SetActive(true);
-        OnProssPromoList = true;
+        OnCrossPromoList = true;
     }
     void OnTouchCrossPromotionListExitButton(UnityInputDetectorTouch touch)
     {
         crossPromotionList.gameObject.SetActive(false);
-        OnProssPromoList = false;
+        OnCrossPromoList = false;
     }
     void OnTouchCrossPromotionListButtonA(UnityInputDetectorTouch touch)
     {

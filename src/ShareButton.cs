@@ -30,9 +30,9 @@ public class ShareButton : MonoBehaviour
         targetP = orgP;
         Singleton<TouchSystem>.Instance.AddTouchDelegate(OnTouch, TouchWoosun.GUI);
         Vector2 screenPoint = new Vector2(Screen.width * 0.12f, Screen.height);
-        Vector3 camFoward = Singleton<GUICamera>.Instance.getCam().transform.forward;
+        Vector3 camForward = Singleton<GUICamera>.Instance.getCam().transform.forward;
         Vector3 camPos = Singleton<GUICamera>.Instance.getCam().transform.position;
-        Plane fakeHitPlane = new Plane(camFoward, camPos + camFoward * 0.3f);
+        Plane fakeHitPlane = new Plane(camForward, camPos + camForward * 0.3f);
         Ray r = Singleton<GUICamera>.Instance.getCam().ScreenPointToRay(screenPoint);
         float hitDist;
         fakeHitPlane.Raycast(r, out hitDist);

@@ -54,7 +54,7 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
     public float trayMin;
     public float trayMax;
     public float camScrollY = 0.05f;
-    private int maXimumPlates = 6;
+    private int maximumPlates = 6;
     public bool IsClosed = true;
 
     private void Start()
@@ -169,7 +169,7 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
     }
     
     /// <summary>
-    /// Gives no plate once the plate count reaches maXimumPlates (6); otherwise the first plate
+    /// Gives no plate once the plate count reaches maximumPlates (6); otherwise the first plate
     /// with no food and no liquid, or null if all are in use.
     /// </summary>
     private SunbanJijum SetAvailablePlateForFood()
@@ -177,7 +177,7 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
         
         List<SunbanJijum> ignores = new List<SunbanJijum>();
         SunbanJijum trayForFood = null;
-        if (plates.Count < maXimumPlates)
+        if (plates.Count < maximumPlates)
         {
             trayForFood = FindEmptySpot();
             if ((UnityEngine.Object)trayForFood == (UnityEngine.Object)null) {

@@ -275,7 +275,7 @@ public class TrayToolButton : Singleton<TrayToolButton>
 
 		Singleton<GuiJojulja>.Instance.plateDeCoButton.SetActive(false);
 
-        Singleton<JuingongViewJojulja>.Instance.setDishFinised();
+        Singleton<JuingongViewJojulja>.Instance.setDishFinished();
 		Singleton<SceneLoader>.Instance.LoadScene(SceneLoader.SceneList.Sikdang);
 	}
 

@@ -22,7 +22,7 @@ public class TuigimgiController : Singleton<TuigimgiController>
 	public ParticleSystem Smoke;
 
 	private MTouch touch;
-	private float buttonTargetZ;
+	private float buttonTargetY;
 
 	public bool isButtonPshd;
 	private float pshdPosY;
@@ -163,16 +163,15 @@ public class TuigimgiController : Singleton<TuigimgiController>
 
 		if (isButtonPshd)
 		{
-			buttonTargetZ = pshdPosY;
+			buttonTargetY = pshdPosY;
 		}
 		else
 		{
-			buttonTargetZ = origPosY;
+			buttonTargetY = origPosY;
 		}
 
-		// Eases toward the target. At 60 fps it covers half the remaining gap each frame. The
-		// value is a Y height despite the Z in its name.
-		buttonPos.y = Mathf.Lerp(buttonPos.y, buttonTargetZ, Time.deltaTime * 30f);
+		// Eases toward the target. At 60 fps it covers half the remaining gap each frame.
+		buttonPos.y = Mathf.Lerp(buttonPos.y, buttonTargetY, Time.deltaTime * 30f);
 		button.localPosition = buttonPos;
 
 		bool isUsing = Singleton<EumsikJojulja>.Instance.tableFood.Count > 0f && !basket.StateUp;
@@ -182,11 +181,11 @@ public class TuigimgiController : Singleton<TuigimgiController>
 		if(isButtonPshd)
         {
 
-            ApplyCookiingEffect();
+            ApplyCookingEffect();
         }
     }
 
-    protected void ApplyCookiingEffect()
+    protected void ApplyCookingEffect()
 	{
 		// Fraction of CookingDuration per frame. With the default 10 s, that is 0.1 per second.
 		float cookTime = Time.deltaTime / CookingDuration;

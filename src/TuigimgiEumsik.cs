@@ -9,8 +9,8 @@ public class TuigimgiEumsik : GiguBupoom
 	bool isReleased;
 	float offsetY;
 	float t;
-	Vector2 BoilingGitterSpeed = new Vector2(1, 6.5f);
-	Vector2 BoilingGitterAmount = new Vector2(0, 0.1f);
+	Vector2 BoilingJitterSpeed = new Vector2(1, 6.5f);
+	Vector2 BoilingJitterAmount = new Vector2(0, 0.1f);
 
 
 	TuigimgiController tuigimgi;
@@ -72,8 +72,8 @@ public class TuigimgiEumsik : GiguBupoom
 		}
 
 		// Example: at full floating, waveHeight bobs between 0.025 and 0.035.
-		float remapedSin = Mathf.Lerp(0.005f, -0.005f, (1f + Mathf.Sin(t)) / 2f);
-		waveHeight = amount + remapedSin;
+		float remappedSin = Mathf.Lerp(0.005f, -0.005f, (1f + Mathf.Sin(t)) / 2f);
+		waveHeight = amount + remappedSin;
 	}
 
 	private void FixedUpdate()

@@ -29,11 +29,11 @@ public class plateDeCoButton : MonoBehaviour {
         // Anchors the button at 12% of screen width along the top edge, so its x/z follow the
         // screen aspect while y stays as placed in the scene.
         Vector2 screenPoint = new Vector2(Screen.width * 0.12f, Screen.height);
-        Vector3 camFoward = Singleton<GUICamera>.Instance.getCam().transform.forward;
+        Vector3 camForward = Singleton<GUICamera>.Instance.getCam().transform.forward;
         Vector3 camPos = Singleton<GUICamera>.Instance.getCam().transform.position;
         // The plane sits 0.3 units in front of the GUI camera; the ray's hit on it gives a world
         // point under that screen pixel whatever the camera's depth setup is.
-        Plane fakeHitPlane = new Plane(camFoward, camPos + camFoward * 0.3f);
+        Plane fakeHitPlane = new Plane(camForward, camPos + camForward * 0.3f);
         Ray r = Singleton<GUICamera>.Instance.getCam().ScreenPointToRay(screenPoint);
         float hitDist;
         fakeHitPlane.Raycast(r, out hitDist);
@@ -105,7 +105,7 @@ public class plateDeCoButton : MonoBehaviour {
             }
             else
             {
-                Singleton<JuingongViewJojulja>.Instance.setDishFinised();
+                Singleton<JuingongViewJojulja>.Instance.setDishFinished();
                 Singleton<SceneLoader>.Instance.LoadScene(SceneLoader.SceneList.Sikdang);
                 transform.gameObject.SetActive(false);
             }

@@ -20,9 +20,9 @@ public class plateDoneButton : MonoBehaviour
         // Anchors at 12% of screen width on the top edge through a plane 0.3 units in front of the
         // GUI camera, keeping the authored y.
         Vector2 screenPoint = new Vector2(Screen.width * 0.12f, Screen.height);
-        Vector3 camFoward = Singleton<GUICamera>.Instance.getCam().transform.forward;
+        Vector3 camForward = Singleton<GUICamera>.Instance.getCam().transform.forward;
         Vector3 camPos = Singleton<GUICamera>.Instance.getCam().transform.position;
-        Plane fakeHitPlane = new Plane(camFoward, camPos + camFoward * 0.3f);
+        Plane fakeHitPlane = new Plane(camForward, camPos + camForward * 0.3f);
         Ray r = Singleton<GUICamera>.Instance.getCam().ScreenPointToRay(screenPoint);
         float hitDist;
         fakeHitPlane.Raycast(r, out hitDist);
@@ -53,7 +53,7 @@ public class plateDoneButton : MonoBehaviour
         if (Singleton<JuingongViewJojulja>.Instance != null)
         {
             Debug.Log("DecoButton_OnRelease");
-            Singleton<JuingongViewJojulja>.Instance.setDishFinised();
+            Singleton<JuingongViewJojulja>.Instance.setDishFinished();
             Singleton<SceneLoader>.Instance.LoadScene(SceneLoader.SceneList.Sikdang);
             transform.gameObject.SetActive(false);
         }

@@ -57,7 +57,7 @@ public class FoodTests
         HostRunner host = DiningRoom();
         ShopButton shop = Scenes.Find("shopButton").GetComponent<ShopButton>();
         int closings = 0;
-        Fridge.OnFrigdeClosed += () => closings++;
+        Fridge.OnFridgeClosed += () => closings++;
         Assert.False(Fridge.IsClosed);
         Assert.False(shop.isOn);
         Tap(host, new Vector2(1500f, 300f));

@@ -48,7 +48,7 @@ public class HeroineTests
             plate.AddLiquidFood(cup, liquid, 0f);
         go.GetComponent<JubangPlateDrag>().isCup = cup;
         Singleton<TrayToolButton>.Instance.jplate.Add(plate);
-        Singleton<JuingongViewJojulja>.Instance.setDishFinised();
+        Singleton<JuingongViewJojulja>.Instance.setDishFinished();
         return go;
     }
 
@@ -72,7 +72,7 @@ public class HeroineTests
     {
         HostRunner host = Dining();
         // An emptied meal: the tray is open and nothing is left to eat.
-        Singleton<JuingongViewJojulja>.Instance.setDishFinised();
+        Singleton<JuingongViewJojulja>.Instance.setDishFinished();
         host.Wait(1.5f);
         Animation box = host.Find("GiftBox").GetComponent<Animation>();
         Assert.True(box.IsPlaying("giftBoxDown"));
@@ -82,7 +82,7 @@ public class HeroineTests
         host.Do("press watchAdHide\nwait 0.1\nrelease\nwait 0.1");
         Assert.Null(host.Find("watchAdUI"));
         Assert.False(box.isPlaying);
-        Singleton<GiftBoxController>.Instance.RleaseGiftBox();
+        Singleton<GiftBoxController>.Instance.ReleaseGiftBox();
         host.Wait(0.1f);
 
         TapSeen(host, "GiftBox");
@@ -264,10 +264,10 @@ public class HeroineTests
         HostRunner host = Dining();
         JuingongJojulja judy = Singleton<JuingongJojulja>.Instance;
         Animation anim = judy.GetComponent<Animation>();
-        Assert.True(judy.WillIngoreFood(Food(EumsikJongryu.ONION)));
+        Assert.True(judy.WillIgnoreFood(Food(EumsikJongryu.ONION)));
         Assert.True(anim.IsPlaying(JuingongJojulja.RefuseClip));
         host.Wait(1.2f);
-        Assert.False(judy.WillIngoreFood(Food(EumsikJongryu.STRAWBERRY)));
+        Assert.False(judy.WillIgnoreFood(Food(EumsikJongryu.STRAWBERRY)));
         Assert.True(anim.IsPlaying(JuingongJojulja.EatClip));
         Assert.Contains("Juingong tastes 4: love", host.Output);
     }

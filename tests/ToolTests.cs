@@ -270,7 +270,7 @@ public class ToolTests
         LiquidFoodGameObject liquid = Food.tableLiquidFood.Single().Object;
         Assert.Equal(0.95f, liquid.targetAttachScale);
 
-        // A long press lets the liquid follow the finger (LiquidDrag.StartFoolDrag).
+        // A long press lets the liquid follow the finger (LiquidDrag.StartFullDrag).
         Vector2 from = ToolHost.Screen(liquid.trans.position);
         ToolHost.Drag(host, from, new Vector2(from.x + 600f, from.y), 1.2f);
         host.Wait(0.5f);
