@@ -116,8 +116,8 @@ public class BoilWater : MonoBehaviour {
     }
 
     // Var Change to Color
-    public void UpdateColor(Color currentColor)
+    public void UpdateColor(Color color)
     {
-        colorTarget = currentColor;
+        colorTarget = color;
     }
 }

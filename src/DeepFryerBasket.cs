@@ -50,10 +50,10 @@ public class DeepFryerBasket : Singleton<DeepFryerBasket>
 		}
 	}
 
-	bool TouchFilter(MTouch MTouch)
+	bool TouchFilter(MTouch filterTouch)
 	{
 		RaycastHit hit;
-		return col.Raycast(MTouch.ToRay(), out hit, 1000f);
+		return col.Raycast(filterTouch.ToRay(), out hit, 1000f);
 	}
 
 	void Update()

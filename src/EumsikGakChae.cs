@@ -318,11 +318,11 @@ public class EumsikGakChae
 		// With projectIntersection, a camera ray through the point's screen position is cast at
 		// this object's MeshCollider with range 1000. On a miss the given point is kept, and
 		// Object must be set in that case.
-		Ray boomBoxRay = Singleton<GameCamera>.Instance.getCam().ScreenPointToRay(Singleton<GameCamera>.Instance.getCam().WorldToScreenPoint(intersection));
-		RaycastHit pissHolder;
-		if(projectIntersection && Object.GetComponent<MeshCollider>().Raycast(boomBoxRay, out pissHolder, 1000))
+		Ray ray = Singleton<GameCamera>.Instance.getCam().ScreenPointToRay(Singleton<GameCamera>.Instance.getCam().WorldToScreenPoint(intersection));
+		RaycastHit hit;
+		if(projectIntersection && Object.GetComponent<MeshCollider>().Raycast(ray, out hit, 1000))
 		{
-			intersection = pissHolder.point;
+			intersection = hit.point;
 		}
 		
 		// Brings the hit point from world space into mesh-local space: first the root's
@@ -385,22 +385,22 @@ public class EumsikGakChae
 
 		int add = 1;
 
-		for (int uma = 0; uma < vertices.Length; uma++)
+		for (int i = 0; i < vertices.Length; i++)
 		{
 			// Each call moves RGB 10% toward a fixed tint, truncated to byte. Alpha rises by 1 per
 			// call and stops at 99.
-			colors[uma].r = (byte)Mathf.Lerp(colors[uma].r, 254, 0.1f);
-			colors[uma].g = (byte)Mathf.Lerp(colors[uma].g, 81, 0.1f);
-			colors[uma].b = (byte)Mathf.Lerp(colors[uma].b, 169, 0.1f);
+			colors[i].r = (byte)Mathf.Lerp(colors[i].r, 254, 0.1f);
+			colors[i].g = (byte)Mathf.Lerp(colors[i].g, 81, 0.1f);
+			colors[i].b = (byte)Mathf.Lerp(colors[i].b, 169, 0.1f);
 			
-			int compoVal = colors[uma].a;
+			int compoVal = colors[i].a;
 			
 			if (compoVal + add < 100)
 			{
 				compoVal += add;
 			}
 
-			colors[uma].a = compoVal <= 255 ? (byte)compoVal : (byte)255;
+			colors[i].a = compoVal <= 255 ? (byte)compoVal : (byte)255;
 		}
 		
 		DisplayMesh.colors32 = colors;

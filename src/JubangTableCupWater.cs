@@ -206,9 +206,9 @@ public class JubangTableCupWater : MonoBehaviour
 		Destroy(glassLiquidMat);
 	}
 
-	public void UpdateColor(Color currentColor)
+	public void UpdateColor(Color color)
 	{
-		colorTarget = currentColor;
+		colorTarget = color;
 	}
 
 	public Color GetColor()

@@ -77,11 +77,11 @@ public class JungsugiJojulja : Singleton<JungsugiJojulja>
 		}
 	}
 
-	private bool ButtonTouchFilter(MTouch MTouch)
+	private bool ButtonTouchFilter(MTouch filterTouch)
 	{
 		RaycastHit raycastHit;
 		// Ray length is capped at 1000 units.
-		return this.ButtonCollider.Raycast(MTouch.ToRay(), out raycastHit, 1000f);
+		return this.ButtonCollider.Raycast(filterTouch.ToRay(), out raycastHit, 1000f);
 	}
 
 	private void Update()

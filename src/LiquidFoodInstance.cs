@@ -167,26 +167,26 @@ public class LiquidFoodInstance {
     /// Merges another liquid into this one by summing colours, score and levels. LiquidColor, the
     /// render colour and Sliced are not taken over.
     /// </summary>
-    public void AddCookingStateFromLqdFoodinst(LiquidFoodInstance EumsikGakChae)
+    public void AddCookingStateFromLqdFoodinst(LiquidFoodInstance other)
     {
-        LiquidBoiledColor += EumsikGakChae.LiquidBoiledColor;
-        LiquidFryedColor += EumsikGakChae.LiquidFryedColor;
-        LiquidBakedColor += EumsikGakChae.LiquidBakedColor;
-        LiquidDeepFryedColor += EumsikGakChae.LiquidDeepFryedColor;
+        LiquidBoiledColor += other.LiquidBoiledColor;
+        LiquidFryedColor += other.LiquidFryedColor;
+        LiquidBakedColor += other.LiquidBakedColor;
+        LiquidDeepFryedColor += other.LiquidDeepFryedColor;
 
-        foodEvalVal += EumsikGakChae.foodEvalVal;
+        foodEvalVal += other.foodEvalVal;
 
-        Salty += EumsikGakChae.Salty;
-        Peppery += EumsikGakChae.Peppery;
-        Hot += EumsikGakChae.Hot;
-        Sour += EumsikGakChae.Sour;
-        Soy += EumsikGakChae.Soy;
-        Ketchup += EumsikGakChae.Ketchup;
-        Dressing += EumsikGakChae.Dressing;
-        Fryed += EumsikGakChae.Fryed;
-        Boiled += EumsikGakChae.Boiled;
-        Baked += EumsikGakChae.Baked;
-        DeepFryed += EumsikGakChae.DeepFryed;
+        Salty += other.Salty;
+        Peppery += other.Peppery;
+        Hot += other.Hot;
+        Sour += other.Sour;
+        Soy += other.Soy;
+        Ketchup += other.Ketchup;
+        Dressing += other.Dressing;
+        Fryed += other.Fryed;
+        Boiled += other.Boiled;
+        Baked += other.Baked;
+        DeepFryed += other.DeepFryed;
     }
 
 
@@ -332,14 +332,14 @@ public class LiquidFoodInstance {
     // 칵테일소스?를 곰국에 뿌리고 싶으면 LiquidFoodGameObject에 넣지 않아도 될
     internal void RootAddSpiceSplat(Color32 color, Vector3 intersection, bool projectIntersection)
     {
-        LiquidFoodGameObject a = Object;
+        LiquidFoodGameObject liquidObject = Object;
         float lerpSec = 0.05f;
         Color tCol = color;
-        tCol.a = a.tgColor.a;
+        tCol.a = liquidObject.tgColor.a;
         // The colour moves 5% of the way per call. A red channel at 0 heading to 1 becomes 0.05,
         // then 0.0975. Object must be set.
-        a.tgColor = Color.Lerp(a.tgColor, tCol, lerpSec);
-        liquidColor = a.tgColor;
+        liquidObject.tgColor = Color.Lerp(liquidObject.tgColor, tCol, lerpSec);
+        liquidColor = liquidObject.tgColor;
     }
 
     /// <summary>
@@ -349,9 +349,9 @@ public class LiquidFoodInstance {
     internal void CookEffectLqdColor(float cookedVal)
     {
         //lerp to right coloring of each cooking method
-        LiquidFoodGameObject a = Object;
+        LiquidFoodGameObject liquidObject = Object;
 
-        a.tgColor = Color.Lerp(a.tgColor, a.Instance.LiquidFryedColor, cookedVal);
+        liquidObject.tgColor = Color.Lerp(liquidObject.tgColor, liquidObject.Instance.LiquidFryedColor, cookedVal);
     }
 
     public EumsikGop RootEvaluateOverSpice()

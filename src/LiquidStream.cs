@@ -57,8 +57,8 @@ public class LiquidStream : Singleton<LiquidStream> {
         {
 			if(Singleton<CupWater>.Instance != null)
 				targetBonePosOrg = Singleton<CupWater>.Instance.topBone.localPosition;
-            float tg = MathHelper.Remap(targetBonePosOrg.x, 0f, -0.07f, -0.3f, 0);
-            Vector3 newPos = new Vector3(tg, orgBonePos.y, orgBonePos.z);
+            float targetX = MathHelper.Remap(targetBonePosOrg.x, 0f, -0.07f, -0.3f, 0);
+            Vector3 newPos = new Vector3(targetX, orgBonePos.y, orgBonePos.z);
             // The Lerp factor is 30 * deltaTime, which is 0.5 per frame at 60 fps. From about 1/30
             // s frames Lerp clamps it and the bone jumps straight to the target.
             targetBonePos = Vector3.Lerp(targetBonePos, newPos, Time.deltaTime * 30.0f);

@@ -82,19 +82,19 @@ public class NambiJojulja : Singleton<NambiJojulja>
     /// Moves BoilingPercentage 0.01 per frame toward 1 or 0 and clamps it to that range, so a full
     /// swing takes 100 frames.
     /// </summary>
-    void updateFryingPercentage()
+    void updateBoilingPercentage()
     {
-        float num = BoilingPercentage;
+        float percentage = BoilingPercentage;
         if(isButtonPshd){
-            num = num + 0.01f;
+            percentage = percentage + 0.01f;
         }else{
-            num = num - 0.01f;
+            percentage = percentage - 0.01f;
         }
-        BoilingPercentage = Mathf.Clamp(num, 0f, 1f);
+        BoilingPercentage = Mathf.Clamp(percentage, 0f, 1f);
     }
     void Update()
     {
-        updateFryingPercentage();
+        updateBoilingPercentage();
         // Repainted every frame, so tgcolor always wins over colours set elsewhere while exactly
         // one liquid exists.
         if (Singleton<EumsikJojulja>.Instance.tableLiquidFood.Count == 1) {
@@ -155,11 +155,11 @@ public class NambiJojulja : Singleton<NambiJojulja>
         yield return new WaitForEndOfFrame();
         yield return new WaitForEndOfFrame();
         if(Singleton<EumsikJojulja>.Instance.tableFood.Count > 0){
-          foreach (EumsikGakChae fgo in Singleton<EumsikJojulja>.Instance.tableFood)
+          foreach (EumsikGakChae food in Singleton<EumsikJojulja>.Instance.tableFood)
           {
               // Moves every imported food to the spawn point and drops it as if released.
-              fgo.Object.trans.position = Singleton<GiguJojulja>.Instance.spawnPos.position;
-              fgo.Object.drag.ReleaseTouch(false);
+              food.Object.trans.position = Singleton<GiguJojulja>.Instance.spawnPos.position;
+              food.Object.drag.ReleaseTouch(false);
           }
         }
         if(Singleton<EumsikJojulja>.Instance.tableLiquidFood.Count > 0){

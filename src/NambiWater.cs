@@ -91,8 +91,8 @@ public class NambiWater : MonoBehaviour
     public void SetFade(){
         isFading = true;
     }
-    public void UpdateColor(Color currentColor){
-      colorTarget = currentColor;
+    public void UpdateColor(Color color){
+      colorTarget = color;
     }
     public Color GetColor(){
       return currentColor;

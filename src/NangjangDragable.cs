@@ -166,11 +166,11 @@ public class NangjangDragable : MonoBehaviour
 
             if (dragState == DragState.LIMITED)
             {
-                Vector3 downedPos = orgTouchPos - pos;
+                Vector3 dragDelta = orgTouchPos - pos;
 
                 // Horizontal movement counts double, so a drag is vertical when |dy| exceeds
                 // 2|dx|; e.g. dx 0.1, dy 0.3 hands the touch to the fridge.
-                if (Mathf.Abs(downedPos.x * 200f) < Mathf.Abs(downedPos.y * 100f))
+                if (Mathf.Abs(dragDelta.x * 200f) < Mathf.Abs(dragDelta.y * 100f))
                 {
                     Singleton<NangJangJojulja>.Instance.TakeDrag(touch);
                     return;

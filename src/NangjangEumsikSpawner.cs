@@ -8,7 +8,7 @@ public class NangjangEumsikSpawner : MonoBehaviour {
   public EumsikBoksa EumsikBoksa;
   private GameObject activeFood;
   private Transform trans;
-  private NangjangEumsik ff;
+  private NangjangEumsik shelfFood;
   public bool isExFood;
   public bool isMorningSet;
 
@@ -93,19 +93,19 @@ public class NangjangEumsikSpawner : MonoBehaviour {
     playBtn.transform.rotation = Quaternion.Euler(new Vector3(0,90,180));
   }
   public void Render(ref int queue, ref int topQueue){
-    if (ff == null)
+    if (shelfFood == null)
     {
         return;
     }
-    ff.Render(ref queue, ref topQueue);
+    shelfFood.Render(ref queue, ref topQueue);
   }
   public void SpawnFood () {
     activeFood = Instantiate(Singleton<NangJangJojulja>.Instance.FridgeFoodPrefab) as GameObject;
     activeFood.transform.position = trans.position;
     activeFood.transform.rotation = trans.rotation;
     activeFood.transform.parent = trans;
-    ff = activeFood.GetComponent<NangjangEumsik>();
-    ff.Init(EumsikBoksa, this);
+    shelfFood = activeFood.GetComponent<NangjangEumsik>();
+    shelfFood.Init(EumsikBoksa, this);
   }
   internal void DeleteCurrentFood()
   {

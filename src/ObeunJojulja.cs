@@ -127,10 +127,10 @@ public class ObeunJojulja : Singleton<ObeunJojulja>
     void OnRelease()
     {
     }
-    bool TouchFilter(MTouch MTouch)
+    bool TouchFilter(MTouch filterTouch)
     {
         RaycastHit hit;
-        return HatchCollider.Raycast(MTouch.ToRay(), out hit, 1000) || BodyCollider.Raycast(MTouch.ToRay(), out hit, 1000);
+        return HatchCollider.Raycast(filterTouch.ToRay(), out hit, 1000) || BodyCollider.Raycast(filterTouch.ToRay(), out hit, 1000);
     }
 
     private void Update()

@@ -139,10 +139,10 @@ public class ObeunWater : MonoBehaviour
             Vector3 v2 = verticesBuffer[i2];
             // One face normal per triangle; shared vertices keep the normal of the last triangle
             // written, which gives a faceted look.
-            var centeridx = Vector3.Cross(v1 - v0, v2 - v0).normalized;
-            normals[i0] = centeridx;
-            normals[i1] = centeridx;
-            normals[i2] = centeridx;
+            var faceNormal = Vector3.Cross(v1 - v0, v2 - v0).normalized;
+            normals[i0] = faceNormal;
+            normals[i1] = faceNormal;
+            normals[i2] = faceNormal;
         }
 
         mesh.normals = normals;
@@ -208,9 +208,9 @@ public class ObeunWater : MonoBehaviour
         this.isFading = true;
     }
 
-    public void UpdateColor(Color currentColor)
+    public void UpdateColor(Color color)
     {
-        this.colorTarget = currentColor;
+        this.colorTarget = color;
     }
 
     public Color GetColor()

@@ -36,10 +36,10 @@ public class PlayAdsButton : MonoBehaviour
     public void OnTouch(List<MTouch> touches)
     {
     }
-    public void OnRelease(NangjangEumsikSpawner njsp)
+    public void OnRelease(NangjangEumsikSpawner spawner)
     {
         Debug.Log("onRelease");
-        StartCoroutine(ClickBtn(njsp));
+        StartCoroutine(ClickBtn(spawner));
 
     }
 
@@ -49,12 +49,12 @@ public class PlayAdsButton : MonoBehaviour
         return col.Raycast(touch.ToRay(), out hit, 1000f);
     }
   
-    IEnumerator ClickBtn(NangjangEumsikSpawner njsp)
+    IEnumerator ClickBtn(NangjangEumsikSpawner spawner)
     {
         anim.Play("buttonPlayAdsAnim");
         // Waits the full clip length so the ad appears only after the button animation.
         yield return new WaitForSeconds(anim.GetClip("buttonPlayAdsAnim").length);
-        Singleton<UnityAdsJojulja>.Instance.ShowRewardAdExFood(njsp);
+        Singleton<UnityAdsJojulja>.Instance.ShowRewardAdExFood(spawner);
         yield return null;
 
     }

@@ -18,7 +18,7 @@ public class Scene__SeonTak : MonoBehaviour
     public FadingJojulja FadingJojulja;
     public Transform Table, TableAdd, TableAddObj;
     Material TableAddMtl;
-    float trayTime = 0f;
+    float pulseTime = 0f;
     public AudioSource audiosource;
     bool OnCrossPromoList = false;
     
@@ -54,11 +54,11 @@ public class Scene__SeonTak : MonoBehaviour
     }
     void Update() {
 
-        trayTime += Time.deltaTime;
+        pulseTime += Time.deltaTime;
        
         // Alpha is |sin(2t)| * 0.5, so it stays within 0 to 0.5; for example at t = 0.785 it
         // reaches 0.5.
-        float cAlpha = Mathf.Abs(Mathf.Sin(trayTime * 2)) * 0.5f;
+        float cAlpha = Mathf.Abs(Mathf.Sin(pulseTime * 2)) * 0.5f;
         Color newColor = TableAddMtl.color;
 
         newColor.a = cAlpha;

@@ -97,11 +97,11 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
     /// </summary>
     private void AddPlate()
     {
-        GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(PlatePrefab);
-        SunbanJubsi component = gameObject.GetComponent<SunbanJubsi>();
-        gameObject.transform.parent = PlateHolder;
-        gameObject.transform.localPosition = new Vector3((float)((double)this.TotalSpotsWidth()), 0.0f, 0.0f);
-        this.plates.Add(component);
+        GameObject plateObject = (GameObject)UnityEngine.Object.Instantiate(PlatePrefab);
+        SunbanJubsi plate = plateObject.GetComponent<SunbanJubsi>();
+        plateObject.transform.parent = PlateHolder;
+        plateObject.transform.localPosition = new Vector3((float)((double)this.TotalSpotsWidth()), 0.0f, 0.0f);
+        this.plates.Add(plate);
         this.RecomputeTrayLength();
     }
 
@@ -111,10 +111,10 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
     /// </summary>
     private float TotalSpotsWidth()
     {
-        float f1 = 0.045f;
+        float plateSpacing = 0.045f;
         if ((double)SunbanCamera.Instance.getCam().aspect < 1.5)
-            f1 = 0.04f;
-        return (float)((double)this.plates.Count * (double)f1);
+            plateSpacing = 0.04f;
+        return (float)((double)this.plates.Count * (double)plateSpacing);
     }
 
     private void RecomputeTrayLength()
@@ -134,15 +134,15 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
     private SunbanJijum FindClosestPlate(Vector3 p, List<SunbanJijum> ignores = null)
     {
         SunbanJijum result = null;
-        float num1 = float.MaxValue;
+        float closestDistance = float.MaxValue;
         foreach (SunbanJubsi plate in plates)
         {
          
             float magnitude = (p - plate.transform.position).magnitude;
-            if ((double)magnitude < (double)num1 && (ignores == null || !ignores.Contains(result)))
+            if ((double)magnitude < (double)closestDistance && (ignores == null || !ignores.Contains(result)))
             {
                 result = (SunbanJijum)plate;
-                num1 = magnitude;
+                closestDistance = magnitude;
             }
         }
         return result;
@@ -172,7 +172,7 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
     /// Gives no plate once the plate count reaches maximumPlates (6); otherwise the first plate
     /// with no food and no liquid, or null if all are in use.
     /// </summary>
-    private SunbanJijum SetAvailablePlateForFood()
+    private SunbanJijum FindAvailablePlateForFood()
     {
         
         List<SunbanJijum> ignores = new List<SunbanJijum>();
@@ -222,20 +222,20 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
     /// </summary>
     public int GetAvailableSpotCount()
     {
-        int num = 0;
+        int usedPlateCount = 0;
 
         using (List<SunbanJubsi>.Enumerator enumerator = plates.GetEnumerator())
         {
             while (enumerator.MoveNext())
             {
-                SunbanJubsi trayJojang = enumerator.Current;
-                if (trayJojang.GetTrayFoods().Count != 0)
-                    num++;
-                else if (trayJojang.GetTrayLiquids().Count != 0)
-                    num++;
+                SunbanJubsi plate = enumerator.Current;
+                if (plate.GetTrayFoods().Count != 0)
+                    usedPlateCount++;
+                else if (plate.GetTrayLiquids().Count != 0)
+                    usedPlateCount++;
             }
         }
-        return num;
+        return usedPlateCount;
     }
 
     private void ReleaseFoodTouch()
@@ -288,8 +288,8 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
     {
         foreach (EumsikGakChae tableFood in Singleton<EumsikJojulja>.Instance.GetTableFood())
         {
-            if ((UnityEngine.Object)SetAvailablePlateForFood() != (UnityEngine.Object)null)
-                SetAvailablePlateForFood().AddFood(tableFood, 0.0f, false, false);
+            if ((UnityEngine.Object)FindAvailablePlateForFood() != (UnityEngine.Object)null)
+                FindAvailablePlateForFood().AddFood(tableFood, 0.0f, false, false);
             else
                 break;
         }
@@ -440,8 +440,8 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
         if ((UnityEngine.Object)Singleton<GameCamera>.Instance != (UnityEngine.Object)null)
         {
             // Without a loaded GiguJojulja the scale falls back to 1.
-            float num2 = (UnityEngine.Object)Singleton<GiguJojulja>.Instance != (UnityEngine.Object)null ? Singleton<GiguJojulja>.Instance.trayCamDownOffsetScale : 1f;
-            Singleton<GameCamera>.Instance.MoveY(t * this.camScrollY * num2);
+            float camDownOffsetScale = (UnityEngine.Object)Singleton<GiguJojulja>.Instance != (UnityEngine.Object)null ? Singleton<GiguJojulja>.Instance.trayCamDownOffsetScale : 1f;
+            Singleton<GameCamera>.Instance.MoveY(t * this.camScrollY * camDownOffsetScale);
         }
         Vector3 localPosition2 = TrayStuffHolder.localPosition;
         float z = holderOrgX + CondimentWidth;
@@ -451,23 +451,23 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
     {
         // Closes the tray only when a press lands outside the tray and not on the tray button, no
         // scroll is active, and no finger ray hits a food or cup.
-        bool flag1 = TouchSystem.FilterTouch(touches, MTouchState.Press, new TouchSystem.TouchCondition(TouchButtonFilter), true) == null;
-        bool flag2 = TouchSystem.FilterTouch(touches, MTouchState.Press, new TouchSystem.TouchCondition(TouchOutsideFilter), true) != null;
-        if (flag1 && flag2 && scrollTouch == null)
+        bool noTrayButtonPress = TouchSystem.FilterTouch(touches, MTouchState.Press, new TouchSystem.TouchCondition(TouchButtonFilter), true) == null;
+        bool pressOutsideTray = TouchSystem.FilterTouch(touches, MTouchState.Press, new TouchSystem.TouchCondition(TouchOutsideFilter), true) != null;
+        if (noTrayButtonPress && pressOutsideTray && scrollTouch == null)
         {
             using (List<MTouch>.Enumerator enumerator = touches.GetEnumerator())
             {
-                int num = 0;
+                int itemHitCount = 0;
                 while (enumerator.MoveNext())
                 {
                     MTouch current = enumerator.Current;
                     foreach (RaycastHit raycastHit in Physics.RaycastAll(current.ToRay()))
                     {
                         if ((UnityEngine.Object)raycastHit.transform.GetComponent<EumsikMulchae>() != (UnityEngine.Object)null || (UnityEngine.Object)raycastHit.transform.GetComponent<JewsergiCup>() != (UnityEngine.Object)null)
-                            ++num;
+                            ++itemHitCount;
                     }
                 }
-                if (num == 0 && !IsClosed) {
+                if (itemHitCount == 0 && !IsClosed) {
                     ((Component)Singleton<GuiJojulja>.Instance.trayRootButton.GetComponent<TrayButton>().trayP.transform).GetComponent<Animation>().Play("buttonAnim");
                     Close();
                 }
@@ -515,12 +515,12 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
                         this.selLiquid.StartFloat(this.TrayLayer);
                         this.foodTouch = touch;
                     }
-                    JewsergiCup userData = touch.UserData as JewsergiCup;
-                    if (!((UnityEngine.Object)userData == (UnityEngine.Object)null))
+                    JewsergiCup cup = touch.UserData as JewsergiCup;
+                    if (!((UnityEngine.Object)cup == (UnityEngine.Object)null))
                     {
-                        this.currentJewsergiCup = userData;
+                        this.currentJewsergiCup = cup;
                         this.foodTouch = touch;
-                        userData.StartFloat(this.TrayLayer);
+                        cup.StartFloat(this.TrayLayer);
                     }
                 }
             }

@@ -38,21 +38,21 @@ public class SunbanJubsi : SunbanJijum
     /// <summary>
     /// The floating liquid object is destroyed once its tray copy is added.
     /// </summary>
-    public override TrayLiquidFood AddLiquidFood(LiquidFoodInstance lqdInst, LiquidFoodGameObject cw, float extraRotation = 0.0f)
+    public override TrayLiquidFood AddLiquidFood(LiquidFoodInstance lqdInst, LiquidFoodGameObject lgo, float extraRotation = 0.0f)
     {
             TrayLiquidFood result = this.AddTrayLiquid(lqdInst, 0.0f);
-            Singleton<EumsikJojulja>.Instance.DestroyLiquidFoodGameObject(cw);
+            Singleton<EumsikJojulja>.Instance.DestroyLiquidFoodGameObject(lgo);
             return result;
     }
 
-    internal override void DetachFood(SunbanEumsik SunbanEumsik)
+    internal override void DetachFood(SunbanEumsik food)
     {
-        TrayFoods.Remove(SunbanEumsik);
+        TrayFoods.Remove(food);
     }
 
-    internal override void DetachLiquid(TrayLiquidFood SunbanEumsik)
+    internal override void DetachLiquid(TrayLiquidFood liquid)
     {
-        this.TrayLiquidFoods.Remove(SunbanEumsik);
+        this.TrayLiquidFoods.Remove(liquid);
     }
 
     internal bool GotFood()

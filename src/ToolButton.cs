@@ -62,14 +62,14 @@ public class ToolButton : MonoBehaviour
                 this.touch = touch;
                 if (touch.State == MTouchState.Release)
                 {
-                    JubangPlate userData = touch.UserData as JubangPlate;
-                    if ((Object)userData == (Object)null)
+                    JubangPlate plate = touch.UserData as JubangPlate;
+                    if ((Object)plate == (Object)null)
                         return;
 
 
                     // Each rejected drop resets the tool animation to idle and clears the touch so
                     // Update stops tracking it.
-                    if (limitLiquid && userData.JpLiquidFoods.Count != 0)
+                    if (limitLiquid && plate.JpLiquidFoods.Count != 0)
                     {
                         if (isAniPlaying)
                         {
@@ -80,7 +80,7 @@ public class ToolButton : MonoBehaviour
                         return;
                     }
 
-                    if (userData.JpFoods.Count == 0 && userData.JpLiquidFoods.Count == 0)
+                    if (plate.JpFoods.Count == 0 && plate.JpLiquidFoods.Count == 0)
                     {
                         if (isAniPlaying)
                         {
@@ -93,7 +93,7 @@ public class ToolButton : MonoBehaviour
                     }
 
                     // Cutting-board tools refuse plates with more than four foods.
-                    if (userData.JpFoods.Count > 4 && isDoma)
+                    if (plate.JpFoods.Count > 4 && isDoma)
                     {
                         if (isAniPlaying)
                         {
@@ -103,7 +103,7 @@ public class ToolButton : MonoBehaviour
                         this.touch = (MTouch)null;
                         return;
                     }
-                    this.StartCoroutine(this.ReleaseJplate(userData));
+                    this.StartCoroutine(this.ReleaseJplate(plate));
                     this.touch = (MTouch)null;
                 }
                 // A held plate only lights the tool up (Update); it opens the tool on release.

@@ -89,9 +89,9 @@ public class TrayToolButton : Singleton<TrayToolButton>
 
 				if(touch.State == MTouchState.Release)
 				{	
-					JubangPlate grabbedFood = touch.UserData as JubangPlate;
+					JubangPlate grabbedPlate = touch.UserData as JubangPlate;
 					// A plate already in the tray is not added again.
-					if (grabbedFood == null || grabbedFood.GetComponent<JubangPlateDrag>().isInTray) return;
+					if (grabbedPlate == null || grabbedPlate.GetComponent<JubangPlateDrag>().isInTray) return;
 
 					// A drop ends the hold, so the highlight goes back to idle.
 					if (isAniPlaying == true)
@@ -101,7 +101,7 @@ public class TrayToolButton : Singleton<TrayToolButton>
 					}
 
 					// A plate with neither solid nor liquid food is refused.
-					if (grabbedFood.JpFoods.Count == 0 && grabbedFood.JpLiquidFoods.Count == 0)
+					if (grabbedPlate.JpFoods.Count == 0 && grabbedPlate.JpLiquidFoods.Count == 0)
 					{
 						this.touch = null;
 						return;
@@ -114,15 +114,15 @@ public class TrayToolButton : Singleton<TrayToolButton>
                         return;
 					}
 
-					StartCoroutine(ReleaseJplate(grabbedFood));
+					StartCoroutine(ReleaseJplate(grabbedPlate));
 					
 					this.touch = null;
 				}
 
 				if (touch.State == MTouchState.Press)
                 {
-					JubangPlate grabbedFood = touch.UserData as JubangPlate;
-					if (grabbedFood == null) return;
+					JubangPlate grabbedPlate = touch.UserData as JubangPlate;
+					if (grabbedPlate == null) return;
 
 					this.touch = null;
 				}
@@ -176,9 +176,9 @@ public class TrayToolButton : Singleton<TrayToolButton>
 		}
 		else if (touch.State == MTouchState.Hold)
         {
-			JubangPlate grabbedFood = touch.UserData as JubangPlate;
+			JubangPlate grabbedPlate = touch.UserData as JubangPlate;
 			// Plates already in the tray do not light up the tray again.
-			if (grabbedFood == null || grabbedFood.GetComponent<JubangPlateDrag>().isInTray) return;
+			if (grabbedPlate == null || grabbedPlate.GetComponent<JubangPlateDrag>().isInTray) return;
 			
 
 			RaycastHit hit;
@@ -221,13 +221,13 @@ public class TrayToolButton : Singleton<TrayToolButton>
 		}
 	}
 
-	IEnumerator ReleaseJplate(JubangPlate jplate)
+	IEnumerator ReleaseJplate(JubangPlate plate)
     {
 
 		// The list holds at most two plates. When it is full, the plate is not added.
 		if (this.jplate.Count != 2)
         {
-			this.jplate.Add(jplate);
+			this.jplate.Add(plate);
 
 		}
         else
@@ -238,9 +238,9 @@ public class TrayToolButton : Singleton<TrayToolButton>
         // The count is read after the add, so 1 means this is the first plate.
         if (this.jplate.Count == 1)
         {
-			jplate.transform.parent = slotA;
-			jplate.GetComponent<JubangPlateDrag>().OrgPos = slotA.position;
-			jplate.GetComponent<JubangPlateDrag>().isInTray = true;
+			plate.transform.parent = slotA;
+			plate.GetComponent<JubangPlateDrag>().OrgPos = slotA.position;
+			plate.GetComponent<JubangPlateDrag>().isInTray = true;
 
 		}		
 		else if (this.jplate.Count == 2)
@@ -248,15 +248,15 @@ public class TrayToolButton : Singleton<TrayToolButton>
             // The second plate takes slotB unless slotB is already occupied.
             if (slotB.childCount != 0)
             {
-				jplate.transform.parent = slotA;
+				plate.transform.parent = slotA;
 			}
             else
             {
-				jplate.transform.parent = slotB;
+				plate.transform.parent = slotB;
 			}
 					
-					jplate.GetComponent<JubangPlateDrag>().OrgPos = jplate.transform.parent.position;
-					jplate.GetComponent<JubangPlateDrag>().isInTray = true;
+					plate.GetComponent<JubangPlateDrag>().OrgPos = plate.transform.parent.position;
+					plate.GetComponent<JubangPlateDrag>().isInTray = true;
 				
 				
 		}

@@ -111,10 +111,10 @@ public class TuigimgiController : Singleton<TuigimgiController>
 		}
 	}
 
-	bool ButtonTouchFilter(MTouch MTouch)
+	bool ButtonTouchFilter(MTouch filterTouch)
 	{
 		RaycastHit hit;
-		return ButtonCollider.Raycast(MTouch.ToRay(), out hit, 1000f);
+		return ButtonCollider.Raycast(filterTouch.ToRay(), out hit, 1000f);
 	}
 
 	/// <summary>
@@ -198,9 +198,9 @@ public class TuigimgiController : Singleton<TuigimgiController>
 
 			var foodPos = food.Object.transform.position;
 			// Food lower than 1 unit above the tool counts as immersed.
-			float Search_Dist = tool.position.y + 1f;
+			float immersionHeight = tool.position.y + 1f;
 
-			if (foodPos.y < Search_Dist)
+			if (foodPos.y < immersionHeight)
 			{
 				food.RootApplyToolEffect(cookTime, CookingEffect);
 			}
@@ -214,10 +214,10 @@ public class TuigimgiController : Singleton<TuigimgiController>
 
 		if (Singleton<EumsikJojulja>.Instance.tableFood.Count > 0)
 		{
-			foreach (EumsikGakChae foodGo in Singleton<EumsikJojulja>.Instance.tableFood)
+			foreach (EumsikGakChae food in Singleton<EumsikJojulja>.Instance.tableFood)
 			{
-				foodGo.Object.drag.ReleaseTouch();
-				foodGo.Object.trans.position = Singleton<GiguJojulja>.Instance.spawnPos.position;
+				food.Object.drag.ReleaseTouch();
+				food.Object.trans.position = Singleton<GiguJojulja>.Instance.spawnPos.position;
 			}
 		}
 

@@ -142,9 +142,9 @@ public class plateDeCoButton : MonoBehaviour {
         {
             return;
         }
-        Color col = hintRender.color;
-        col.a = 0;
-        hintRender.color = col;
+        Color color = hintRender.color;
+        color.a = 0;
+        hintRender.color = color;
     }
 
     IEnumerator ClickBtn()
