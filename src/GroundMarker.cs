@@ -21,12 +21,12 @@ public class GroundMarker : Singleton<GroundMarker>
     /// </summary>
     private void OnDrawGizmos()
     {
-        Vector3 zero = transform.position;
-        zero.x -= 1000;
-        Vector3 one = transform.position;
-        one.x += 1000;
+        Vector3 posLeft = transform.position;
+        posLeft.x -= 1000;
+        Vector3 posRight = transform.position;
+        posRight.x += 1000;
         Gizmos.color = Color.red;
-        Gizmos.DrawLine(zero, one);
+        Gizmos.DrawLine(posLeft, posRight);
     }
 
 }

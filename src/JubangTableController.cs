@@ -85,10 +85,10 @@ public class JubangTableController : Singleton<JubangTableController>
 
     private void DestroyPlate()
     {
-        int num = nPlates.Count;
+        int plateCount = nPlates.Count;
         // The count is taken once and the list is cleared after the loop, so no entries are
         // removed while iterating.
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < plateCount; i++)
         {
             JubangPlate current = nPlates[i];
             UnityEngine.Object.Destroy(current.gameObject);
@@ -106,7 +106,7 @@ public class JubangTableController : Singleton<JubangTableController>
         int plateIdx = 0;
         foreach (SunbanJubsi spot in this.trayPlates)
         {
-            GameObject gameObject;
+            GameObject plateObject;
             // Only a spot with liquid and no solid food can become a cup, and only when the liquid
             // has no cooking applied.
             if (spot.GetTrayFoods().Count == 0 && spot.GetTrayLiquids().Count != 0)
@@ -114,30 +114,30 @@ public class JubangTableController : Singleton<JubangTableController>
                 LiquidFoodInstance trayOne = spot.GetTrayLiquids()[0].Instance;
                 if (trayOne.Baked == 0 && trayOne.Boiled == 0 && trayOne.Fryed == 0 && trayOne.DeepFryed == 0)
                 {
-                    gameObject = (GameObject.Instantiate(this.CupPrefab) as GameObject);
-                    gameObject.GetComponent<JubangPlateDrag>().isCup = true;
+                    plateObject = (GameObject.Instantiate(this.CupPrefab) as GameObject);
+                    plateObject.GetComponent<JubangPlateDrag>().isCup = true;
                 }
                 else
                 {
-                    gameObject = (GameObject.Instantiate(this.PlatePrefab) as GameObject);
+                    plateObject = (GameObject.Instantiate(this.PlatePrefab) as GameObject);
                 }
             }
             else
             {
-                gameObject = (GameObject.Instantiate(this.PlatePrefab) as GameObject);
+                plateObject = (GameObject.Instantiate(this.PlatePrefab) as GameObject);
             }
 
-            JubangPlate component = gameObject.GetComponent<JubangPlate>();
-            JubangPlateDrag task = gameObject.GetComponent<JubangPlateDrag>();
+            JubangPlate plate = plateObject.GetComponent<JubangPlate>();
+            JubangPlateDrag drag = plateObject.GetComponent<JubangPlateDrag>();
             // The index matches the spot's position in the tray list and is counted for every
             // spot, including spots with nothing on them.
-            task.jplateIdx = plateIdx;
+            drag.jplateIdx = plateIdx;
 
-            gameObject.transform.parent = this.JTStuffHolder;
+            plateObject.transform.parent = this.JTStuffHolder;
             // Each new plate sits one slot further left, since the width grows with nPlates before
             // this plate is added: the third plate goes to x = -0.44.
-            gameObject.transform.localPosition = new Vector3(-TotalSpotsWidth(), 0f, 0f);
-            nPlates.Add(component);
+            plateObject.transform.localPosition = new Vector3(-TotalSpotsWidth(), 0f, 0f);
+            nPlates.Add(plate);
             if (spot.GetTrayFoods().Count != 0)
             {
                 foreach (SunbanEumsik sunbanEumsik in spot.GetTrayFoods())
@@ -146,37 +146,37 @@ public class JubangTableController : Singleton<JubangTableController>
                     {
                         // Sliced pieces and parsley get a random spin; other foods keep their
                         // default rotation.
-                        component.AddFood(sunbanEumsik.Instance, UnityEngine.Random.Range(-180f, 180f), true);
+                        plate.AddFood(sunbanEumsik.Instance, UnityEngine.Random.Range(-180f, 180f), true);
                     }
                     else
                     {
                         if (sunbanEumsik.Instance.OriginBlueprint.Type == EumsikJongryu.PARSLEY)
                         {
-                            component.AddFood(sunbanEumsik.Instance, UnityEngine.Random.Range(-180f, 180f), true);
+                            plate.AddFood(sunbanEumsik.Instance, UnityEngine.Random.Range(-180f, 180f), true);
                         }
                         else
                         {
-                            component.AddFood(sunbanEumsik.Instance, 0f, true);
+                            plate.AddFood(sunbanEumsik.Instance, 0f, true);
                         }
                     }
                 }
                 // Plates are only rendered in LateUpdate if they hold food or liquid.
-                plates.Add(component);
+                plates.Add(plate);
             }
             if (spot.GetTrayLiquids().Count != 0)
             {
                 LiquidFoodInstance trayOne = spot.GetTrayLiquids()[0].Instance;
                 if (trayOne.Baked == 0 && trayOne.Boiled == 0 && trayOne.Fryed == 0 && trayOne.DeepFryed == 0 && spot.GetTrayFoods().Count == 0 )
                 {
-                    component.AddLiquidFood(true, spot.GetTrayLiquids()[0].Instance, 0f);
+                    plate.AddLiquidFood(true, spot.GetTrayLiquids()[0].Instance, 0f);
                 }
                 else
                 {
-                    component.AddLiquidFood(false, spot.GetTrayLiquids()[0].Instance, 0f);
+                    plate.AddLiquidFood(false, spot.GetTrayLiquids()[0].Instance, 0f);
                 }
                 // A spot with both food and liquid is added to plates twice, so it renders twice
                 // per frame.
-                plates.Add(component);
+                plates.Add(plate);
             }
             plateIdx++;
         }
@@ -186,12 +186,12 @@ public class JubangTableController : Singleton<JubangTableController>
     {
         // The render queue counter is passed by reference so each plate continues numbering where
         // the previous plate stopped.
-        int num = EumsikJojulja.MaxRenderQueue;
+        int renderQueue = EumsikJojulja.MaxRenderQueue;
         // Plates destroyed after eating drop out.
         this.plates.RemoveAll(p => p == null);
         foreach (JubangPlate current in this.plates)
         {
-            current.Render(ref num);
+            current.Render(ref renderQueue);
         }
     }
 

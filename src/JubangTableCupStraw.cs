@@ -11,7 +11,7 @@ public class JubangTableCupStraw : Singleton<JubangTableCupStraw>
 
 	private Transform trans;
 
-	private JuingongJojulja cc;
+	private JuingongJojulja juingong;
 
 	public float DrinkDelay = 0.25f;
 
@@ -43,7 +43,7 @@ public class JubangTableCupStraw : Singleton<JubangTableCupStraw>
 
 	private float StrawLengthTarget;
 
-	private JuingongLip cm;
+	private JuingongLip lip;
 
 	private bool needsToGetOut;
 	private float getOutTimer;
@@ -54,8 +54,8 @@ public class JubangTableCupStraw : Singleton<JubangTableCupStraw>
 
 	private void Start()
 	{
-		cc = Singleton<JuingongJojulja>.Instance;
-		cm = Singleton<JuingongLip>.Instance;
+		juingong = Singleton<JuingongJojulja>.Instance;
+		lip = Singleton<JuingongLip>.Instance;
 		trans = base.transform;
 		
 		mouth = Singleton<JuingongLip>.Instance.mouth;
@@ -92,7 +92,7 @@ public class JubangTableCupStraw : Singleton<JubangTableCupStraw>
 				// The mouth-open call happens once per sip, not every frame.
 				if (!isDrinkingForReal)
 				{
-					cc.MouthOpenDrink();
+					juingong.MouthOpenDrink();
 					isDrinkingForReal = true;
 				}
 				
@@ -102,7 +102,7 @@ public class JubangTableCupStraw : Singleton<JubangTableCupStraw>
 					midJoint.InverseTransformPoint(mouth.position + new Vector3(0, 0.02f, 0)) -
 					jntSubVec;
 				
-				cc.Drink();
+				juingong.Drink();
 
 				jtCup.cw.StartDrinking();
 			}
@@ -117,7 +117,7 @@ public class JubangTableCupStraw : Singleton<JubangTableCupStraw>
 			if (isDrinkingForReal)
 			{
 				jtCup.cw.StopDrinking();
-				cc.MouthCloseDrink(jtCup);
+				juingong.MouthCloseDrink(jtCup);
 				isDrinkingForReal = false;
 			}
 		}

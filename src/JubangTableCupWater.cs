@@ -49,9 +49,9 @@ public class JubangTableCupWater : MonoBehaviour
 
 	public JubangTableCup jsCup;
 
-	private Vector3 jsCupTempPos;
+	private Vector3 lastCupPos;
 
-	private float magTemp;
+	private float peakMovement;
 	private float mag;
 
 	private bool isFillingStart;
@@ -81,8 +81,8 @@ public class JubangTableCupWater : MonoBehaviour
 
 		this.colorTarget = currentColor;
 
-		jsCupTempPos = jsCup.transform.position;
-		magTemp = 0;
+		lastCupPos = jsCup.transform.position;
+		peakMovement = 0;
 		
 		curHeight = 1f;
 		FillUp(curHeight);
@@ -115,19 +115,19 @@ public class JubangTableCupWater : MonoBehaviour
 
 	private void Update()
 	{
-		var _pos = jsCup.transform.position;
+		var cupPos = jsCup.transform.position;
 		// The largest movement seen in recent frames is kept and decays by 5% each frame, which
 		// holds the ripple up briefly after a jerk.
-		var _magTemp = (_pos - jsCupTempPos).magnitude;
+		var movement = (cupPos - lastCupPos).magnitude;
 
-		if (_magTemp > magTemp)
+		if (movement > peakMovement)
 		{
-			magTemp = _magTemp;
+			peakMovement = movement;
 		}
 		
 		// Clamped to 0.0008 so that mag*2000 stays at most 1.6 times MaxWaveHeight; while drinking
 		// it heads toward that cap.
-		mag = Mathf.Clamp(Mathf.Lerp(mag, isDrinkStart ? 1 : magTemp, Time.deltaTime), 0f, 0.0008f);
+		mag = Mathf.Clamp(Mathf.Lerp(mag, isDrinkStart ? 1 : peakMovement, Time.deltaTime), 0f, 0.0008f);
 		
 		currentColor = Color.Lerp(currentColor, colorTarget, 3 * Time.deltaTime);
 		glassLiquidMat.SetColor(waterColor, currentColor);
@@ -196,8 +196,8 @@ public class JubangTableCupWater : MonoBehaviour
 		}
 		mesh.normals = normals;
 
-		jsCupTempPos = jsCup.transform.position;
-		magTemp *= 0.95f;
+		lastCupPos = jsCup.transform.position;
+		peakMovement *= 0.95f;
 	}
 
 	private void OnDestroy()

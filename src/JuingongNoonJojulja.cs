@@ -123,8 +123,8 @@ public class JuingongNoonJojulja : Singleton<JuingongNoonJojulja>
 		// second of holding.
 		float value = this.EyeLookCurve.Evaluate(Mathf.Clamp01(this.touchTimer / 0.5f));
 		// Eye weight ramps from 0 at 0.2 s to 1 at 0.32 s; for example touchTimer 0.26 gives 0.5.
-		float num = Mathf.Clamp01((this.touchTimer - 0.2f) / 0.12f);
-		float num2 = 1f - num;
+		float eyeWeight = Mathf.Clamp01((this.touchTimer - 0.2f) / 0.12f);
+		float num2 = 1f - eyeWeight;
 		// ExtraRotation is applied every frame, before and regardless of any touch tracking.
 		this.HeadBone.rotation = Quaternion.Euler(0f, this.ExtraRotation, 0f) * this.HeadBone.rotation;
 		// A touch must be held over 0.1 s before the head starts to follow, so quick taps do not
@@ -132,15 +132,15 @@ public class JuingongNoonJojulja : Singleton<JuingongNoonJojulja>
 		if (this.touch != null && Time.time - this.touchTime > 0.1f)
 		{
 			this.touchTimer = Mathf.Clamp(this.touchTimer + Time.deltaTime, 0f, 0.5f);
-			Vector3 vector = this.touch.ScreenPositionAtDepthOnCameraPlane(this.DepthToCamera, Singleton<GameCamera>.Instance.getCam());
+			Vector3 fingerTarget = this.touch.ScreenPositionAtDepthOnCameraPlane(this.DepthToCamera, Singleton<GameCamera>.Instance.getCam());
 			// The finger point is mirrored and scaled by 1.5 on y and z before being used as a
 			// target.
-			vector.y *= -1.5f;
-			vector.z *= -1.5f;
+			fingerTarget.y *= -1.5f;
+			fingerTarget.z *= -1.5f;
 			// The neck target eases at a quarter of the eye target's rate (5 against 20), so the
 			// eyes lead the neck.
-			this.neckTarget = Vector3.Lerp(this.neckTarget, vector, Time.deltaTime * 5f);
-			this.lookTarget = Vector3.Lerp(this.lookTarget, vector, Time.deltaTime * 20f);
+			this.neckTarget = Vector3.Lerp(this.neckTarget, fingerTarget, Time.deltaTime * 5f);
+			this.lookTarget = Vector3.Lerp(this.lookTarget, fingerTarget, Time.deltaTime * 20f);
 			this.lr = Quaternion.Slerp(this.lr, Quaternion.LookRotation(this.lookTarget - this.LeftEye.position, Vector3.up), Time.deltaTime * 6f);
 			this.rr = Quaternion.Slerp(this.rr, Quaternion.LookRotation(this.lookTarget - this.RightEye.position, Vector3.up), Time.deltaTime * 6f);
 			Debug.DrawRay(this.RightEye.position, this.RightEye.position - this.lookTarget);
@@ -159,22 +159,22 @@ public class JuingongNoonJojulja : Singleton<JuingongNoonJojulja>
 			this.touchTimer = Mathf.Clamp(this.touchTimer - Time.deltaTime * 0.8f, 0f, 1.1f);
 			if (value >= 0.001f)
 			{
-				Quaternion quaternion2 = Quaternion.RotateTowards(this.NeckBone.rotation, this.nr, 10f * value);
-				this.NeckBone.rotation = quaternion2;
+				Quaternion neckRotation = Quaternion.RotateTowards(this.NeckBone.rotation, this.nr, 10f * value);
+				this.NeckBone.rotation = neckRotation;
 				// Writing the applied rotation back into nr means the neck stays where it stopped
 				// instead of snapping back.
-				this.nr = quaternion2;
+				this.nr = neckRotation;
 			}
 		}
 		// Eye updates stop once the curve value drops below 0.001.
 		if (value >= 0.001f)
 		{
-			Quaternion quaternion3 = Quaternion.RotateTowards(this.LeftEye.rotation, this.lr, 12f * num);
-			this.LeftEye.rotation = quaternion3;
-			this.lr = quaternion3;
-			Quaternion quaternion4 = Quaternion.RotateTowards(this.RightEye.rotation, this.rr, 12f * num);
-			this.RightEye.rotation = quaternion4;
-			this.rr = quaternion4;
+			Quaternion leftEyeRotation = Quaternion.RotateTowards(this.LeftEye.rotation, this.lr, 12f * eyeWeight);
+			this.LeftEye.rotation = leftEyeRotation;
+			this.lr = leftEyeRotation;
+			Quaternion rightEyeRotation = Quaternion.RotateTowards(this.RightEye.rotation, this.rr, 12f * eyeWeight);
+			this.RightEye.rotation = rightEyeRotation;
+			this.rr = rightEyeRotation;
 		}
 	}
 

@@ -61,19 +61,19 @@ public class JuingongViewJojulja : Singleton<JuingongViewJojulja>
 	{
 		// Counts holders whose plate still has food or whose cup is unfinished or being touched;
 		// zero means nothing is left.
-		int num = 0;
+		int unfinished = 0;
 		if (this.plateHolderA.childCount != 0)
 		{
 			if (this.plateHolderA.GetChild(0).GetComponent<JubangPlate>() != null)
 			{
 				if (this.plateHolderA.GetChild(0).GetComponent<JubangPlate>().JpFoods.Count > 0 || this.plateHolderA.GetChild(0).GetComponent<JubangPlate>().JpLiquidFoods.Count > 0)
 				{
-					num++;
+					unfinished++;
 				}
 			}
 			else if (!this.plateHolderA.GetChild(0).GetComponent<JubangTableCup>().cw.IsDrinkFinished() || this.plateHolderA.GetChild(0).GetComponent<JubangTableCup>().isTouching())
 			{
-				num++;
+				unfinished++;
 			}
 		}
 		if (this.plateHolderB.childCount != 0)
@@ -82,12 +82,12 @@ public class JuingongViewJojulja : Singleton<JuingongViewJojulja>
 			{
 				if (this.plateHolderB.GetChild(0).GetComponent<JubangPlate>().JpFoods.Count > 0 || this.plateHolderB.GetChild(0).GetComponent<JubangPlate>().JpLiquidFoods.Count > 0)
 				{
-					num++;
+					unfinished++;
 				}
 			}
 			else if (!this.plateHolderB.GetChild(0).GetComponent<JubangTableCup>().cw.IsDrinkFinished() || this.plateHolderB.GetChild(0).GetComponent<JubangTableCup>().isTouching())
 			{
-				num++;
+				unfinished++;
 			}
 		}
 		if (this.plateHolderCenter.childCount != 0)
@@ -96,16 +96,16 @@ public class JuingongViewJojulja : Singleton<JuingongViewJojulja>
 			// with neither.
 			if (this.plateHolderCenter.GetChild(0).GetComponent<JubangPlate>() != null && (this.plateHolderCenter.GetChild(0).GetComponent<JubangPlate>().JpFoods.Count > 0 || this.plateHolderCenter.GetChild(0).GetComponent<JubangPlate>().JpLiquidFoods.Count > 0))
 			{
-				num++;
+				unfinished++;
 			}
 			if (this.plateHolderCenter.GetChild(0).GetComponent<JubangTableCup>() != null && (!this.plateHolderCenter.GetChild(0).GetComponent<JubangTableCup>().cw.IsDrinkFinished() || this.plateHolderCenter.GetChild(0).GetComponent<JubangTableCup>().isTouching()))
 			{
-				num++;
+				unfinished++;
 			}
 		}
 		// All conditions must hold together, including the tray being open and the Sikdang scene
 		// being current.
-		if (num == 0 && Singleton<EumsikJojulja>.Instance.tableFood.Count == 0 && Singleton<EumsikJojulja>.Instance.tableLiquidFood.Count == 0 && Singleton<JuingongJojulja>.Instance.state == JuingongJojulja.State.Default && !this.isTrayClosed && Singleton<SceneLoader>.Instance.currentScene == SceneLoader.SceneList.Sikdang)
+		if (unfinished == 0 && Singleton<EumsikJojulja>.Instance.tableFood.Count == 0 && Singleton<EumsikJojulja>.Instance.tableLiquidFood.Count == 0 && Singleton<JuingongJojulja>.Instance.state == JuingongJojulja.State.Default && !this.isTrayClosed && Singleton<SceneLoader>.Instance.currentScene == SceneLoader.SceneList.Sikdang)
 		{
 			this.isEatFinished = true;
 			// initTray guards against starting the clearing coroutine again on every frame while
@@ -167,12 +167,12 @@ public class JuingongViewJojulja : Singleton<JuingongViewJojulja>
 		if (Singleton<TrayToolButton>.Instance.jplate.Count == 1)
 		{
 			JubangPlate jubangPlate = Singleton<TrayToolButton>.Instance.jplate[0];
-			JubangPlateDrag component = jubangPlate.transform.GetComponent<JubangPlateDrag>();
+			JubangPlateDrag drag = jubangPlate.transform.GetComponent<JubangPlateDrag>();
 			Singleton<JubangTableController>.Instance.RemovePlateGrpMember(jubangPlate);
 			this.SyncTray(jubangPlate.transform.GetComponent<JubangPlateDrag>().jplateIdx);
 			// Plates are reparented and rescaled; cups are replaced by a fresh plateCup instance
 			// and the original object destroyed.
-			if (!component.isCup)
+			if (!drag.isCup)
 			{
 				if (jubangPlate.GetComponent<JubangPlateSmoke>().IsHot())
 				{
@@ -208,9 +208,9 @@ public class JuingongViewJojulja : Singleton<JuingongViewJojulja>
 			{
 				// Only the first liquid of a cup is carried over to the new table cup.
 				LiquidFoodInstance instance = jubangPlate.JpLiquidFoods[0].Instance;
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.plateCup, this.plateHolderCenter.transform.position, this.plateCup.transform.rotation);
-				JubangTableCupWater cw = gameObject.GetComponent<JubangTableCup>().cw;
-				gameObject.GetComponent<JubangTableCup>().Instance = instance;
+				GameObject cup = UnityEngine.Object.Instantiate<GameObject>(this.plateCup, this.plateHolderCenter.transform.position, this.plateCup.transform.rotation);
+				JubangTableCupWater cw = cup.GetComponent<JubangTableCup>().cw;
+				cup.GetComponent<JubangTableCup>().Instance = instance;
 				// The display mesh is cleared because the table cup renders the liquid by its own
 				// color.
 				instance.DisplayMesh = null;
@@ -218,89 +218,89 @@ public class JuingongViewJojulja : Singleton<JuingongViewJojulja>
 				cw.SetColor(color);
 				if (this.plateHolderCenter.childCount != 0)
 				{
-					gameObject.transform.parent = this.plateHolderA;
+					cup.transform.parent = this.plateHolderA;
 					this.plateHolderCenter.GetChild(0).parent = this.plateHolderB;
 					this.plateHolderB.GetChild(0).transform.localPosition = Vector3.zero;
 				}
 				else
 				{
-					gameObject.transform.parent = this.plateHolderCenter;
+					cup.transform.parent = this.plateHolderCenter;
 				}
-				gameObject.transform.localPosition = Vector3.zero;
+				cup.transform.localPosition = Vector3.zero;
 				UnityEngine.Object.Destroy(jubangPlate.gameObject);
 			}
 		}
 		else if (Singleton<TrayToolButton>.Instance.jplate.Count == 2)
 		{
-			JubangPlate jubangPlate2 = Singleton<TrayToolButton>.Instance.jplate[0];
-			JubangPlateDrag component2 = jubangPlate2.transform.GetComponent<JubangPlateDrag>();
-			Singleton<JubangTableController>.Instance.RemovePlateGrpMember(jubangPlate2);
-			this.SyncTray(jubangPlate2.transform.GetComponent<JubangPlateDrag>().jplateIdx);
-			if (!component2.isCup)
+			JubangPlate firstPlate = Singleton<TrayToolButton>.Instance.jplate[0];
+			JubangPlateDrag drag = firstPlate.transform.GetComponent<JubangPlateDrag>();
+			Singleton<JubangTableController>.Instance.RemovePlateGrpMember(firstPlate);
+			this.SyncTray(firstPlate.transform.GetComponent<JubangPlateDrag>().jplateIdx);
+			if (!drag.isCup)
 			{
-				if (jubangPlate2.GetComponent<JubangPlateSmoke>().IsHot())
+				if (firstPlate.GetComponent<JubangPlateSmoke>().IsHot())
 				{
 					isHot = true;
 				}
-				jubangPlate2.transform.parent = this.plateHolderA;
-				jubangPlate2.transform.localPosition = Vector3.zero;
-				jubangPlate2.transform.localRotation = Quaternion.Euler(0f, 0f, 0f);
-				jubangPlate2.transform.localScale = new Vector3(7f, 7f, 7f);
-				jubangPlate2.transform.GetComponent<JubangPlateButton>().enabled = false;
-				jubangPlate2.transform.GetComponent<JubangPlateDrag>().enabled = false;
-				if (jubangPlate2.JpFoods.Count > 5)
+				firstPlate.transform.parent = this.plateHolderA;
+				firstPlate.transform.localPosition = Vector3.zero;
+				firstPlate.transform.localRotation = Quaternion.Euler(0f, 0f, 0f);
+				firstPlate.transform.localScale = new Vector3(7f, 7f, 7f);
+				firstPlate.transform.GetComponent<JubangPlateButton>().enabled = false;
+				firstPlate.transform.GetComponent<JubangPlateDrag>().enabled = false;
+				if (firstPlate.JpFoods.Count > 5)
 				{
-					jubangPlate2.isGrpSel = true;
+					firstPlate.isGrpSel = true;
 				}
-				this.SetPosFood(jubangPlate2);
+				this.SetPosFood(firstPlate);
 			}
 			else
 			{
-				LiquidFoodInstance instance2 = jubangPlate2.JpLiquidFoods[0].Instance;
-				GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(this.plateCup, this.plateHolderA.transform.position, this.plateCup.transform.rotation);
-				JubangTableCupWater cw2 = gameObject2.GetComponent<JubangTableCup>().cw;
-				gameObject2.GetComponent<JubangTableCup>().Instance = instance2;
-				instance2.DisplayMesh = null;
-				Color color2 = instance2.GetColor();
-				cw2.SetColor(color2);
-				gameObject2.transform.parent = this.plateHolderA.transform;
-				gameObject2.transform.localPosition = Vector3.zero;
-				UnityEngine.Object.Destroy(jubangPlate2.gameObject);
+				LiquidFoodInstance instance = firstPlate.JpLiquidFoods[0].Instance;
+				GameObject cup = UnityEngine.Object.Instantiate<GameObject>(this.plateCup, this.plateHolderA.transform.position, this.plateCup.transform.rotation);
+				JubangTableCupWater cw = cup.GetComponent<JubangTableCup>().cw;
+				cup.GetComponent<JubangTableCup>().Instance = instance;
+				instance.DisplayMesh = null;
+				Color color = instance.GetColor();
+				cw.SetColor(color);
+				cup.transform.parent = this.plateHolderA.transform;
+				cup.transform.localPosition = Vector3.zero;
+				UnityEngine.Object.Destroy(firstPlate.gameObject);
 			}
-			JubangPlate jubangPlate3 = Singleton<TrayToolButton>.Instance.jplate[1];
-			component2 = jubangPlate3.transform.GetComponent<JubangPlateDrag>();
-			Singleton<JubangTableController>.Instance.RemovePlateGrpMember(jubangPlate3);
-			this.SyncTray(jubangPlate3.transform.GetComponent<JubangPlateDrag>().jplateIdx);
-			if (!component2.isCup)
+			JubangPlate secondPlate = Singleton<TrayToolButton>.Instance.jplate[1];
+			drag = secondPlate.transform.GetComponent<JubangPlateDrag>();
+			Singleton<JubangTableController>.Instance.RemovePlateGrpMember(secondPlate);
+			this.SyncTray(secondPlate.transform.GetComponent<JubangPlateDrag>().jplateIdx);
+			if (!drag.isCup)
 			{
-				if (jubangPlate3.GetComponent<JubangPlateSmoke>().IsHot())
+				if (secondPlate.GetComponent<JubangPlateSmoke>().IsHot())
 				{
 					isHot = true;
 				}
-				jubangPlate3.transform.parent = this.plateHolderB;
-				jubangPlate3.transform.localPosition = Vector3.zero;
-				jubangPlate3.transform.localRotation = Quaternion.Euler(0f, 0f, 0f);
-				jubangPlate3.transform.localScale = new Vector3(7f, 7f, 7f);
-				jubangPlate3.transform.GetComponent<JubangPlateButton>().enabled = false;
-				jubangPlate3.transform.GetComponent<JubangPlateDrag>().enabled = false;
-				if (jubangPlate3.JpFoods.Count > 5)
+				secondPlate.transform.parent = this.plateHolderB;
+				secondPlate.transform.localPosition = Vector3.zero;
+				secondPlate.transform.localRotation = Quaternion.Euler(0f, 0f, 0f);
+				secondPlate.transform.localScale = new Vector3(7f, 7f, 7f);
+				secondPlate.transform.GetComponent<JubangPlateButton>().enabled = false;
+				secondPlate.transform.GetComponent<JubangPlateDrag>().enabled = false;
+				if (secondPlate.JpFoods.Count > 5)
 				{
-					jubangPlate3.isGrpSel = true;
+					secondPlate.isGrpSel = true;
 				}
-				this.SetPosFood(jubangPlate3);
+				this.SetPosFood(secondPlate);
 			}
 			else
 			{
-				LiquidFoodInstance instance3 = jubangPlate3.JpLiquidFoods[0].Instance;
-				GameObject gameObject3 = UnityEngine.Object.Instantiate<GameObject>(this.plateCup, this.plateHolderB.transform.position, this.plateCup.transform.rotation);
-				JubangTableCupWater cw3 = gameObject3.GetComponent<JubangTableCup>().cw;
-				gameObject3.GetComponent<JubangTableCup>().Instance = instance3;
-				instance3.DisplayMesh = null;
-				Color color3 = instance3.GetColor();
-				cw3.SetColor(color3);
-				gameObject3.transform.parent = this.plateHolderB.transform;
-				gameObject3.transform.localPosition = Vector3.zero;
-				UnityEngine.Object.Destroy(jubangPlate3.gameObject);
+				LiquidFoodInstance instance = secondPlate.JpLiquidFoods[0].Instance;
+				GameObject cup = UnityEngine.Object.Instantiate<GameObject>(this.plateCup, this.plateHolderB.transform.position, this.plateCup.transform.rotation);
+				JubangTableCupWater cw = cup.GetComponent<JubangTableCup>().cw;
+				cup.GetComponent<JubangTableCup>().Instance = instance;
+				instance.DisplayMesh = null;
+				Color color = instance.GetColor();
+				cw.SetColor(color);
+				cup.transform.parent = this.plateHolderB.transform;
+				cup.transform.localPosition = Vector3.zero;
+				UnityEngine.Object.Destroy(secondPlate.gameObject);
 			}
 		}
 		// Clearing the selection stops the same plates from being moved again.
@@ -350,45 +350,45 @@ public class JuingongViewJojulja : Singleton<JuingongViewJojulja>
 		{
 			if (this.plateHolderCenter.GetChild(0).GetComponent<JubangPlate>() != null)
 			{
-				Vector3 v2 = this.plateHolderCenter.GetChild(0).transform.position;
+				Vector3 pos = this.plateHolderCenter.GetChild(0).transform.position;
 				// This is a single Lerp step, so the item moves only a frame's fraction of the
 				// distance, not the full 0.5.
-				this.plateHolderCenter.GetChild(0).transform.position = Vector3.Lerp(v2, v2 + new Vector3(0f, 0f, -0.5f), Time.deltaTime * 3f);
+				this.plateHolderCenter.GetChild(0).transform.position = Vector3.Lerp(pos, pos + new Vector3(0f, 0f, -0.5f), Time.deltaTime * 3f);
 			}
 			if (this.plateHolderCenter.GetChild(0).GetComponent<JubangTableCup>() != null)
 			{
 				// Cups are flagged finished before they move off.
 				this.plateHolderCenter.GetChild(0).GetComponent<JubangTableCup>().isFinished = true;
-				Vector3 v3 = this.plateHolderCenter.GetChild(0).transform.position;
-				this.plateHolderCenter.GetChild(0).transform.position = Vector3.Lerp(v3, v3 + new Vector3(0f, 0f, -5f), Time.deltaTime * 3f);
+				Vector3 pos = this.plateHolderCenter.GetChild(0).transform.position;
+				this.plateHolderCenter.GetChild(0).transform.position = Vector3.Lerp(pos, pos + new Vector3(0f, 0f, -5f), Time.deltaTime * 3f);
 			}
 		}
 		if (this.plateHolderA.childCount != 0)
 		{
 			if (this.plateHolderA.GetChild(0).GetComponent<JubangPlate>() != null)
 			{
-				Vector3 v4 = this.plateHolderA.GetChild(0).transform.position;
-				this.plateHolderA.GetChild(0).transform.position = Vector3.Lerp(v4, v4 + new Vector3(0f, 0f, -0.5f), Time.deltaTime * 4f);
+				Vector3 pos = this.plateHolderA.GetChild(0).transform.position;
+				this.plateHolderA.GetChild(0).transform.position = Vector3.Lerp(pos, pos + new Vector3(0f, 0f, -0.5f), Time.deltaTime * 4f);
 			}
 			if (this.plateHolderA.GetChild(0).GetComponent<JubangTableCup>() != null)
 			{
 				this.plateHolderA.GetChild(0).GetComponent<JubangTableCup>().isFinished = true;
-				Vector3 v5 = this.plateHolderA.GetChild(0).transform.position;
-				this.plateHolderA.GetChild(0).transform.position = Vector3.Lerp(v5, v5 + new Vector3(0f, 0f, -5f), Time.deltaTime * 4f);
+				Vector3 pos = this.plateHolderA.GetChild(0).transform.position;
+				this.plateHolderA.GetChild(0).transform.position = Vector3.Lerp(pos, pos + new Vector3(0f, 0f, -5f), Time.deltaTime * 4f);
 			}
 		}
 		if (this.plateHolderB.childCount != 0)
 		{
 			if (this.plateHolderB.GetChild(0).GetComponent<JubangPlate>() != null)
 			{
-				Vector3 v6 = this.plateHolderB.GetChild(0).transform.position;
-				this.plateHolderB.GetChild(0).transform.position = Vector3.Lerp(v6, v6 + new Vector3(0f, 0f, -0.5f), Time.deltaTime * 4f);
+				Vector3 pos = this.plateHolderB.GetChild(0).transform.position;
+				this.plateHolderB.GetChild(0).transform.position = Vector3.Lerp(pos, pos + new Vector3(0f, 0f, -0.5f), Time.deltaTime * 4f);
 			}
 			if (this.plateHolderB.GetChild(0).GetComponent<JubangTableCup>() != null)
 			{
 				this.plateHolderB.GetChild(0).GetComponent<JubangTableCup>().isFinished = true;
-				Vector3 v7 = this.plateHolderB.GetChild(0).transform.position;
-				this.plateHolderB.GetChild(0).transform.position = Vector3.Lerp(v7, v7 + new Vector3(0f, 0f, -5f), Time.deltaTime * 4f);
+				Vector3 pos = this.plateHolderB.GetChild(0).transform.position;
+				this.plateHolderB.GetChild(0).transform.position = Vector3.Lerp(pos, pos + new Vector3(0f, 0f, -5f), Time.deltaTime * 4f);
 			}
 		}
 		yield return new WaitForSeconds(0.5f);

@@ -13,15 +13,15 @@ public class LeftWallMarker : Singleton<LeftWallMarker>
 
 	private void OnDrawGizmos()
 	{
-		Vector3 vector = base.transform.position;
+		Vector3 posLow = base.transform.position;
 		// The gizmo spans 1000 units above and below to look like an unbounded wall.
-		vector.y -= 1000f;
-		vector.x += this.offset;
-		Vector3 vector2 = base.transform.position;
-		vector2.y += 1000f;
-		vector2.x += this.offset;
+		posLow.y -= 1000f;
+		posLow.x += this.offset;
+		Vector3 posHigh = base.transform.position;
+		posHigh.y += 1000f;
+		posHigh.x += this.offset;
 		Gizmos.color = Color.red;
-		Gizmos.DrawLine(vector, vector2);
+		Gizmos.DrawLine(posLow, posHigh);
 	}
 
 	[HideInInspector]

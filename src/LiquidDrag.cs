@@ -111,10 +111,10 @@ public class LiquidDrag : MonoBehaviour
 			{
 				return;
 			}
-			Vector3 vector = touch.ScreenPositionAtDepthOnPlane(0f);
+			Vector3 pinchTouchPos = touch.ScreenPositionAtDepthOnPlane(0f);
 			pinchTouch = touch;
 			pinchTouch.Used = true;
-			touchToPinchBaseDistance = Vector2.Distance(vector, touch.ScreenPositionAtDepthOnPlane(Singleton<GiguJojulja>.Instance.GroundDepth));
+			touchToPinchBaseDistance = Vector2.Distance(pinchTouchPos, touch.ScreenPositionAtDepthOnPlane(Singleton<GiguJojulja>.Instance.GroundDepth));
 		}
 	}
 
@@ -127,11 +127,11 @@ public class LiquidDrag : MonoBehaviour
 	{
 		if (touch != null)
 		{
-			float num = timeSinceTouch;
+			float previousTimeSinceTouch = timeSinceTouch;
 			timeSinceTouch += Time.deltaTime;
 			// Comparing the previous and current timer against LiftingDelay fires this block on
 			// exactly one frame per touch, the frame the delay is crossed.
-			if (num <= EumsikJojulja.LiftingDelay && timeSinceTouch >= EumsikJojulja.LiftingDelay)
+			if (previousTimeSinceTouch <= EumsikJojulja.LiftingDelay && timeSinceTouch >= EumsikJojulja.LiftingDelay)
 			{
 				Vector3 position = touch.ScreenPositionAtDepthOnPlane(0f);
 
@@ -142,7 +142,7 @@ public class LiquidDrag : MonoBehaviour
 			{
 				// The touch is projected at DepthToCamera and shifted by the liquid's AABB centre
 				// so the liquid's middle, not its pivot, follows the finger.
-				Vector3 vector = touch.ScreenPositionAtDepthOnCameraPlane(DepthToCamera, Singleton<SunbanCamera>.Instance.getCam()) + foodGo.Instance.rootAABBCenter;
+				Vector3 target = touch.ScreenPositionAtDepthOnCameraPlane(DepthToCamera, Singleton<SunbanCamera>.Instance.getCam()) + foodGo.Instance.rootAABBCenter;
 				if (Singleton<GiguJojulja>.Instance == null)
 				{
 					// Everything below needs the tool, so without it neither following nor long
@@ -150,30 +150,30 @@ public class LiquidDrag : MonoBehaviour
 					return;
 				}
 				Vector2 xz = Singleton<GiguJojulja>.Instance.tool.position.NewY();
-				Vector2 xz2 = vector.NewY();
-				Vector2 vector2 = xz2 - xz;
+				Vector2 xz2 = target.NewY();
+				Vector2 fromTool = xz2 - xz;
 				float toolRadius = Singleton<GiguJojulja>.Instance.toolRadius;
-				float magnitude = vector2.magnitude;
-				float num2 = toolRadius * 0.5f;
+				float distance = fromTool.magnitude;
+				float maxDistance = toolRadius * 0.5f;
 				// The point is held to half the tool radius from the tool on the XZ plane. With
 				// radius 0.4 and a point 0.5 away it is pulled back by 0.3 to sit 0.2 from the
 				// tool.
-				if (magnitude > num2)
+				if (distance > maxDistance)
 				{
-					Vector2 vector3 = vector2 / magnitude * (magnitude - num2);
-					xz2 -= vector3;
-					vector = new Vector3(xz2.x, vector.y, xz2.y);
+					Vector2 pullBack = fromTool / distance * (distance - maxDistance);
+					xz2 -= pullBack;
+					target = new Vector3(xz2.x, target.y, xz2.y);
 				}
 
 				// Eases toward the target by a fixed step each frame; fixedDeltaTime 0.02 gives a
 				// 0.2 blend.
-				this.curDragPos = Vector3.Lerp(this.curDragPos, vector, Time.fixedDeltaTime * 10f);	
+				this.curDragPos = Vector3.Lerp(this.curDragPos, target, Time.fixedDeltaTime * 10f);	
 			}
 
-			Vector3 vector4 = touch.ScreenPositionAtCPosOnPlaneY(Singleton<GiguJojulja>.Instance.tool.position) + new Vector3(0f, 0.03f, 0f);
+			Vector3 toolPlaneTouchPos = touch.ScreenPositionAtCPosOnPlaneY(Singleton<GiguJojulja>.Instance.tool.position) + new Vector3(0f, 0.03f, 0f);
 			// Counts as still only while the projected touch moves under 0.005 units per frame and
 			// the ray misses the tray; any larger move or a tray hit resets the timer.
-			if ((longPressStackPos - vector4).magnitude < 0.005f && !longPressing && !Singleton<SunbanJojulja>.Instance.TrayCollider.Raycast(touch.ToRay(), out RaycastHit hitInfo, 1000f))
+			if ((longPressStackPos - toolPlaneTouchPos).magnitude < 0.005f && !longPressing && !Singleton<SunbanJojulja>.Instance.TrayCollider.Raycast(touch.ToRay(), out RaycastHit hitInfo, 1000f))
 			{
 				longPressTime += Time.deltaTime;
 				// After one second of stillness the long press fires once; longPressing stops it
@@ -189,7 +189,7 @@ public class LiquidDrag : MonoBehaviour
 				longPressTime = 0f;
 			}
 
-			longPressStackPos = vector4;
+			longPressStackPos = toolPlaneTouchPos;
 		}
 	}
 

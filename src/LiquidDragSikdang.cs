@@ -100,9 +100,9 @@ public class LiquidDragSikdang : MonoBehaviour
 		{
 			// Follows the touch at camera depth with no offset or tool clamp, unlike the
 			// tool-scene version.
-			Vector3 vector = touch.ScreenPositionAtDepthOnCameraPlane(DepthToCamera, Singleton<SunbanCamera>.Instance.getCam());	
+			Vector3 target = touch.ScreenPositionAtDepthOnCameraPlane(DepthToCamera, Singleton<SunbanCamera>.Instance.getCam());	
 
-			this.curDragPos = Vector3.Lerp(this.curDragPos, vector, Time.fixedDeltaTime * 10f);
+			this.curDragPos = Vector3.Lerp(this.curDragPos, target, Time.fixedDeltaTime * 10f);
 		}
 	}
 
@@ -144,10 +144,10 @@ public class LiquidDragSikdang : MonoBehaviour
 		// Needs a held touch, a holder with a JubangPlate child, and the JuingongLip singleton;
 		// nothing here checks for them.
 		touch.UserData = foodGo;
-		JubangPlate jp = foodGo.holder.GetComponentInChildren<JubangPlate>();
+		JubangPlate plate = foodGo.holder.GetComponentInChildren<JubangPlate>();
 		// The plate keeps at most this one liquid: any earlier one is cleared before the new one
 		// may be added.
-		jp.JpLiquidFoods.Clear();
+		plate.JpLiquidFoods.Clear();
 
 		RaycastHit hitInfo;
 
@@ -158,7 +158,7 @@ public class LiquidDragSikdang : MonoBehaviour
 		}
         else
         {
-			jp.AddLiquidFood(false, foodGo.Instance, 0);
+			plate.AddLiquidFood(false, foodGo.Instance, 0);
 		}
 
 		// The liquid instance is cleared and its object destroyed in either case, so each liquid

@@ -94,22 +94,22 @@ public static partial class Scenes
     /// The tool's poured liquid (GiguJojulja.liquid) with its "fill" clip, and the tool's water
     /// mesh as a child when the tool has one (HuraiPanWater, NambiWater, ObeunWater).
     /// </summary>
-    static GameObject LiquidPrefab(string name, System.Type water)
+    static GameObject LiquidPrefab(string name, System.Type waterType)
     {
         GameObject liquid = Prefab(name);
         Box(liquid, new Vector3(0.3f, 0.05f, 0.3f));
         Clip(liquid.AddComponent<Animation>(), "fill", 0.5f);
         liquid.AddComponent<LiquidFoodGameObject>();
         liquid.AddComponent<LiquidDrag>();
-        if (water != null)
+        if (waterType != null)
         {
-            GameObject mesh = Go(name + "Water", liquid);
-            SkinnedMeshRenderer skin = mesh.AddComponent<SkinnedMeshRenderer>();
+            GameObject waterMesh = Go(name + "Water", liquid);
+            SkinnedMeshRenderer skin = waterMesh.AddComponent<SkinnedMeshRenderer>();
             skin.sharedMesh = BoxMesh(new Vector3(0.3f, 0.02f, 0.3f));
             skin.sharedMaterial = Mat(name + "Water", Color.white);
-            Component c = mesh.AddComponent(water);
+            Component c = waterMesh.AddComponent(waterType);
             if (c is ObeunWater obeunWater)
-                obeunWater.topBone = Go(name + "TopBone", mesh).transform;
+                obeunWater.topBone = Go(name + "TopBone", waterMesh).transform;
         }
         return liquid;
     }
