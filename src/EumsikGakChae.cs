@@ -267,43 +267,43 @@ public class EumsikGakChae
 				// Salt grows 0.01 per unit of multiplier and the others 0.05, so at multiplier 1
 				// salt needs 100 calls to reach 1 and the others 20. Values stay clamped to 0..1,
 				// and unlisted tastes change nothing.
-				Salty = Mathf.Clamp01(Salty + ((float)0.01 * multiplier));
+				Salty = Mathf.Clamp01(Salty + (0.01f * multiplier));
 				if (orgSalt < 1 && Salty >= 1)
 					needInvalidate = true;
 				break;
 			case SpiceTaste.PEPPER:
 				float orgPepper = Peppery;
-				Peppery = Mathf.Clamp01(Peppery + ((float)0.05 * multiplier));
+				Peppery = Mathf.Clamp01(Peppery + (0.05f * multiplier));
 				if (orgPepper < 1 && Peppery >= 1)
 					needInvalidate = true;
 				break;
 			case SpiceTaste.HOT_SAUCE:
 				float orgHot = Hot;
-				Hot = Mathf.Clamp01(Hot + ((float)0.05 * multiplier));
+				Hot = Mathf.Clamp01(Hot + (0.05f * multiplier));
 				if (orgHot < 1 && Hot >= 1)
 					needInvalidate = true;
 				break;
 			case SpiceTaste.LEMON:
 				float orgSour = Sour;
-				Sour = Mathf.Clamp01(Sour + ((float)0.05 * multiplier));
+				Sour = Mathf.Clamp01(Sour + (0.05f * multiplier));
 				if (orgSour < 1 && Sour >= 1)
 					needInvalidate = true;
 				break;
 			case SpiceTaste.SOY:
 				float orgSoy = Soy;
-				Soy = Mathf.Clamp01(Soy + ((float)0.05 * multiplier));
+				Soy = Mathf.Clamp01(Soy + (0.05f * multiplier));
 				if (orgSoy < 1 && Soy >= 1)
 					needInvalidate = true;
 				break;
 			case SpiceTaste.KETCHUP:
 				float orgKetchup = Ketchup;
-				Ketchup = Mathf.Clamp01(Ketchup + ((float)0.05 * multiplier));
+				Ketchup = Mathf.Clamp01(Ketchup + (0.05f * multiplier));
 				if (orgKetchup < 1 && Ketchup >= 1)
 					needInvalidate = true;
 				break;
 			case SpiceTaste.DRESSING:
 				float orgDressing = Dressing;
-				Dressing = Mathf.Clamp01(Dressing + ((float)0.05 * multiplier));
+				Dressing = Mathf.Clamp01(Dressing + (0.05f * multiplier));
 				if (orgDressing < 1 && Dressing >= 1)
 					needInvalidate = true;
 				break;

@@ -21,9 +21,9 @@ public class FixCamRes : Singleton<FixCamRes>
 		Camera[] _cams = Camera.allCameras;
 
 
-		float r0 = (float)Screen.width / 5f;
+		float r0 = Screen.width / 5f;
 
-		float r1 = (float)Screen.height/ 3f;
+		float r1 = Screen.height/ 3f;
 
 		// At 1920×1080, r0 = 384 and r1 = 360, so f = 12 / 384 = 0.03125. That gives a bar 3.125%
 		// of the width on each side and 93.75% for the view. At exactly 5:3 neither branch runs.
@@ -37,9 +37,9 @@ public class FixCamRes : Singleton<FixCamRes>
 				cam.rect = new Rect(Screen.width * f / Screen.width + cam.rect.x * (1.0f - 2 * f),cam.rect.y,cam.rect.width * (1.0f - 2 * f), cam.rect.height);
 			}
 			// Each call instantiates two more bar cameras, so calling it again adds more.
-			GameObject sc0 = (GameObject)Instantiate(m_objBackScissor);
+			GameObject sc0 = Instantiate(m_objBackScissor);
 			sc0.GetComponent<Camera>().rect = new Rect(0, 0, Screen.width * f / Screen.width, 1);
-			GameObject sc1 = (GameObject)Instantiate(m_objBackScissor);
+			GameObject sc1 = Instantiate(m_objBackScissor);
 			sc1.GetComponent<Camera>().rect = new Rect((Screen.width - Screen.width * f) / Screen.width, 0, Screen.width * f / Screen.width, 1);
 		}
 		else if(r1 > r0)
@@ -50,9 +50,9 @@ public class FixCamRes : Singleton<FixCamRes>
 			{
 				cam.rect = new Rect( cam.rect.x, Screen.height* f / Screen.height + cam.rect.y*(1.0f-2 * f), cam.rect.width, cam.rect.height *(1.0f-2 * f));
 			}
-			GameObject sc0 = (GameObject)Instantiate(m_objBackScissor);
+			GameObject sc0 = Instantiate(m_objBackScissor);
 			sc0.GetComponent<Camera>().rect = new Rect(0, 0,1, Screen.height * f / Screen.height);
-			GameObject sc1 = (GameObject)Instantiate(m_objBackScissor);
+			GameObject sc1 = Instantiate(m_objBackScissor);
 			sc1.GetComponent<Camera>().rect = new Rect(0, (Screen.height - Screen.height * f) / Screen.height, 1, Screen.height * f / Screen.height);
 		}
 	}
@@ -64,9 +64,9 @@ public class FixCamRes : Singleton<FixCamRes>
 	{
 		Debug.Log ("updateResolution");
 		Camera[] _cams = Camera.allCameras;
-		float r0 = (float)Screen.width / 5f;
+		float r0 = Screen.width / 5f;
 
-		float r1 = (float)Screen.height/ 3f;
+		float r1 = Screen.height/ 3f;
 
 		if(r0 > r1)
 		{

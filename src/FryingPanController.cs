@@ -219,7 +219,7 @@ public class FryingPanController : Singleton<FryingPanController>
             if (offsetCount == 0)
                 break;
 
-            pos = offset / (float)offsetCount;
+            pos = offset / offsetCount;
         }
 
 
@@ -327,7 +327,7 @@ public class FryingPanController : Singleton<FryingPanController>
                 f.Object.drag.Touch = null;
                 Singleton<EumsikJojulja>.Instance.DestroyFoodGameObject(f.Object);
             }
-            GameObject eggObj = GameObject.Instantiate(eggPrefab) as GameObject;
+            GameObject eggObj = GameObject.Instantiate(eggPrefab);
             eggObj.transform.position = Singleton<GiguJojulja>.Instance.spawnPos.position;
             eggObj.GetComponent<Animation>().Play("OpenEgg");
             EumsikGakChae huraiEgg = Singleton<EumsikJojulja>.Instance.CreateFoodInstance(huraiEggInstance);

@@ -114,17 +114,17 @@ public class JubangTableController : Singleton<JubangTableController>
                 LiquidFoodInstance trayOne = spot.GetTrayLiquids()[0].Instance;
                 if (trayOne.Baked == 0 && trayOne.Boiled == 0 && trayOne.Fryed == 0 && trayOne.DeepFryed == 0)
                 {
-                    plateObject = (GameObject.Instantiate(this.CupPrefab) as GameObject);
+                    plateObject = GameObject.Instantiate(this.CupPrefab);
                     plateObject.GetComponent<JubangPlateDrag>().isCup = true;
                 }
                 else
                 {
-                    plateObject = (GameObject.Instantiate(this.PlatePrefab) as GameObject);
+                    plateObject = GameObject.Instantiate(this.PlatePrefab);
                 }
             }
             else
             {
-                plateObject = (GameObject.Instantiate(this.PlatePrefab) as GameObject);
+                plateObject = GameObject.Instantiate(this.PlatePrefab);
             }
 
             JubangPlate plate = plateObject.GetComponent<JubangPlate>();

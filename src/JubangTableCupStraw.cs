@@ -87,7 +87,7 @@ public class JubangTableCupStraw : Singleton<JubangTableCupStraw>
 		if (Mathf.Abs(deltaY) < 0.035f && Mathf.Abs(deltaZ) < 0.095f && !jtCupWater.IsDrinkFinished())
 		{
 			drinkTime += Time.deltaTime;
-			if (this.drinkTime > (double) this.DrinkDelay)
+			if (this.drinkTime > this.DrinkDelay)
 			{
 				// The mouth-open call happens once per sip, not every frame.
 				if (!isDrinkingForReal)

@@ -38,7 +38,7 @@ public class JuingongBurugi : Singleton<JuingongBurugi>
         }
         
         character = Instantiate(_prefab, transform.position,
-            transform.rotation) as GameObject;
+            transform.rotation);
         character.transform.parent = transform;
     }
 }

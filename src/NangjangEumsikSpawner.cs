@@ -100,7 +100,7 @@ public class NangjangEumsikSpawner : MonoBehaviour {
     shelfFood.Render(ref queue, ref topQueue);
   }
   public void SpawnFood () {
-    activeFood = Instantiate(Singleton<NangJangJojulja>.Instance.FridgeFoodPrefab) as GameObject;
+    activeFood = Instantiate(Singleton<NangJangJojulja>.Instance.FridgeFoodPrefab);
     activeFood.transform.position = trans.position;
     activeFood.transform.rotation = trans.rotation;
     activeFood.transform.parent = trans;

@@ -97,10 +97,10 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
     /// </summary>
     private void AddPlate()
     {
-        GameObject plateObject = (GameObject)UnityEngine.Object.Instantiate(PlatePrefab);
+        GameObject plateObject = UnityEngine.Object.Instantiate(PlatePrefab);
         SunbanJubsi plate = plateObject.GetComponent<SunbanJubsi>();
         plateObject.transform.parent = PlateHolder;
-        plateObject.transform.localPosition = new Vector3((float)((double)this.TotalSpotsWidth()), 0.0f, 0.0f);
+        plateObject.transform.localPosition = new Vector3(this.TotalSpotsWidth(), 0.0f, 0.0f);
         this.plates.Add(plate);
         this.RecomputeTrayLength();
     }
@@ -112,9 +112,9 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
     private float TotalSpotsWidth()
     {
         float plateSpacing = 0.045f;
-        if ((double)SunbanCamera.Instance.getCam().aspect < 1.5)
+        if (SunbanCamera.Instance.getCam().aspect < 1.5)
             plateSpacing = 0.04f;
-        return (float)((double)this.plates.Count * (double)plateSpacing);
+        return this.plates.Count * plateSpacing;
     }
 
     private void RecomputeTrayLength()
@@ -139,9 +139,9 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
         {
          
             float magnitude = (p - plate.transform.position).magnitude;
-            if ((double)magnitude < (double)closestDistance && (ignores == null || !ignores.Contains(result)))
+            if (magnitude < closestDistance && (ignores == null || !ignores.Contains(result)))
             {
-                result = (SunbanJijum)plate;
+                result = plate;
                 closestDistance = magnitude;
             }
         }
@@ -180,7 +180,7 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
         if (plates.Count < maximumPlates)
         {
             trayForFood = FindEmptySpot();
-            if ((UnityEngine.Object)trayForFood == (UnityEngine.Object)null) {
+            if (trayForFood == null) {
                 return null;
             }
             
@@ -206,7 +206,7 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
             {
                 while (enumerator.MoveNext())
                 {
-                    SunbanJijum jubsi = (SunbanJijum)enumerator.Current;
+                    SunbanJijum jubsi = enumerator.Current;
                     if (jubsi.GetTrayFoods().Count == 0 && jubsi.GetTrayLiquids().Count == 0) {
                         result = jubsi;
                         break;
@@ -240,7 +240,7 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
 
     private void ReleaseFoodTouch()
     {
-        if ((UnityEngine.Object)currentFoodGameObject != (UnityEngine.Object)null)
+        if (currentFoodGameObject != null)
             currentFoodGameObject.StopFloat();
         currentFoodGameObject = null;
     }
@@ -267,7 +267,7 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
     private void ReleaseLqdTouch()
     {
         activeSelFgoGrp.Clear();
-        if (!((UnityEngine.Object)activeLiquid != (UnityEngine.Object)null))
+        if (activeLiquid == null)
             return;
         activeLiquid.StopFloat();
         activeLiquid = null;
@@ -275,7 +275,7 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
 
     private void ReleaseJewsergiCupTouch()
     {
-        if ((UnityEngine.Object)currentJewsergiCup != (UnityEngine.Object)null)
+        if (currentJewsergiCup != null)
             currentJewsergiCup.StopFloat();
         currentJewsergiCup = null;
     }
@@ -288,7 +288,7 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
     {
         foreach (EumsikGakChae tableFood in Singleton<EumsikJojulja>.Instance.GetTableFood())
         {
-            if ((UnityEngine.Object)FindAvailablePlateForFood() != (UnityEngine.Object)null)
+            if (FindAvailablePlateForFood() != null)
                 FindAvailablePlateForFood().AddFood(tableFood, 0.0f, false, false);
             else
                 break;
@@ -313,7 +313,7 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
             trayFood.Spot.DetachFood(trayFood);
             trayFood.Spot.SpawnFoodI(trayFood, touch);
             
-            UnityEngine.Object.Destroy((UnityEngine.Object)trayFood.gameObject);
+            UnityEngine.Object.Destroy(trayFood.gameObject);
         }
         for (int index = jubsi.GetTrayLiquids().Count - 1; index >= 0; --index)
         {
@@ -321,8 +321,8 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
             MTouch touch = new MTouch();
             trayLiquid.Spot.DetachLiquid(trayLiquid);
             trayLiquid.Spot.SpawnLiquidI(trayLiquid, touch);
-            touch = (MTouch)null;
-            UnityEngine.Object.Destroy((UnityEngine.Object)trayLiquid.gameObject);
+            touch = null;
+            UnityEngine.Object.Destroy(trayLiquid.gameObject);
         }
     }
 
@@ -372,7 +372,7 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
         TrayShelf.localPosition = localPosition;
         if (foodTouch != null)
         {
-            if ((UnityEngine.Object)currentFoodGameObject != (UnityEngine.Object)null)
+            if (currentFoodGameObject != null)
             {
                 if (!TouchFilter(foodTouch))
                 {
@@ -406,7 +406,7 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
                     }
                 }
             }
-            if ((UnityEngine.Object)activeLiquid != (UnityEngine.Object)null)
+            if (activeLiquid != null)
             {
 
                 float depth = (TrayShelfGeo.position - Singleton<GameCamera>.Instance.transform.position).magnitude;
@@ -419,7 +419,7 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
                     activeLiquid.FloatTo(foodTouch.ScreenPositionAtDepthOnCameraPlane(depth - 0.05f, SunbanCamera.Instance.getCam()));
                 }
             }
-            if ((UnityEngine.Object)currentJewsergiCup != (UnityEngine.Object)null)
+            if (currentJewsergiCup != null)
             {
                 if (!TouchFilter(foodTouch))
                 {
@@ -437,10 +437,10 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
         // t is 1 when the shelf is fully open-range at trayOrgY and 0 when hidden. The open target
         // is 0.015 above trayOrgY, so t ends at 1 − 0.015/0.05 = 0.7.
         float t = 1f - Mathf.Abs(localPosition.y - trayOrgY) / Mathf.Abs(trayOrgY - trayHiddenY);
-        if ((UnityEngine.Object)Singleton<GameCamera>.Instance != (UnityEngine.Object)null)
+        if (Singleton<GameCamera>.Instance != null)
         {
             // Without a loaded GiguJojulja the scale falls back to 1.
-            float camDownOffsetScale = (UnityEngine.Object)Singleton<GiguJojulja>.Instance != (UnityEngine.Object)null ? Singleton<GiguJojulja>.Instance.trayCamDownOffsetScale : 1f;
+            float camDownOffsetScale = Singleton<GiguJojulja>.Instance != null ? Singleton<GiguJojulja>.Instance.trayCamDownOffsetScale : 1f;
             Singleton<GameCamera>.Instance.MoveY(t * this.camScrollY * camDownOffsetScale);
         }
         Vector3 localPosition2 = TrayStuffHolder.localPosition;
@@ -463,12 +463,12 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
                     MTouch current = enumerator.Current;
                     foreach (RaycastHit raycastHit in Physics.RaycastAll(current.ToRay()))
                     {
-                        if ((UnityEngine.Object)raycastHit.transform.GetComponent<EumsikMulchae>() != (UnityEngine.Object)null || (UnityEngine.Object)raycastHit.transform.GetComponent<JewsergiCup>() != (UnityEngine.Object)null)
+                        if (raycastHit.transform.GetComponent<EumsikMulchae>() != null || raycastHit.transform.GetComponent<JewsergiCup>() != null)
                             ++itemHitCount;
                     }
                 }
                 if (itemHitCount == 0 && !IsClosed) {
-                    ((Component)Singleton<GuiJojulja>.Instance.trayRootButton.GetComponent<TrayButton>().trayP.transform).GetComponent<Animation>().Play("buttonAnim");
+                    Singleton<GuiJojulja>.Instance.trayRootButton.GetComponent<TrayButton>().trayP.transform.GetComponent<Animation>().Play("buttonAnim");
                     Close();
                 }
             }
@@ -478,7 +478,7 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
         if (IsClosed && this.openTouch == null)
             this.openTouch = TouchSystem.FilterTouch(MTouchState.Hold, new TouchSystem.TouchCondition(this.OpenTouchFilter), true);
         if (this.openTouch != null && (this.openTouch.State == MTouchState.Release || !this.OpenTouchFilter(this.openTouch)))
-                this.openTouch = (MTouch)null;
+                this.openTouch = null;
         // Picking up requires the tray to be open, and a held touch over the tray already marked
         // Used by another handler.
         if (foodTouch == null && !IsClosed)
@@ -509,14 +509,14 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
                         this.currentFoodGameObject.StartFloat(this.TrayLayer);
                         this.foodTouch = touch;
                     }
-                    if ((UnityEngine.Object)this.selLiquid != (UnityEngine.Object)null)
+                    if (this.selLiquid != null)
                     {
                         this.activeLiquid = this.selLiquid;
                         this.selLiquid.StartFloat(this.TrayLayer);
                         this.foodTouch = touch;
                     }
                     JewsergiCup cup = touch.UserData as JewsergiCup;
-                    if (!((UnityEngine.Object)cup == (UnityEngine.Object)null))
+                    if (cup != null)
                     {
                         this.currentJewsergiCup = cup;
                         this.foodTouch = touch;
@@ -528,7 +528,7 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
         else if (this.foodTouch != null && this.foodTouch.State == MTouchState.Release)
         {
             // Taken before the plates destroy the carried foods, which leave selFgoGrp.
-            bool carrying = this.selFgoGrp.Count > 0 || this.foodTouch.UserData is JewsergiCup || (UnityEngine.Object)this.activeLiquid != (UnityEngine.Object)null;
+            bool carrying = this.selFgoGrp.Count > 0 || this.foodTouch.UserData is JewsergiCup || this.activeLiquid != null;
             // On release each item goes to its closest plate. These lookups return null only when
             // no plates exist, so the plate list must never be empty here.
             if (this.selFgoGrp.Count > 1)
@@ -554,15 +554,15 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
                 JewsergiCup jewsergiCup = this.foodTouch.UserData as JewsergiCup;
                 if (jewsergiCup.cw.IsFilled())
                 {
-                    SunbanJijum plateForLiquid = this.FindClosestAvailablePlateForLiquid(((Component)jewsergiCup).transform.position);
+                    SunbanJijum plateForLiquid = this.FindClosestAvailablePlateForLiquid(jewsergiCup.transform.position);
                     plateForLiquid.AddLiquidFood(jewsergiCup.Instance, 0.0f);
                     jewsergiCup.cw.InitFilling();
                 }
                 this.ReleaseJewsergiCupTouch();
             }
-            if ((UnityEngine.Object)this.activeLiquid != (UnityEngine.Object)null)
+            if (this.activeLiquid != null)
             {
-                SunbanJijum plateForLiquid = this.FindClosestAvailablePlateForLiquid(((Component)this.activeLiquid).transform.position);
+                SunbanJijum plateForLiquid = this.FindClosestAvailablePlateForLiquid(this.activeLiquid.transform.position);
                 Color color = this.activeLiquid.Instance.GetColor();
                 plateForLiquid.AddLiquidFood(this.activeLiquid.Instance, this.activeLiquid, 0.0f);
                 this.ReleaseLqdTouch();
@@ -570,7 +570,7 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
             // foodTouch is cleared only if something was being carried, so a release with nothing
             // picked up keeps it.
             if (carrying)
-                this.foodTouch = (MTouch)null;
+                this.foodTouch = null;
         }
         if (this.scrollTouch == null)
         {
@@ -587,7 +587,7 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
             }
         }
         else if (this.scrollTouch.State == MTouchState.Release)
-            this.scrollTouch = (MTouch)null;
+            this.scrollTouch = null;
     }
     private bool TouchFilter(MTouch touch)
     {
@@ -611,7 +611,7 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
     /// </summary>
     private bool OpenTouchFilter(MTouch touch)
     {
-        return touch.Used && touch.UserData is EumsikMulchae && (double)touch.ViewPortPosition().y <= 0.200000002980232;
+        return touch.Used && touch.UserData is EumsikMulchae && touch.ViewPortPosition().y < 0.2f;
     }
     public List<SunbanJubsi> getPlates() {
         return this.plates;

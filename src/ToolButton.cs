@@ -52,7 +52,7 @@ public class ToolButton : MonoBehaviour
     public void OnTouch(System.Collections.Generic.List<MTouch> touches)
     {
         // Ignores all touches while a tool is loaded or the shop is open.
-        if (Singleton<GiguJojulja>.Instance != (Object)null || Singleton<GuiJojulja>.Instance.isShopOpen)
+        if (Singleton<GiguJojulja>.Instance != null || Singleton<GuiJojulja>.Instance.isShopOpen)
             return;
         foreach (MTouch touch in touches)
         {
@@ -63,7 +63,7 @@ public class ToolButton : MonoBehaviour
                 if (touch.State == MTouchState.Release)
                 {
                     JubangPlate plate = touch.UserData as JubangPlate;
-                    if ((Object)plate == (Object)null)
+                    if (plate == null)
                         return;
 
 
@@ -88,7 +88,7 @@ public class ToolButton : MonoBehaviour
                             isAniPlaying = false;
                         }
 
-                        this.touch = (MTouch)null;
+                        this.touch = null;
                         return;
                     }
 
@@ -100,17 +100,17 @@ public class ToolButton : MonoBehaviour
                             jbGiguAni.PlayIdleAnimation();
                             isAniPlaying = false;
                         }
-                        this.touch = (MTouch)null;
+                        this.touch = null;
                         return;
                     }
                     this.StartCoroutine(this.ReleaseJplate(plate));
-                    this.touch = (MTouch)null;
+                    this.touch = null;
                 }
                 // A held plate only lights the tool up (Update); it opens the tool on release.
                 if (touch.State == MTouchState.Hold && !(touch.UserData is JubangPlate))
                 {
                     this.StartCoroutine(this.LoadToolAnimation());
-                    this.touch = (MTouch)null;
+                    this.touch = null;
 
                 }
             }
@@ -191,7 +191,7 @@ public class ToolButton : MonoBehaviour
         }
         // The drag is unlocked only after the tool animation time has passed.
         jplate.GetComponent<JubangPlateDrag>().isAnimIng = false;
-        yield return (object)null;
+        yield return null;
     }
 
     private IEnumerator LoadToolAnimation(int autoFoodInit = -1)
@@ -199,6 +199,6 @@ public class ToolButton : MonoBehaviour
         Singleton<JubangTableController>.Instance.InitHint();
 
         Singleton<GiguLoader>.Instance.Load(ToolScene, autoFoodInit);
-        yield return (object)null;
+        yield return null;
     }
 }

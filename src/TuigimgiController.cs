@@ -174,7 +174,7 @@ public class TuigimgiController : Singleton<TuigimgiController>
 		buttonPos.y = Mathf.Lerp(buttonPos.y, buttonTargetY, Time.deltaTime * 30f);
 		button.localPosition = buttonPos;
 
-		bool isUsing = Singleton<EumsikJojulja>.Instance.tableFood.Count > 0f && !basket.StateUp;
+		bool isUsing = Singleton<EumsikJojulja>.Instance.tableFood.Count > 0 && !basket.StateUp;
 		// Loop volume is 0.2 while food is on the table and the basket is down, otherwise 0.02.
 		tuigimAudio = Singleton<SoriJojulja>.Instance.PlayLoop(Singleton<PicaSoriJungsim>.Instance.DeepFryingLoop, tuigimAudio, 0.02f * (isUsing ? 10 : 1), 1f);
 		

@@ -51,7 +51,7 @@ public class tongDecoEumsikSpawner : MonoBehaviour
     public void OnDestroy()
     {
         // TouchSystem may already be destroyed at teardown, so removal is skipped then.
-        if (!(TouchSystem.Instance != (Object)null))
+        if (TouchSystem.Instance == null)
             return;
         TouchSystem.Instance.RemoveTouchDelegate(OnTouch);
     }

@@ -25,9 +25,9 @@ namespace UnityEngine
         internal float m_TimeAtStart;
         internal AnimationClip clip;
         internal string name;
-        float length => (Object)clip != (Object)null ? clip.length : 0f;
+        float length => clip != null ? clip.length : 0f;
 
-        internal bool Finite => (Object)clip == (Object)null || clip.wrapMode == WrapMode.Default;
+        internal bool Finite => clip == null || clip.wrapMode == WrapMode.Default;
         /// <summary>Time.time at which a Default state reaches its end (infinity for looping ones).</summary>
         internal float EndTime => Finite ? m_StartTime + Math.Max(0f, length - m_TimeAtStart) : float.PositiveInfinity;
         internal void Start(float at, float fromTime) { m_Enabled = true; m_StartTime = at; m_TimeAtStart = fromTime; }
@@ -43,7 +43,7 @@ namespace UnityEngine
 
         public void AddClip(AnimationClip clip, string newName)
         {
-            if ((Object)clip == (Object)null) return;
+            if (clip == null) return;
             var s = Find(newName);
             if (s == null) { s = new AnimationState { name = newName }; m_States.Add(s); }
             s.clip = clip;

@@ -23,7 +23,7 @@ namespace UnityEngine
         {
             get
             {
-                if (!m_Playing || (Object)clip == (Object)null) return false;
+                if (!m_Playing || clip == null) return false;
                 if (loop) return true;
                 float p = System.Math.Abs(pitch);
                 return p > 0f && (Time.time - m_Start) * p < clip.length;
@@ -32,7 +32,7 @@ namespace UnityEngine
 
         public void Play()
         {
-            if ((Object)clip == (Object)null) return;
+            if (clip == null) return;
             m_Playing = true; m_Start = Time.time;
             Engine.Print("[sound] " + clip.name);
         }

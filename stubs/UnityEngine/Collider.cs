@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     public partial class Collider : Component
     {
-        internal bool CanHit => (Object)this != (Object)null && gameObject.activeInHierarchy;
+        internal bool CanHit => this != null && gameObject.activeInHierarchy;
 
         /// <summary>World-space axis-aligned bounds (empty at the position when the object is inactive).</summary>
         public Bounds bounds => CanHit ? ComputeBounds() : new Bounds(transform.position, Vector3.zero);
@@ -63,10 +63,10 @@ namespace UnityEngine
         {
             get
             {
-                if ((Object)m_Mesh == (Object)null)
+                if (m_Mesh == null)
                 {
                     var mf = GetComponent<MeshFilter>();
-                    if ((Object)mf != (Object)null) m_Mesh = mf.sharedMesh;
+                    if (mf != null) m_Mesh = mf.sharedMesh;
                 }
                 return m_Mesh;
             }
@@ -75,7 +75,7 @@ namespace UnityEngine
         internal override Bounds ComputeBounds()
         {
             Mesh m = sharedMesh;
-            if ((Object)m == (Object)null) return new Bounds(transform.position, Vector3.zero);
+            if (m == null) return new Bounds(transform.position, Vector3.zero);
             Bounds lb = m.bounds;
             return LocalBoxToWorld(lb.min, lb.max);
         }
@@ -84,7 +84,7 @@ namespace UnityEngine
         {
             hit = default(RaycastHit);
             Mesh mesh = sharedMesh;
-            if ((Object)mesh == (Object)null) return false;
+            if (mesh == null) return false;
             Vector3[] v = mesh.m_Vertices;
             Matrix4x4 l2w = transform.localToWorldMatrix;
             var wv = new Vector3[v.Length];

@@ -6,7 +6,7 @@ namespace UnityEngine
         public static void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material, int layer) => DrawMesh(mesh, matrix, material, layer, null, 0, null);
         public static void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material, int layer, Camera camera, int submeshIndex, MaterialPropertyBlock properties)
         {
-            if ((Object)mesh == (Object)null) throw new System.ArgumentNullException("mesh");
+            if (mesh == null) throw new System.ArgumentNullException("mesh");
         }
     }
 }

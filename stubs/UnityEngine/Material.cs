@@ -23,7 +23,7 @@ namespace UnityEngine
             if (name == null) return null;
             lock (s_Shaders)
             {
-                if (!s_Shaders.TryGetValue(name, out Shader s) || (Object)s == (Object)null) { s = new Shader { name = name }; s_Shaders[name] = s; }
+                if (!s_Shaders.TryGetValue(name, out Shader s) || s == null) { s = new Shader { name = name }; s_Shaders[name] = s; }
                 return s;
             }
         }

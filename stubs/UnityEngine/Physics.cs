@@ -33,7 +33,7 @@ namespace UnityEngine
         public static void Simulate(float step)
         {
             foreach (var rb in Object.FindObjectsOfType<Rigidbody>())
-                if ((Object)rb != (Object)null && rb.gameObject.activeInHierarchy) rb.Step(step);
+                if (rb != null && rb.gameObject.activeInHierarchy) rb.Step(step);
         }
     }
 }

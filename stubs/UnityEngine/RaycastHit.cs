@@ -7,6 +7,6 @@ namespace UnityEngine
         public Vector3 point { get; set; }
         public float distance { get; set; }
         public Collider collider => m_Collider;
-        public Transform transform { get { if ((Object)m_Collider == (Object)null) return null; return m_Collider.transform; } }
+        public Transform transform { get { if (m_Collider == null) return null; return m_Collider.transform; } }
     }
 }

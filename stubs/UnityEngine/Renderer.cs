@@ -21,7 +21,7 @@ namespace UnityEngine
         {
             get
             {
-                if ((Object)m_Shared == (Object)null)
+                if (m_Shared == null)
                     sharedMaterial = new Material(Shader.Find("Standard")) { name = "Default-Material" };
                 if (!m_Instanced)
                 {
@@ -60,10 +60,10 @@ namespace UnityEngine
         {
             get
             {
-                if (!m_Instanced || (Object)m_Mesh == (Object)null)
+                if (!m_Instanced || m_Mesh == null)
                 {
-                    Mesh copy = (Object)m_Mesh == (Object)null ? new Mesh() : m_Mesh.CopyForInstance();
-                    if ((Object)m_Mesh != (Object)null) copy.name = m_Mesh.name + " Instance";
+                    Mesh copy = m_Mesh == null ? new Mesh() : m_Mesh.CopyForInstance();
+                    if (m_Mesh != null) copy.name = m_Mesh.name + " Instance";
                     m_Mesh = copy; m_Instanced = true;
                 }
                 return m_Mesh;
