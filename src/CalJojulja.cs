@@ -172,9 +172,7 @@ public class CalJojulja : MonoBehaviour {
     void SliceFoodGameObject(EumsikMulchae fgo, Vector3 start, Vector3 end)
     {
         Vector3 middle = (start + end) / 2;
-        EumsikGakChae tempChae = fgo.Instance; 
-    
-        Singleton<EumsikJojulja>.Instance.Split(tempChae, start, middle, end);
+        Singleton<EumsikJojulja>.Instance.Split(fgo.Instance, start, middle, end);
     }
 
     void Update()

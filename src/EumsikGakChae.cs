@@ -408,12 +408,8 @@ public class EumsikGakChae
 	
 	public Color GetLiquidColor()
 	{
-		Color ColorR;
-		
 		// Only the base LiquidColor is returned; the cooked liquid colors are not consulted here.
-		ColorR = OriginBlueprint.LiquidColor;
-		
-		return ColorR;
+		return OriginBlueprint.LiquidColor;
 	}
 	
 	public EumsikGop RootEvaluateOverSpice(JuingongEumsikPyungga FoodEvaluation)

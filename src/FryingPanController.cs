@@ -91,7 +91,6 @@ public class FryingPanController : Singleton<FryingPanController>
                 if (!nt.Used && nt.State == MTouchState.Press && isNotOnTrayButton)
                 { if (!nt.Used)
                     {Singleton<SoriJojulja>.Instance.PlayEffect(Singleton<PicaSoriJungsim>.Instance.MovementInPan, 0.3f, -1);
-                        Vector3 touchPos = nt.ScreenPositionAtDepthOnPlane(0f);
                         touch = nt;
                         touch.Used = true;
                         prevPos = touch.ScreenPositionAtDepthOnPlane(0f);

@@ -211,7 +211,7 @@ public class JubangTableController : Singleton<JubangTableController>
     private float TotalSpotsWidth()
     {
         // Each spot is 0.22 units wide: 5 spots give a width of 1.1.
-        return (float)nPlates.Count * 0.22f;
+        return nPlates.Count * 0.22f;
     }
     private void RecomputeTrayLength()
     {

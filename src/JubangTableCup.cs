@@ -180,7 +180,7 @@ public class JubangTableCup : MonoBehaviour
 		firstTouchPos = touch.ScreenPositionAtDepthOnPlane(Singleton<SunbanJojulja>.Instance.TrayShelf.position.z - 2.0f,
 			Singleton<SunbanCamera>.Instance.Cam);
 		// Stores how far the depth-0 touch point sits from the shelf-plane point.
-		firstTouchPosOffset = (Vector2)touch.ScreenPositionAtDepthOnPlane(0) - (Vector2)firstTouchPos;
+		firstTouchPosOffset = (Vector2)touch.ScreenPositionAtDepthOnPlane(0) - firstTouchPos;
 		touch.Used = true;
 		touch.UserData = this;
 	}

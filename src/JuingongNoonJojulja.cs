@@ -124,7 +124,6 @@ public class JuingongNoonJojulja : Singleton<JuingongNoonJojulja>
 		float value = this.EyeLookCurve.Evaluate(Mathf.Clamp01(this.touchTimer / 0.5f));
 		// Eye weight ramps from 0 at 0.2 s to 1 at 0.32 s; for example touchTimer 0.26 gives 0.5.
 		float eyeWeight = Mathf.Clamp01((this.touchTimer - 0.2f) / 0.12f);
-		float num2 = 1f - eyeWeight;
 		// ExtraRotation is applied every frame, before and regardless of any touch tracking.
 		this.HeadBone.rotation = Quaternion.Euler(0f, this.ExtraRotation, 0f) * this.HeadBone.rotation;
 		// A touch must be held over 0.1 s before the head starts to follow, so quick taps do not
@@ -148,8 +147,7 @@ public class JuingongNoonJojulja : Singleton<JuingongNoonJojulja>
 			{
 				this.nr = Quaternion.Slerp(this.nr, Quaternion.LookRotation(this.NeckBone.position - this.neckTarget, Vector3.up) * this.ni, Time.deltaTime * 6f);
 				// Neck turn is limited to 10 degrees per frame scaled by the curve value.
-				Quaternion quaternion = Quaternion.RotateTowards(this.NeckBone.rotation, this.nr, 10f * value);
-				this.NeckBone.rotation = quaternion;
+				this.NeckBone.rotation = Quaternion.RotateTowards(this.NeckBone.rotation, this.nr, 10f * value);
 			}
 		}
 		else

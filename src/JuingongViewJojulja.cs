@@ -142,7 +142,6 @@ public class JuingongViewJojulja : Singleton<JuingongViewJojulja>
 				Vector3 localPosition = jubangPlateFood.transform.localPosition;
 				// Each food is lowered by 0.003 in local units when placed on the table.
 				jubangPlateFood.transform.localPosition = localPosition + new Vector3(0f, -0.003f, 0f);
-				Vector3 colliderSize = jubangPlateFood.transform.GetComponent<BoxCollider>().bounds.size;
 				// The collider is sized to half the display mesh bounds.
 				jubangPlateFood.boxCol.size = jubangPlateFood.Instance.DisplayMesh.bounds.size * 0.5f;
 			}
@@ -214,8 +213,7 @@ public class JuingongViewJojulja : Singleton<JuingongViewJojulja>
 				// The display mesh is cleared because the table cup renders the liquid by its own
 				// color.
 				instance.DisplayMesh = null;
-				Color color = instance.GetColor();
-				cw.SetColor(color);
+				cw.SetColor(instance.GetColor());
 				if (this.plateHolderCenter.childCount != 0)
 				{
 					cup.transform.parent = this.plateHolderA;
@@ -261,8 +259,7 @@ public class JuingongViewJojulja : Singleton<JuingongViewJojulja>
 				JubangTableCupWater cw = cup.GetComponent<JubangTableCup>().cw;
 				cup.GetComponent<JubangTableCup>().Instance = instance;
 				instance.DisplayMesh = null;
-				Color color = instance.GetColor();
-				cw.SetColor(color);
+				cw.SetColor(instance.GetColor());
 				cup.transform.parent = this.plateHolderA.transform;
 				cup.transform.localPosition = Vector3.zero;
 				UnityEngine.Object.Destroy(firstPlate.gameObject);
@@ -296,8 +293,7 @@ public class JuingongViewJojulja : Singleton<JuingongViewJojulja>
 				JubangTableCupWater cw = cup.GetComponent<JubangTableCup>().cw;
 				cup.GetComponent<JubangTableCup>().Instance = instance;
 				instance.DisplayMesh = null;
-				Color color = instance.GetColor();
-				cw.SetColor(color);
+				cw.SetColor(instance.GetColor());
 				cup.transform.parent = this.plateHolderB.transform;
 				cup.transform.localPosition = Vector3.zero;
 				UnityEngine.Object.Destroy(secondPlate.gameObject);
@@ -316,7 +312,6 @@ public class JuingongViewJojulja : Singleton<JuingongViewJojulja>
 		SunbanJubsi sunbanJubsi = Singleton<SunbanJojulja>.Instance.getPlates()[idx];
 		if (sunbanJubsi.GetTrayFoods().Count != 0)
 		{
-			int count = sunbanJubsi.GetTrayFoods().Count;
 			// Iterates backwards because items are removed from the same list during the loop.
 			for (int i = sunbanJubsi.GetTrayFoods().Count - 1; i >= 0; i--)
 			{
@@ -328,7 +323,6 @@ public class JuingongViewJojulja : Singleton<JuingongViewJojulja>
 		}
 		if (sunbanJubsi.GetTrayLiquids().Count != 0)
 		{
-			int count2 = sunbanJubsi.GetTrayLiquids().Count;
 			for (int j = sunbanJubsi.GetTrayLiquids().Count - 1; j >= 0; j--)
 			{
 				TrayLiquidFood trayLiquidFood = sunbanJubsi.GetTrayLiquids()[j];

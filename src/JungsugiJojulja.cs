@@ -90,8 +90,7 @@ public class JungsugiJojulja : Singleton<JungsugiJojulja>
 		{
 			this.buttonTargetZ = 0.00758f;
 		}
-		JungsugiJojulja.State state = this.state;
-		if (state == JungsugiJojulja.State.Filling)
+		if (this.state == JungsugiJojulja.State.Filling)
 		{
 			Color color = Singleton<CupWater>.Instance.GetColor();
 			// While filling, the cup's alpha shrinks 10% per frame until it is at most 0.4.

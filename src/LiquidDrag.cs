@@ -97,10 +97,6 @@ public class LiquidDrag : MonoBehaviour
 			touch.Used = true;
 			touch.UserData = GetComponent<EumsikMulchae>();
 			firstTouchPos = touch.ScreenPositionAtDepthOnPlane(0f);
-			Vector3 colliderPos = liquidFoodInstance.GetColliderPos();
-			Vector3 curDragPos = firstTouchPos.New(colliderPos.z);
-
-			LiquidFoodInstance foodInstanceByPosition = foodGo.FindFoodInstanceForCollider(collider);
 			isDragging = false;
 			this.curDragPos = trans.position;
 		}

@@ -79,10 +79,6 @@ public class LiquidDragSikdang : MonoBehaviour
 			Debug.Log(this.touch.UserData);
 
 			firstTouchPos = touch.ScreenPositionAtDepthOnPlane(0f);
-			Vector3 colliderPos = liquidFoodInstance.GetColliderPos();
-			Vector3 curDragPos = firstTouchPos.New(colliderPos.z);
-
-			LiquidFoodInstance foodInstanceByPosition = foodGo.FindFoodInstanceForCollider(collider);
 			isDragging = false;
 			this.curDragPos = trans.position;
 		}

@@ -247,7 +247,7 @@ public class LiquidFoodInstance {
 		backMaterial.renderQueue = renderQueue += 1;
 			
         //랜던식
-		int front = renderQueue += 1;
+		renderQueue += 1;
         mBlock.SetColor("_Color", liquidColor);
 
             worldTransform = parentTransform;

@@ -187,11 +187,11 @@ public class NangjangDragable : MonoBehaviour
                     drag.y = 0.32f;
                 }
             }
-            (trans as Transform).transform.position = drag;
+            trans.transform.position = drag;
         } else {
             // With no touch the item eases back to its shelf slot at local origin.
             Vector3 pos = Vector3.Lerp(trans.transform.localPosition, Vector3.zero, Time.deltaTime * 20f);
-            ((Transform)trans).transform.localPosition = pos;
+            trans.transform.localPosition = pos;
         }
     }
 

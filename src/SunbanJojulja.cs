@@ -119,8 +119,7 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
 
     private void RecomputeTrayLength()
     {
-        float num1 = plateHolderOrgX + TotalSpotsWidth();
-        trayLength = num1;
+        trayLength = plateHolderOrgX + TotalSpotsWidth();
     }
     internal void LoseScrollTouch()
     {
@@ -151,21 +150,15 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
     public SunbanJijum FindClosestAvailablePlateForFood(EumsikGakChae food, Vector3 point)
     {
         List<SunbanJijum> ignores = new List<SunbanJijum>();
-        SunbanJijum closestTray = null;
 
-        closestTray = FindClosestPlate(point, ignores);
-
-        return closestTray;
+        return FindClosestPlate(point, ignores);
     }
 
     public SunbanJijum FindClosestAvailablePlateForLiquid(Vector3 point)
     {
         List<SunbanJijum> ignores = new List<SunbanJijum>();
-        SunbanJijum closestTray = null;
 
-        closestTray = FindClosestPlate(point, ignores);
-
-        return closestTray;
+        return FindClosestPlate(point, ignores);
     }
     
     /// <summary>
@@ -365,10 +358,9 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
     private void Update()
     {
         Vector3 localPosition = TrayShelf.localPosition;
-        float num1 = 0.015f;
         // Frame-rate dependent easing toward the target: each frame moves deltaTime × 10 of the
         // remaining gap, about 17% at 60 fps.
-        localPosition.y = Mathf.Lerp(localPosition.y, IsClosed ? trayHiddenY : trayOrgY + num1, Time.deltaTime * 10f);
+        localPosition.y = Mathf.Lerp(localPosition.y, IsClosed ? trayHiddenY : trayOrgY + 0.015f, Time.deltaTime * 10f);
         TrayShelf.localPosition = localPosition;
         if (foodTouch != null)
         {
@@ -430,7 +422,6 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
                     float depth = (TrayShelfGeo.position - Singleton<GameCamera>.Instance.transform.position).magnitude;
 
                     currentJewsergiCup.FloatTo(foodTouch.ScreenPositionAtDepthOnCameraPlane(depth - 0.03f, SunbanCamera.Instance.getCam()));
-                    Vector3 p = foodTouch.ScreenPositionAtDepthOnCameraPlane(depth - 0.03f, SunbanCamera.Instance.getCam());
                 }
             }
         }
@@ -443,9 +434,6 @@ public class SunbanJojulja : Singleton<SunbanJojulja>
             float camDownOffsetScale = Singleton<GiguJojulja>.Instance != null ? Singleton<GiguJojulja>.Instance.trayCamDownOffsetScale : 1f;
             Singleton<GameCamera>.Instance.MoveY(t * this.camScrollY * camDownOffsetScale);
         }
-        Vector3 localPosition2 = TrayStuffHolder.localPosition;
-        float z = holderOrgX + CondimentWidth;
-        float num3 = screenLeftSideX + holderOrgX - trayLength;
     }
     private void OnTouch(List<MTouch> touches)
     {

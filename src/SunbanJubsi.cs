@@ -22,8 +22,7 @@ public class SunbanJubsi : SunbanJijum
 
     public override TrayLiquidFood AddLiquidFood(LiquidFoodInstance lqdInst, float extraRotation = 0.0f)
     {
-            TrayLiquidFood result = this.AddTrayLiquid(lqdInst, 0.0f);
-            return result;
+            return this.AddTrayLiquid(lqdInst, 0.0f);
     }
 
     /// <summary>
@@ -31,8 +30,7 @@ public class SunbanJubsi : SunbanJijum
     /// </summary>
     public override TrayLiquidFood AddLiquidFood(Color color, CupWater cw, float extraRotation = 0.0f)
     {
-            TrayLiquidFood result = this.AddTrayLiquid(color, 0.0f);
-            return result;
+            return this.AddTrayLiquid(color, 0.0f);
     }
 
     /// <summary>

@@ -233,7 +233,7 @@ public static partial class Scenes
     [Scene("jungsugi")]
     static void Jungsugi()
     {
-        GiguJojulja tool = ToolRoot("Jungsugi", 6, out GameObject root);
+        ToolRoot("Jungsugi", 6, out GameObject root);
         JungsugiJojulja dispenser = Go("JungsugiJojulja", root).AddComponent<JungsugiJojulja>();
         dispenser.waterColor = new Color(0.7f, 0.85f, 1f, 1f);
         GameObject button = Go("jungsugiButton", root, new Vector3(0.6f, 0.75f, 0.3f));
