@@ -45,7 +45,7 @@ public class AdmobJojulja : MonoBehaviour
     {
         // The ad object and the request exist only when ads mode is 0. The banner reuses the same
         // request.
-        if (LocalDataController.Instance.GetAdsMode() == 0)
+        if (LocalDataController.Instance.GetAdsMode() == (int)AdsMode.ON)
         {
             interstitial = new InterstitialAd("YOUR_ADMOB_INTERSTITIAL_UNIT_ID");
 
@@ -64,7 +64,7 @@ public class AdmobJojulja : MonoBehaviour
 
     public void LoadAd()
     {
-        if (LocalDataController.Instance.GetAdsMode() == 0 && !interstitial.IsLoaded())
+        if (LocalDataController.Instance.GetAdsMode() == (int)AdsMode.ON && !interstitial.IsLoaded())
         {
             interstitial.LoadAd(request);
         }
@@ -77,7 +77,7 @@ public class AdmobJojulja : MonoBehaviour
 
     public void ShowAd()
     {
-        if (LocalDataController.Instance.GetAdsMode() == 0 && interstitial.IsLoaded())
+        if (LocalDataController.Instance.GetAdsMode() == (int)AdsMode.ON && interstitial.IsLoaded())
         {
             interstitial.Show();
         }
@@ -85,7 +85,7 @@ public class AdmobJojulja : MonoBehaviour
 
     public void ShowAdRoutine()
     {
-        if (LocalDataController.Instance.GetAdsMode() == 0)
+        if (LocalDataController.Instance.GetAdsMode() == (int)AdsMode.ON)
         {
             // Show and then reload right away. LoadAd does nothing while an ad is still loaded.
             Instance.ShowAd();
@@ -99,7 +99,7 @@ public class AdmobJojulja : MonoBehaviour
     /// </summary>
     public void ShowAdRoutineAccum()
     {
-        if (LocalDataController.Instance.GetAdsMode() == 0)
+        if (LocalDataController.Instance.GetAdsMode() == (int)AdsMode.ON)
         {
             if (AdCounter == 1)
             {

@@ -26,7 +26,7 @@ public class AdmobJojuljaBanner : MonoBehaviour
     /// </summary>
     public void Start()
 	{
-		if (LocalDataController.Instance.GetAdsMode() == 0)
+		if (LocalDataController.Instance.GetAdsMode() == (int)AdsMode.ON)
 		{
 			// 배너광고 로드
 			bannerView = new BannerView("YOUR_ADMOB_BANNER_UNIT_ID", AdSize.SmartBanner, AdPosition.Bottom);

@@ -60,7 +60,7 @@ public class GiguLoader : Singleton<GiguLoader>
     /// </summary>
     void SetScene()
     {
-        if (LocalDataController.Instance.GetAdsMode() == 0) StartCoroutine(FadeToClearAdCo());
+        if (LocalDataController.Instance.GetAdsMode() == (int)AdsMode.ON) StartCoroutine(FadeToClearAdCo());
         else FadeToClear();
         Singleton<SoriJojulja>.Instance.StopAllEffects();
         if (targetScene == null)
@@ -73,7 +73,7 @@ public class GiguLoader : Singleton<GiguLoader>
         // the camera. Other scenes are loaded additively.
         if (targetScene == JubangScene)
         {
-            if (LocalDataController.Instance.GetAdsMode() == 0)
+            if (LocalDataController.Instance.GetAdsMode() == (int)AdsMode.ON)
             {
                 AdmobJojuljaBanner.Instance.gameObject.SetActive(true);
                 AdmobJojuljaBanner.Instance.ShowBanner();
@@ -89,7 +89,7 @@ public class GiguLoader : Singleton<GiguLoader>
         }
         else
         {
-            if (LocalDataController.Instance.GetAdsMode() == 0)
+            if (LocalDataController.Instance.GetAdsMode() == (int)AdsMode.ON)
             {
                 AdmobJojuljaBanner.Instance.gameObject.SetActive(false);
                 Singleton<GuiJojulja>.Instance.bannerBottomBar.gameObject.SetActive(false);
@@ -142,7 +142,7 @@ public class GiguLoader : Singleton<GiguLoader>
         Vector3 lockDefPosition = targetCam.transform.GetComponent<CamAdPosition>().DefPosition;
 
         // With ads on, the camera uses the position that leaves room for the banner.
-        Singleton<GameCamera>.Instance.OrgPos = (LocalDataController.Instance.GetAdsMode() == 0) ? lockAdPosition : lockDefPosition;
+        Singleton<GameCamera>.Instance.OrgPos = (LocalDataController.Instance.GetAdsMode() == (int)AdsMode.ON) ? lockAdPosition : lockDefPosition;
         Singleton<GameCamera>.Instance.transform.rotation = targetCam.transform.rotation;
     }
 

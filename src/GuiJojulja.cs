@@ -38,7 +38,7 @@ public class GuiJojulja : Singleton<GuiJojulja> {
         FadingJojulja.FadeToClearFromWhite();
         // Ads mode 0 turns on the bottom banner and starts the ad routine; any other value leaves
         // both off.
-        if (LocalDataController.Instance.GetAdsMode() == 0)
+        if (LocalDataController.Instance.GetAdsMode() == (int)AdsMode.ON)
         {
             SetAdUI();
             AdmobJojulja.Instance.ShowAdRoutine();

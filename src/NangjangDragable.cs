@@ -182,7 +182,7 @@ public class NangjangDragable : MonoBehaviour
             }
             Vector3 drag = Vector3.Lerp(cur, pos, Time.deltaTime * 30f);
             // Ads mode 0 sets a higher floor of 0.32 for the dragged item.
-            if(LocalDataController.Instance.GetAdsMode() == 0){
+            if(LocalDataController.Instance.GetAdsMode() == (int)AdsMode.ON){
                 if(drag.y < 0.32f){
                     drag.y = 0.32f;
                 }

@@ -40,7 +40,7 @@ public class SceneLoader : Singleton<SceneLoader>
 
         // The fade to clear is started before the switch below, but in ads mode 0 it waits in a
         // coroutine, so the switch still happens while white.
-        if (LocalDataController.Instance.GetAdsMode() == 0)
+        if (LocalDataController.Instance.GetAdsMode() == (int)AdsMode.ON)
         {
             StartCoroutine(FadeToClearAdCo());
         }
@@ -97,7 +97,7 @@ public class SceneLoader : Singleton<SceneLoader>
         Vector3 defCameraPos = targetCamera.transform.GetComponent<CamAdPosition>().DefPosition;
 
         // In ads mode 0 the camera takes the ad position, which leaves room for the banner.
-        Singleton<GameCamera>.Instance.OrgPos = LocalDataController.Instance.GetAdsMode() == 0 ? adCameraPos : defCameraPos; 
+        Singleton<GameCamera>.Instance.OrgPos = LocalDataController.Instance.GetAdsMode() == (int)AdsMode.ON ? adCameraPos : defCameraPos; 
 
 
         movingCamera.transform.rotation = targetCamera.transform.rotation;
