@@ -149,12 +149,9 @@ public class JubangTableCupWater : MonoBehaviour
 			GetComponent<SkinnedMeshRenderer>().enabled = false;
 		}
 		
-		var MaxTimeSpeedTemp = 1;
-		
-		t += Time.deltaTime * (MaxTimeSpeed * MaxTimeSpeedTemp);
+		t += Time.deltaTime * MaxTimeSpeed;
 
-		var waveHeightTemp = (1);
-		var maxHeight = MaxWaveHeight*waveHeightTemp*(mag*2000);
+		var maxHeight = MaxWaveHeight*(mag*2000);
 
 		for (var i = 0; i < verticesOrg.Length; i++)
 		{

@@ -31,14 +31,14 @@ public class NambiWater : MonoBehaviour
     private MeshFilter mf;
     private int[] indices;
     private Vector3[] normals;
-    private float magTemp = 0f;
+    private float peakMovement = 0f;
     private float mag;
 
     private bool isFading = false;
 
     private LiquidFoodGameObject lqdFgo;
     private Transform panTransform;
-    private Vector3 panTempPos;
+    private Vector3 lastPanPos;
     // Start is called before the first frame update
     void Start()
     {
@@ -64,8 +64,8 @@ public class NambiWater : MonoBehaviour
         glassLiquidMat.SetColor(waterColor, currentColor);
 
         panTransform = Singleton<GiguJojulja>.Instance.toolGigu;
-        panTempPos = panTransform.position;
-        magTemp = 0;
+        lastPanPos = panTransform.position;
+        peakMovement = 0;
     }
     void FillUp(float top)
     {

@@ -29,12 +29,12 @@ public class ObeunWater : MonoBehaviour
     int[] indices;
     Vector3[] normals;
 
-    float magTemp = 0;
+    float peakMovement = 0;
     float mag = 0;
     private bool isFading;
     private LiquidFoodGameObject lqdFgo;
     private Transform panTransform;
-    private Vector3 panTempPos;
+    private Vector3 lastPanPos;
 
     public float targetY = 0f;
     public float orgY;
@@ -67,8 +67,8 @@ public class ObeunWater : MonoBehaviour
 
         isFading = false;
         panTransform = Singleton<GiguJojulja>.Instance.toolGigu;
-        panTempPos = panTransform.position;
-        this.magTemp = 0;
+        lastPanPos = panTransform.position;
+        this.peakMovement = 0;
         orgY = transform.localPosition.y;
         targetY = 0;
         topBone.localScale = new Vector3(1.3f, 1, 1.3f);
@@ -81,19 +81,19 @@ public class ObeunWater : MonoBehaviour
     void Update()
     {
         Vector3 curPanPos = panTransform.transform.position;
-        float panmag = (curPanPos - panTempPos).magnitude;
-        if (panmag > magTemp)
+        float panmag = (curPanPos - lastPanPos).magnitude;
+        if (panmag > peakMovement)
         {
-            magTemp = panmag;
+            peakMovement = panmag;
         }
 
         // Ripple strength follows how fast the pan moves, and is capped at 0.001; multiplied by
         // 1000 below, that gives at most 1× MaxWaveHeight.
-        mag = Mathf.Clamp(Mathf.Lerp(mag, Singleton<ObeunJojulja>.Instance.liquidFilling ? 0.1f : magTemp, 1f * Time.deltaTime), 0, 0.001f);
+        mag = Mathf.Clamp(Mathf.Lerp(mag, Singleton<ObeunJojulja>.Instance.liquidFilling ? 0.1f : peakMovement, 1f * Time.deltaTime), 0, 0.001f);
 
         if (isFillStart)
         {
-            mag = Mathf.Clamp(Mathf.Lerp(mag, isFillStart ? 1f : magTemp, 1f * Time.deltaTime), 0, 0.0008f);
+            mag = Mathf.Clamp(Mathf.Lerp(mag, isFillStart ? 1f : peakMovement, 1f * Time.deltaTime), 0, 0.0008f);
         }
 
         if (isFillStart && curHeight < 1f)
@@ -110,16 +110,14 @@ public class ObeunWater : MonoBehaviour
         v.y = Mathf.Lerp(v.y, targetY, Time.deltaTime * 30f);
 
         // animated stuff
-        float curverspeed = 1f;
-        this.t += Time.deltaTime * (this.MaxTimeSpeed * curverspeed);
-        var repackMaxWaveHeight = this.MaxWaveHeight * curverspeed;
+        this.t += Time.deltaTime * this.MaxTimeSpeed;
         for (var i = 0; i < this.verticesOrg.Length; i++)
         {
             Vector3 vertexOrg = this.verticesOrg[i];
             vertexOrg.y += Mathf.Sin((this.t + (vertexOrg.x * res)))
-                                                  * repackMaxWaveHeight * (mag*1000);
+                                                  * this.MaxWaveHeight * (mag*1000);
             vertexOrg.y += Mathf.Cos((this.t + (vertexOrg.z * res)))
-                                                       * repackMaxWaveHeight * (mag*1000);
+                                                       * this.MaxWaveHeight * (mag*1000);
 
             vertexOrg.y += targetY;
 
@@ -161,9 +159,9 @@ public class ObeunWater : MonoBehaviour
 
         glassLiquidMat.SetColor(waterColor, currentColor);
 
-        panTempPos = panTransform.position;
+        lastPanPos = panTransform.position;
         // The peak pan speed decays by 5% each frame, so ripples settle once the pan stops.
-        this.magTemp *= 0.95f;
+        this.peakMovement *= 0.95f;
 
         if (currentColor.a < 0.0001f)
         {

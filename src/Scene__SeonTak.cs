@@ -166,12 +166,12 @@ public class Scene__SeonTak : MonoBehaviour
     IEnumerator SwitchSceneDelayed()
     {
 
-        Animation anim = Table.GetComponent<Animation>();
-        Animation anim1 = TableAdd.GetComponent<Animation>();
-        anim.Play("touch");
-        anim1.Play("touch");
+        Animation tableAnim = Table.GetComponent<Animation>();
+        Animation tableAddAnim = TableAdd.GetComponent<Animation>();
+        tableAnim.Play("touch");
+        tableAddAnim.Play("touch");
         // The fade waits for the table's touch clip to finish.
-        yield return new WaitForSeconds(anim.GetClip("touch").length);
+        yield return new WaitForSeconds(tableAnim.GetClip("touch").length);
 
         FadeToWhite();
         yield return new WaitForSeconds(0.5f);

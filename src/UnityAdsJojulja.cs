@@ -40,11 +40,11 @@ public class UnityAdsJojulja : Singleton<UnityAdsJojulja>
 		}
 	}
 
-	public void ShowRewardAdExFood(NangjangEumsikSpawner ngSp)
+	public void ShowRewardAdExFood(NangjangEumsikSpawner spawner)
 	{
 		// Kept in a field because the callback gets only the result; a second call before the
 		// result replaces it.
-		currentNangJangSpawner = ngSp;
+		currentNangJangSpawner = spawner;
 		string placementId = "rewardedVideo";
 		if (Advertisement.IsReady(placementId))
 		{
