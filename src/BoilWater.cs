@@ -63,15 +63,13 @@ public class BoilWater : MonoBehaviour {
 
     void Update() 
     {
-        float str = 1;
-
         // t advances twice per frame, so the phase runs at 2 × MaxTimeSpeed per second, which is
         // 10 per second at the default of 5.
-        t += Time.deltaTime * (MaxTimeSpeed * str);
+        t += Time.deltaTime * MaxTimeSpeed;
 
-        float h = MaxWaveHeight * str;
+        float h = MaxWaveHeight;
 
-        t += Time.deltaTime * (MaxTimeSpeed * str);
+        t += Time.deltaTime * MaxTimeSpeed;
 
         for(int i=0 ; i<verticesOrg.Length ; i++) 
         {

@@ -234,13 +234,13 @@ public class EumsikGakChae
 		// Uses the live object's collider when present, else attachmentCollider, and drops z.
 		if(Object != null)
 		{
-			Vector3 temp = Object.GetComponent<Collider>().bounds.center;
-			return new Vector2(temp.x, temp.y);
+			Vector3 center = Object.GetComponent<Collider>().bounds.center;
+			return new Vector2(center.x, center.y);
 		}
 		else
 		{
-			Vector3 temp = attachmentCollider.bounds.center;
-			return new Vector2(temp.x, temp.y);
+			Vector3 center = attachmentCollider.bounds.center;
+			return new Vector2(center.x, center.y);
 		}
 	}
 
@@ -640,14 +640,14 @@ public class EumsikGakChae
 	public Bounds GetBounds()
 	{
 		Matrix4x4 transform = objectTransform;
-		Bounds bounds1 = DisplayMesh.bounds;
+		Bounds bounds = DisplayMesh.bounds;
 
-		Vector3 min = bounds1.min;
-		Vector3 max = bounds1.max;
+		Vector3 min = bounds.min;
+		Vector3 max = bounds.max;
 
 		// Seeded so any transformed corner within plus or minus 9990 replaces them.
-		Vector3 min2 = new Vector3(9990f, 9990f, 9990f);
-		Vector3 max2 = new Vector3(-9990f, -9990f, -9990f);
+		Vector3 transformedMin = new Vector3(9990f, 9990f, 9990f);
+		Vector3 transformedMax = new Vector3(-9990f, -9990f, -9990f);
 
 		List<Vector3> vertices = new List<Vector3> ();
 		vertices.Add (min);
@@ -664,12 +664,12 @@ public class EumsikGakChae
 			// Corners of the local bounds go through objectTransform and are re-boxed, giving an
 			// axis-aligned box in the parent's space.
 			Vector3 newPoint = transform.MultiplyPoint3x4 (boundVert);
-			min2 = Vector3.Min(min2, newPoint);
-			max2 = Vector3.Max(max2, newPoint);
+			transformedMin = Vector3.Min(transformedMin, newPoint);
+			transformedMax = Vector3.Max(transformedMax, newPoint);
 		}
 		
-		bounds1.SetMinMax(min2, max2);
+		bounds.SetMinMax(transformedMin, transformedMax);
 		
-		return bounds1;
+		return bounds;
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's Application (the real engine is not here): scene loading by name (from the
-// builders the host registered), OpenURL and Quit (printed as `[url] ADDRESS` / `[quit]`), and isPlaying.
+// builders the host registered), and OpenURL and Quit (printed as `[url] ADDRESS` / `[quit]`).
 namespace UnityEngine
 {
     public partial class Application
