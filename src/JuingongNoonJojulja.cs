@@ -39,7 +39,7 @@ public class JuingongNoonJojulja : Singleton<JuingongNoonJojulja>
 
 	public Vector3 MouthCenter;
 
-	private JuingongJojulja cc;
+	private JuingongJojulja juingong;
 
 	public float ExtraRotation;
 
