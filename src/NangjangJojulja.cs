@@ -58,13 +58,13 @@ public class NangJangJojulja : Singleton<NangJangJojulja> {
     // Screen point 8% in from the right edge at the top row; the fridge's z is snapped to where
     // that ray meets a plane 0.8 units in front of the camera, so the drawer lines up with the
     // screen edge whatever the aspect ratio.
-    Vector2 v1 = new Vector2(Screen.width- Screen.width *0.08f, Screen.height);
+    Vector2 edgePoint = new Vector2(Screen.width- Screen.width *0.08f, Screen.height);
 
     Vector3 depthVector = Singleton<TouchSystem>.Instance.MainCamera.transform.forward;
     Vector3 depthPoint = Singleton<TouchSystem>.Instance.MainCamera.transform.position;
 
     Plane p = new Plane(depthVector, depthPoint + depthVector*0.8f);
-    Ray r = Singleton<TouchSystem>.Instance.MainCamera.ScreenPointToRay(v1);
+    Ray r = Singleton<TouchSystem>.Instance.MainCamera.ScreenPointToRay(edgePoint);
     // If the ray misses the plane, rayDistance stays 0 and the fridge snaps to the camera's own z.
     float rayDistance = 0; p.Raycast(r, out rayDistance);
     transform.position = new Vector3(transform.position.x, transform.position.y, r.GetPoint(rayDistance).z);
