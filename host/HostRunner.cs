@@ -230,9 +230,10 @@ public class HostRunner
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
             {
                 object v = f.GetValue(c);
-                sb.Append("\n    ").Append(f.Name).Append(" = ").Append(Fmt(v));
+                string shown = Fmt(v);
+                sb.Append("\n    ").Append(f.Name).Append(" = ").Append(shown);
                 // A plain object that prints as its type name (a food's Instance) shows its public fields.
-                if (v != null && Fmt(v) == v.GetType().ToString())
+                if (v != null && shown == v.GetType().ToString())
                     foreach (FieldInfo g in v.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
                         sb.Append("\n      ").Append(g.Name).Append(" = ").Append(Fmt(g.GetValue(v)));
             }
