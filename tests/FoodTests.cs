@@ -19,11 +19,6 @@ public class FoodTests
         return host;
     }
 
-    static Vector2 Screen(Vector3 world)
-    {
-        return Singleton<GameCamera>.Instance.getCam().WorldToScreenPoint(world);
-    }
-
     static GameObject ShelfItem(string slot)
     {
         Transform t = Scenes.Find("shelf_" + slot).transform;
@@ -33,8 +28,8 @@ public class FoodTests
     /// <summary>Holds the slot's item 0.3 s, drags it over the table and lets it go.</summary>
     static void DragToTable(HostRunner host, string slot)
     {
-        Vector2 from = Screen(ShelfItem(slot).transform.position);
-        Vector2 to = ToolHost.OnScreen(Screen(new Vector3(0.8f, 0.9f, 0.3f)));
+        Vector2 from = ToolHost.Screen(ShelfItem(slot).transform.position);
+        Vector2 to = ToolHost.OnScreen(ToolHost.Screen(new Vector3(0.8f, 0.9f, 0.3f)));
         host.Press(ToolHost.OnScreen(from).x, from.y);
         host.Wait(0.3f);
         for (int i = 1; i <= 10; i++)
@@ -46,11 +41,6 @@ public class FoodTests
         host.Wait(0.1f);
     }
 
-    static void Tap(HostRunner host, Vector2 p)
-    {
-        host.Do("press " + ToolHost.OnScreen(p).x + " " + p.y + "\nwait 0.1\nrelease\nwait 0.1");
-    }
-
     [Fact]
     public void FridgeTogglesScrollsAndClosesOnAPressElsewhere()
     {
@@ -60,7 +50,7 @@ public class FoodTests
         Fridge.OnFridgeClosed += () => closings++;
         Assert.False(Fridge.IsClosed);
         Assert.False(shop.isOn);
-        Tap(host, new Vector2(1500f, 300f));
+        ToolHost.Tap(host, new Vector2(1500f, 300f));
         Assert.True(Fridge.IsClosed);
         Assert.True(shop.isOn);
         Assert.Contains("[sound] FridgeClose", host.Output);
@@ -68,14 +58,14 @@ public class FoodTests
         // Shut, it tells its slots once.
         host.Wait(1f);
         Assert.Equal(1, closings);
-        Tap(host, Screen(Scenes.Find("FridgeCol").transform.position));
+        ToolHost.Tap(host, ToolHost.Screen(Scenes.Find("FridgeCol").transform.position));
         Assert.False(Fridge.IsClosed);
         Assert.False(shop.isOn);
         host.Wait(1f);
 
         // A vertical drag on the fridge scrolls it, and it settles back within its range.
         float y = Fridge.transform.position.y;
-        Vector2 p = Screen(Scenes.Find("FridgeCol").transform.position);
+        Vector2 p = ToolHost.Screen(Scenes.Find("FridgeCol").transform.position);
         host.Press(p.x, p.y);
         for (int i = 1; i <= 10; i++)
         {
@@ -105,12 +95,12 @@ public class FoodTests
         Assert.True(food.grounded);
 
         // Closing the fridge restocks the slot.
-        Tap(host, new Vector2(1500f, 300f));
+        ToolHost.Tap(host, new Vector2(1500f, 300f));
         host.Wait(1f);
         Assert.NotNull(ShelfItem("POTATO"));
 
         // A press the fridge's bottom bar swallows leaves the item on its shelf.
-        Tap(host, Screen(Scenes.Find("FridgeCol").transform.position));
+        ToolHost.Tap(host, ToolHost.Screen(Scenes.Find("FridgeCol").transform.position));
         host.Wait(1f);
         GameObject bar = new GameObject("fridgeBottomBar");
         bar.transform.position = ShelfItem("POTATO").transform.position;
@@ -139,7 +129,7 @@ public class FoodTests
             HostRunner host = DiningRoom();
             NangjangEumsikSpawner slot = Scenes.Find("shelf_ORANGE").GetComponent<NangjangEumsikSpawner>();
             Assert.NotNull(slot.playBtn);
-            Vector2 p = Screen(ShelfItem("ORANGE").transform.position);
+            Vector2 p = ToolHost.Screen(ShelfItem("ORANGE").transform.position);
             if (watch)
                 host.Do("ad watch");
             // The finger is dragged off the shelf before it lets go: the item is not dragged along.

@@ -16,12 +16,6 @@ public class HeroineTests
         return host;
     }
 
-    static Vector2 Screen(Vector3 world)
-    {
-        Vector3 p = Singleton<GameCamera>.Instance.getCam().WorldToScreenPoint(world);
-        return new Vector2(p.x, p.y);
-    }
-
     static EumsikGakChae Food(EumsikJongryu type)
     {
         return Singleton<EumsikJojulja>.Instance.CreateFoodInstance(Scenes.Blueprint(type, Color.white));
@@ -30,9 +24,7 @@ public class HeroineTests
     /// <summary>A tap where the game camera sees this object.</summary>
     static void TapSeen(HostRunner host, string name)
     {
-        Vector2 p = ToolHost.OnScreen(Screen(host.Find(name).transform.position));
-        host.Press(p.x, p.y);
-        host.Do("wait 0.1\nrelease\nwait 0.1");
+        ToolHost.Tap(host, ToolHost.Screen(host.Find(name).transform.position));
     }
 
     /// <summary>Serves a plate with these foods and liquid, or a cup of the liquid, the way the deco
@@ -55,8 +47,8 @@ public class HeroineTests
     /// <summary>Drags from a point to her mouth and lets go there; returns what was printed.</summary>
     static string FeedFrom(HostRunner host, Vector3 world)
     {
-        Vector2 from = ToolHost.OnScreen(Screen(world));
-        Vector2 mouth = ToolHost.OnScreen(Screen(Singleton<JuingongLip>.Instance.mouth.position));
+        Vector2 from = ToolHost.OnScreen(ToolHost.Screen(world));
+        Vector2 mouth = ToolHost.OnScreen(ToolHost.Screen(Singleton<JuingongLip>.Instance.mouth.position));
         int start = host.Output.Count;
         host.Press(from.x, from.y);
         host.Wait(0.2f);
@@ -117,7 +109,7 @@ public class HeroineTests
 
         // Released away from her mouth, the food goes back to its plate.
         Vector3 foodPos = food.boxCol.bounds.center;
-        host.Press(Screen(foodPos).x, Screen(foodPos).y);
+        host.Press(ToolHost.Screen(foodPos).x, ToolHost.Screen(foodPos).y);
         host.Do("wait 0.2\nmove 1700 500\nwait 0.3\nrelease\nwait 0.1");
         Assert.Single(plate.GetComponent<JubangPlate>().JpFoods);
         Assert.True((foodPos - food.boxCol.bounds.center).magnitude < 1e-4f);
@@ -145,16 +137,16 @@ public class HeroineTests
         host.Wait(2.5f);
         JubangTableCup cup = view.plateHolderCenter.GetComponentInChildren<JubangTableCup>();
         Transform tip = cup.GetComponentInChildren<JubangTableCupStraw>().midJoint;
-        Vector2 mouth = ToolHost.OnScreen(Screen(Singleton<JuingongLip>.Instance.mouth.position));
-        Vector2 from = ToolHost.OnScreen(Screen(cup.GetComponent<Collider>().bounds.center));
+        Vector2 mouth = ToolHost.OnScreen(ToolHost.Screen(Singleton<JuingongLip>.Instance.mouth.position));
+        Vector2 from = ToolHost.OnScreen(ToolHost.Screen(cup.GetComponent<Collider>().bounds.center));
         int start = host.Output.Count;
         host.Press(from.x, from.y);
         host.Wait(0.2f);
         host.Move(mouth.x, mouth.y);
         host.Wait(1f);
-        Assert.True(Screen(tip.position).y > mouth.y + 50f);
+        Assert.True(ToolHost.Screen(tip.position).y > mouth.y + 50f);
         Assert.NotEqual(JuingongJojulja.State.Drinking, Singleton<JuingongJojulja>.Instance.state);
-        Vector2 finger = ToolHost.OnScreen(mouth + mouth - Screen(tip.position));
+        Vector2 finger = ToolHost.OnScreen(mouth + mouth - ToolHost.Screen(tip.position));
         host.Move(finger.x, finger.y);
         host.Wait(5f);
         host.Release();
